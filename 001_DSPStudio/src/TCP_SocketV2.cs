@@ -591,6 +591,11 @@ namespace DSP_Studio
             return _Write(data);
         }
 
+        public bool Write(string data)
+        {
+            return _Write(Encoding.ASCII.GetBytes(data));
+        }
+
         private bool _Write(byte[] data)
         {
             if (ModoUDP == 1)

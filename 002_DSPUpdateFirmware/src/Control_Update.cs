@@ -1,13 +1,13 @@
 using System;
 using System.Threading;
-using NETK2LIB;
+using DSP_Studio;
 using System.Text;
 
 
 namespace DSP_Update_Firmware
 {
     /// <summary>
-    /// Same update state machine as the serial version, but over TCP_Socket, and every command is
+    /// Same update state machine as the serial version, but over TCP_SocketV2, and every command is
     /// addressed by MAC. The chunk size depends on whether the socket runs in UDP mode.
     /// </summary>
     class Control_Update
@@ -50,7 +50,7 @@ namespace DSP_Update_Firmware
 
         #region "**** CONFIGURACIO ****"
 
-        private TCP_Socket socket;
+        private TCP_SocketV2 socket;
 
         #endregion   // "**** CONFIGURACIO ****"
 
@@ -403,7 +403,7 @@ namespace DSP_Update_Firmware
                                 // Transport mode is decided by the socket, which is built with
                                 // DANTE. The chunk size and count must be chosen before any data
                                 // is sent, because Perc and state 4 use them.
-                                socket = new TCP_Socket(IP, Port, DANTE);
+                                socket = new TCP_SocketV2(IP, Port, DANTE);
                                 socket.Open();
                                 MIDAOFFSET = MIDAOFFSET_TCP;
                                 _totalOffset = _totalOffset_tcp;
