@@ -40,6 +40,14 @@ namespace Tests
             return file;
         }
 
+        // The program never closes its listener; a test closes it so the next form gets the announcements.
+        static DSP_Update_Firmware.MainForm NewForm()
+        {
+            var form = new DSP_Update_Firmware.MainForm();
+            form.Disposed += (s, e) => Field<NETK2LIB.Driver_UDP_Listener>(form, "discover").Stop();
+            return form;
+        }
+
         public static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
@@ -73,7 +81,7 @@ namespace Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "fwtest");
             Directory.CreateDirectory(dir);
-            using (var form = new DSP_Update_Firmware.MainForm())
+            using (var form = NewForm())
             {
                 Assert.True(form.Load_Modelo(MakeFirmware(dir, "X212AF", "1.3.0", true)));
                 string msg = CloseMessageBox(() => Assert.False(form.Load_Modelo(MakeFirmware(dir, "X212AF", "1.3.1", false))));
@@ -86,19 +94,21 @@ namespace Tests
         [InlineData("1.7.3", true)]   // wildcard 1.*
         [InlineData("0.9.0", false)]  // wildcard in the refused list
         [InlineData("2.0.0", false)]  // in neither list
+        [InlineData("3.1.4", true)]   // in the range 3.0-3.2
+        [InlineData("3.3.0", false)]  // past the range
         public void Parser_Versio_rules(string version, bool allowed)
         {
-            using (var form = new DSP_Update_Firmware.MainForm())
+            using (var form = NewForm())
             {
-                Assert.Equal(allowed, form.Parser_Versio(version, "1.2.0,1.*", "0.*", 0));
-                Assert.True(form.Parser_Versio(version, "1.2.0,1.*", "0.*", 1));
+                Assert.Equal(allowed, form.Parser_Versio(version, "1.2.0,1.*,3.0-3.2", "0.*", 0));
+                Assert.True(form.Parser_Versio(version, "1.2.0,1.*,3.0-3.2", "0.*", 1));
             }
         }
 
         [Fact]
         public void Announced_unit_is_listed()
         {
-            using (var form = new DSP_Update_Firmware.MainForm())
+            using (var form = NewForm())
             using (var udp = new UdpClient())
             {
                 form.Show();

@@ -267,6 +267,7 @@ namespace DSP_Update_Firmware
             if (updating == updatient && Update_Run == true)
             {
                 if (error > 0) Update_Run_Error = -1; else Update_Run_Error = 1;
+                timerUDP.Interval = 100;
                 bSTOP.Enabled = false;
                 if (Models.Length != 0 ) bSTART.Enabled = true;
                 bLOAD.Enabled = true;
@@ -577,6 +578,14 @@ namespace DSP_Update_Firmware
             for (int i = 0; i < split1.Length; i++)
             {
                 if (split1[i] == _ver) return true;
+                if (split1[i].Contains("-"))
+                {
+                    // "a.b-c.d" allows every version whose major.minor lies from a.b to c.d
+                    string[] r = split1[i].Split('-');
+                    Version v = new Version(_ver), lo = new Version(r[0]), hi = new Version(r[1]);
+                    v = new Version(v.Major, v.Minor);
+                    if (v >= new Version(lo.Major, lo.Minor) && v <= new Version(hi.Major, hi.Minor)) return true;
+                }
                 if (split1[i].Contains("-") || (split1[i].Contains("*")))
                 {
                     string[] split3 = split1[i].Split('.');
@@ -669,7 +678,7 @@ namespace DSP_Update_Firmware
         void listFW_SelectedIndexChanged(System.Object sender, System.EventArgs e)
         {
             CurrentModel = listFW.SelectedIndex;
-            if (CurrentModel < 0 && AdvancedMode == 0) return;
+            if (CurrentModel < 0 || AdvancedMode == 1) return;
 
             SuspendLayout();
             for (int i = 0; i < Equips.Length; i++)

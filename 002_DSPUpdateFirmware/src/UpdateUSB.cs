@@ -43,7 +43,7 @@ namespace DSP_Update_Firmware
         /// <summary>
         /// Runs on the BackgroundWorker thread and reports only through taskDone, which
         /// timerUpdate_Tick polls: 1 searching, 2 next port, 3 opened, 4 closing, 100 all ports
-        /// tried, -1 no ports listed.
+        /// tried and one answered, -1 none answered or no ports listed.
         /// </summary>
         private void taskUpdate_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -77,7 +77,7 @@ namespace DSP_Update_Firmware
 
             // Every port is tried even after one answers, and a later port whose reply contains
             // "DEV=" overwrites Port.
-            for (int i = 0; i < ports.Length; i++)
+            for (int i = 0; i < ports.Length && !taskUpdate.CancellationPending; i++)
             {
                 taskDone = 2; // Canvi de port
 
@@ -134,7 +134,7 @@ namespace DSP_Update_Firmware
                         }
 
                     }
-                    if (DateTime.Now > threadtimenow) ok1 = 1;
+                    if (DateTime.Now > threadtimenow || taskUpdate.CancellationPending) ok1 = 1;
                     else
                     {
                         // Once Port is set, this ends the loop, and for every later port it ends
@@ -154,7 +154,7 @@ namespace DSP_Update_Firmware
                     Console.WriteLine("taskUpdate_DoWork Close Catch: " + E.Message);
                 }
             }
-            taskDone = 100; // Tancament Final
+            taskDone = string.IsNullOrEmpty(Port) ? -1 : 100; // Tancament Final
         }
 
         private void bExit_Click(object sender, EventArgs e)

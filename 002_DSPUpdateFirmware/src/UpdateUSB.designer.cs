@@ -88,6 +88,7 @@ namespace DSP_Update_Firmware
             // 
             // taskUpdate
             // 
+            this.taskUpdate.WorkerSupportsCancellation = true;
             this.taskUpdate.DoWork += new System.ComponentModel.DoWorkEventHandler(this.taskUpdate_DoWork);
             // 
             // timerUpdate

@@ -41,7 +41,7 @@ namespace NETK2LIB.Devices
 
         public void Write(string text) { Write(Encoding.ASCII.GetBytes(text)); }
 
-        public void Write(byte[] data) { port.Write(data, 0, data.Length); }
+        public void Write(byte[] data) { if (IsOpen) port.Write(data, 0, data.Length); }
 
         public byte[] CopyFlat(int n)
         {
