@@ -5,8 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
 using GLib;
-using Drivers.NetAppCom;
-using GTrackBar;
 using System.Drawing.Imaging;
 using System.Xml.Serialization;
 using System.Net.Sockets;
@@ -278,9 +276,9 @@ namespace DSP_Studio
                             // 40-character parameter block.
                             params_nex9 = _b2.PadLeft(8, '0') + _b1.PadLeft(8, '0') + _a2.PadLeft(8, '0') + _a1.PadLeft(8, '0') + _b0.PadLeft(8, '0');
 
-                            // The command is picked by offsetting from Write_EQ1, so the Write_EQn
+                            // The command is picked by offsetting from EQ1_DSP, so the EQn_DSP
                             // values must also be consecutive.
-                            cajas[_list[i]].Drv_NET.Command((Command_DSP)(int)((int)Command_DSP.Write_EQ1 + eq), params_nex9);
+                            cajas[_list[i]].Drv_NET.Command((Command_DSP)(int)((int)Command_DSP.EQ1_DSP + eq), params_nex9);
                         }
                     }
                     break;
@@ -612,7 +610,7 @@ namespace DSP_Studio
             int[] _list = new int[0];
             switch (_id)
             {
-                case idVars.Delay_ms:
+                case idVars.Delay:
                     _list = Selected(true, false);
                     for (int i = 0; i < _list.Length; i++)
                     {

@@ -19,7 +19,7 @@ namespace DSP_Studio
              switch( _id)
              {
                 case idVars.LimiterLow:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         // Sets the unit's next poll time 200 ms ahead of this edit.
@@ -45,7 +45,7 @@ namespace DSP_Studio
 
                     break;           
                  case idVars.GainLow:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         cajas[id].PollGetTimer = DateTime.Now.AddMilliseconds(200);
@@ -75,7 +75,7 @@ namespace DSP_Studio
                    // to -12..+6 dB. For example, GainLow 4 plus a group sum of 3 gives 7, which is
                    // sent as 6.
                    case idVars.RelGain:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
 
                     foreach (int id in sels)
                     {
@@ -128,7 +128,7 @@ namespace DSP_Studio
              // the group.
              if (_id != idVars.RelGain)
              {
-                 Sync_Group(sels);
+                 Sync_Group(sels, true, false);
              }
         }
 
@@ -143,7 +143,7 @@ namespace DSP_Studio
             switch (_id)
             {
                 case idVars.GainMuteLow:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         cajas[id].PollGetTimer = DateTime.Now.AddMilliseconds(200);
@@ -165,7 +165,7 @@ namespace DSP_Studio
                
 
                 case idVars.Polatiry:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         cajas[id].PollGetTimer = DateTime.Now.AddMilliseconds(200);
@@ -185,7 +185,7 @@ namespace DSP_Studio
                     break;
 
             }
-            Sync_Group(sels);
+            Sync_Group(sels, true, false);
         }
         
         /// <summary>
@@ -231,7 +231,7 @@ namespace DSP_Studio
             switch (_id)
             {
                 case idVars.LimiterLow:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         switch (cajas[id].Driver)
@@ -278,7 +278,7 @@ namespace DSP_Studio
                     }
                     break;
                  case idVars.LimiterHigh:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         // LimiterHigh is stored before the protocol switch, so it changes even for
@@ -318,7 +318,7 @@ namespace DSP_Studio
                
 
               case idVars.GainLow:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         switch (cajas[id].Driver)
@@ -367,7 +367,7 @@ namespace DSP_Studio
                     }
                     break;
                 case idVars.GainHigh:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         var Antes = cajas[id].MemoriaEdit.Sets.GainHigh;
@@ -401,7 +401,7 @@ namespace DSP_Studio
                     break;
 
                 case idVars.RelGain:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
 
                     foreach (int id in sels)
                     {
@@ -460,7 +460,7 @@ namespace DSP_Studio
 
             if (_id != idVars.RelGain)
             {
-                Sync_Group(sels);
+                Sync_Group(sels, true, false);
             }
         }
 
@@ -514,7 +514,7 @@ namespace DSP_Studio
             {
                 case idVars.Delay:
                     
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         if (cajas[id].Driver == "NET")
@@ -548,7 +548,7 @@ namespace DSP_Studio
                     break;
 
                 case idVars.Preset:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         var Antes = cajas[id].MemoriaEdit.Sets.Preset;
@@ -575,7 +575,7 @@ namespace DSP_Studio
                     }
                     break;
             }
-            Sync_Group(sels);
+            Sync_Group(sels, true, false);
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ namespace DSP_Studio
             switch (_id)
             {
                 case idVars.Polatiry:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         var Antes = cajas[id].MemoriaEdit.Sets.Polarity;
@@ -625,7 +625,7 @@ namespace DSP_Studio
                     break;
 
                 case idVars.GainMuteLow:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         var Antes = cajas[id].MemoriaEdit.Sets.GainMuteLow;
@@ -664,7 +664,7 @@ namespace DSP_Studio
 
                     break;
                 case idVars.GainMuteHigh:
-                    sels = Selected(true);
+                    sels = Selected(true, false);
                     foreach (int id in sels)
                     {
                         var Antes = cajas[id].MemoriaEdit.Sets.GainMuteHigh;
@@ -704,7 +704,7 @@ namespace DSP_Studio
 
                     break;
             }
-            Sync_Group(sels);
+            Sync_Group(sels, true, false);
         }
 
         /// <summary>
@@ -807,7 +807,7 @@ namespace DSP_Studio
                 if (cajas[_hid].MemoriaEditDisk.Sets.SetsV2[a].Filter != cajas[_hid].Drv_NETV2.EQ_F[a]) Sincronizat = false;
                 if (cajas[_hid].MemoriaEditDisk.Sets.SetsV2[a].Order != cajas[_hid].Drv_NETV2.EQ_O[a]) Sincronizat = false;
                 if (cajas[_hid].MemoriaEditDisk.Sets.SetsV2[a].Fq != cajas[_hid].Drv_NETV2.EQ_Fq[a]) Sincronizat = false;
-                if (cajas[_hid].MemoriaEditDisk.Sets.SetsV2[a].Gain != Convert_To_GainEQ(cajas[_hid].Drv_NETV2.EQ_G[a])) Sincronizat = false;
+                if (cajas[_hid].MemoriaEditDisk.Sets.SetsV2[a].Gain != (double)Convert_To_GainEQ(cajas[_hid].Drv_NETV2.EQ_G[a])) Sincronizat = false;
                 // The raw Q is divided by 100 before it is compared, and the same scaling is used
                 // when copying.
                 if (cajas[_hid].MemoriaEditDisk.Sets.SetsV2[a].Q != (cajas[_hid].Drv_NETV2.EQ_Q[a] / 100)) Sincronizat = false;
@@ -815,7 +815,7 @@ namespace DSP_Studio
                 cajas[_hid].MemoriaEdit.Sets.SetsV2[a].Filter = cajas[_hid].Drv_NETV2.EQ_F[a];
                 cajas[_hid].MemoriaEdit.Sets.SetsV2[a].Order = cajas[_hid].Drv_NETV2.EQ_O[a];
                 cajas[_hid].MemoriaEdit.Sets.SetsV2[a].Fq = cajas[_hid].Drv_NETV2.EQ_Fq[a];
-                cajas[_hid].MemoriaEdit.Sets.SetsV2[a].Gain = Convert_To_GainEQ(cajas[_hid].Drv_NETV2.EQ_G[a]);
+                cajas[_hid].MemoriaEdit.Sets.SetsV2[a].Gain = (double)Convert_To_GainEQ(cajas[_hid].Drv_NETV2.EQ_G[a]);
                 cajas[_hid].MemoriaEdit.Sets.SetsV2[a].Q = (cajas[_hid].Drv_NETV2.EQ_Q[a] / 100);
             }
             // Set only after all fields and all six bands have been compared, so any single

@@ -46,14 +46,14 @@ namespace DSP_Studio
                         if (cajas[num].Drv_NET != null)
                         {
                             cajas[num].Drv_NET.Close();
-                            cajas[num].Drv_NET = (Drv_NET)null;
+                            cajas[num].Drv_NET = (Driver_NET)null;
                         }
                         // Closing a second-generation driver also restarts the search for that
                         // kind of device, so the detached unit can be found again.
                         if (cajas[num].Drv_NETV2 != null)
                         {
                             cajas[num].Drv_NETV2.Close();
-                            cajas[num].Drv_NETV2 = (Drv_NETV2)null;
+                            cajas[num].Drv_NETV2 = (Driver_NET2)null;
                             V2_Control.Reset_Buscar();
                         }
                     }
@@ -159,12 +159,12 @@ namespace DSP_Studio
                     if (cajas[index].Drv_NET != null)
                     {
                         cajas[index].Drv_NET.Close();
-                        cajas[index].Drv_NET = (Drv_NET)null;
+                        cajas[index].Drv_NET = (Driver_NET)null;
                     }
                     if (cajas[index].Drv_NETV2 != null)
                     {
                         cajas[index].Drv_NETV2.Close();
-                        cajas[index].Drv_NETV2 = (Drv_NETV2)null;
+                        cajas[index].Drv_NETV2 = (Driver_NET2)null;
                     }
                 }
                 cajas[index] = (Cajas.Caja)null;
@@ -174,7 +174,7 @@ namespace DSP_Studio
                 if (cajasDetect[index] != null && cajasDetect[index].Hardware_ID != "0" && cajasDetect[index].Drv_NET != null)
                 {
                     cajasDetect[index].Drv_NET.Close();
-                    cajasDetect[index].Drv_NET = (Drv_NET)null;
+                    cajasDetect[index].Drv_NET = (Driver_NET)null;
                 }
                 cajasDetect[index] = (Cajas.Caja)null;
                 cajasDetect[index] = new Cajas.Caja();

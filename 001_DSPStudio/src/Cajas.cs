@@ -822,14 +822,14 @@ namespace DSP_Studio
             {
                 for (int ff = 0; ff < cajas[sel[0]].MemoriaEdit.Sets.Sets.Length; ff++)
                 {
-                    Control_Vars_Editor( (idVars)( (int)idVars.TNR00 + ff), cajas[sel[0]].MemoriaEdit.Sets.Sets[ff] );                
+                    Control_Vars_Editor( (idVars)( (int)idVars.EQ1 + ff), cajas[sel[0]].MemoriaEdit.Sets.Sets[ff] );                
                 }
             }
             else
             {
                 for (int ff = 0; ff < cajas[sel[0]].MemoriaEdit.Sets.Sets.Length; ff++)
                 {
-                    Control_Vars_Editor((idVars)((int)idVars.TNR00 + ff), cajas[sel[0]].MemoriaEdit.Sets.Sets[ff]);
+                    Control_Vars_Editor((idVars)((int)idVars.EQ1 + ff), cajas[sel[0]].MemoriaEdit.Sets.Sets[ff]);
                 }
             }         
         }
@@ -997,7 +997,7 @@ namespace DSP_Studio
             // Copiem les dades de la memoria base en la set del modelo editat.
             switch (cajas[_pos].Driver)
             {
-                case dNET:
+                case "NET":
                     cajas[_pos].MemoriaEdit.Sets = (SetsEQ)cajas[_base].MemoriasDisk[_mem].Sets.Clone();
                     break;
 
@@ -1037,7 +1037,7 @@ namespace DSP_Studio
             // Copiem les dades de la memoria base en la set del modelo editat.
             switch ( cajaDriver )
             {
-                case dNET:
+                case "NET":
                     cajas[_pos].MemoriaEdit.Sets = (SetsEQ)cajas[_base].Memorias[_mem].Sets.Clone();
                     break;
 

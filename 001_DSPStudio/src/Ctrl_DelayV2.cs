@@ -41,8 +41,8 @@ namespace DSP_Studio
         private ImageList ImgS;
         private ImageList Img;
         private System.Windows.Forms.Timer timerDelay;
-        private NumericUpDown METERS;
-        private NumericUpDown MILIS;
+        private System.Windows.Forms.NumericUpDown METERS;
+        private System.Windows.Forms.NumericUpDown MILIS;
         private int m_Min;
         #endregion
 

@@ -293,10 +293,10 @@ namespace DSP_Studio
 					eEQ.eq[n] = (Cajas.SetEQ)cajas.MemoriasLib[0].Sets[n].Clone();
 				}
 			}
-            eEQ.Grafica();
+            eEQ.Grafica(eEQ.Fs);
             eEQ.Refresh();
             eEQ.Invalidate();
-            eEQV2.Grafica();
+            eEQV2.Grafica(eEQV2.Fs);
             eEQV2.Refresh();
             eEQV2.Invalidate();
             Select_Cell(m_Pos);
@@ -389,7 +389,7 @@ namespace DSP_Studio
                                         eEQV2.eq[val].Order = cajas.cajas[_select[n]].Drv_NETV2.EQ_O[val];
                                         eEQV2.eq[val].Bypass = (cajas.cajas[_select[n]].Drv_NETV2.EQ_SB[val] == 1);
                                     }
-                                    eEQV2.Grafica();
+                                    eEQV2.Grafica(eEQV2.Fs);
                                     eEQV2.Refresh();
                                     eEQV2.Invalidate();
                                 }
@@ -510,7 +510,7 @@ namespace DSP_Studio
                         eEQV2.eq[n].Order = cajas.cajas[cajas.Focus].Drv_NETV2.EQ_O[n];
                         eEQV2.eq[n].Bypass = (cajas.cajas[cajas.Focus].Drv_NETV2.EQ_SB[n] == 1);
                     }
-                    eEQV2.Grafica();
+                    eEQV2.Grafica(eEQV2.Fs);
                     eEQV2.Refresh();
                     eEQV2.Invalidate();
                     DSP_Save_MemoriaV2_BG dlgSave = new DSP_Save_MemoriaV2_BG(ref config, ref cajas, -1, m_Focus, IdCaja, false, eEQV2, _name);
@@ -1142,7 +1142,7 @@ namespace DSP_Studio
                     {
                         eEQ.eq[n] = (Cajas.SetEQ)cajas.cajas[IdCaja].Memorias[m_Focus & 31].Sets.Sets[n].Clone();
                     }
-                    eEQ.Grafica();
+                    eEQ.Grafica(eEQ.Fs);
                     eEQ.Refresh();
                     eEQ.Invalidate();
                 }
@@ -1160,7 +1160,7 @@ namespace DSP_Studio
                         eEQV2.eq[n].Order = cajas.cajas[cajas.Focus].Memorias[m_Focus & 31].Sets.SetsV2[n].Order;
                         eEQV2.eq[n].Bypass = cajas.cajas[cajas.Focus].Memorias[m_Focus & 31].Sets.SetsV2[n].Bypass;
                     }
-                    eEQV2.Grafica();
+                    eEQV2.Grafica(eEQV2.Fs);
                     eEQV2.Refresh();
                     eEQV2.Invalidate();
 
@@ -1178,7 +1178,7 @@ namespace DSP_Studio
                     eEQ.Visible = true;
                     eEQ.Mode_Image = true;
                     eEQ.Image = config.Path + "data\\free.jpg";
-                    eEQ.Grafica();
+                    eEQ.Grafica(eEQ.Fs);
                     eEQ.Refresh();
                     eEQ.Invalidate();
                }
@@ -1188,7 +1188,7 @@ namespace DSP_Studio
                     eEQV2.Visible = true;
                     eEQV2.Mode_Image = true;
                     eEQV2.Image = config.Path + "data\\free.jpg";
-                    eEQV2.Grafica();
+                    eEQV2.Grafica(eEQV2.Fs);
                     eEQV2.Refresh();
                     eEQV2.Invalidate();
 
@@ -1493,7 +1493,7 @@ namespace DSP_Studio
             this.eEQ.AutoSize = true;
             this.eEQ.BackColor = System.Drawing.Color.Black;
             this.eEQ.EscalaX = 1;
-            this.eEQ.EscalaY = DSP_Studio.Equalizer.ModeEsc.Escala4x;
+            this.eEQ.EscalaY = 4;
             this.eEQ.Fs = 48000;
             this.eEQ.Image = "";
             this.eEQ.Location = new System.Drawing.Point(24, 24);
@@ -1511,7 +1511,7 @@ namespace DSP_Studio
             this.eEQV2.AutoSize = true;
             this.eEQV2.BackColor = System.Drawing.Color.Black;
             this.eEQV2.EscalaX = 1;
-            this.eEQV2.EscalaY = DSP_Studio.EqualizerV2.ModeEsc.Escala4x;
+            this.eEQV2.EscalaY = 4;
             this.eEQV2.Fs = 48000;
             this.eEQV2.Image = "";
             this.eEQV2.Location = new System.Drawing.Point(24, 24);

@@ -610,7 +610,7 @@ namespace DSP_Studio
 		/// </summary>
 		private void bAdd_Click(object sender, EventArgs e)
 		{
-			DSP_New dSP_New = new DSP_New(ref this.config, this.config.Localize.Text("Nombre del grupo"));
+			DSP_Rename dSP_New = new DSP_Rename(ref this.config, this.config.Localize.Text("Nombre del grupo"));
 			dSP_New.ShowDialog();
 			if (!dSP_New.Cancel && !(dSP_New.Nombre == ""))
 			{

@@ -234,7 +234,7 @@ namespace DSP_Studio
                         for (int i = 0; i < 6; i++)
                         {
                             cajas.cajas[m_Target].Memorias[m_Mem].Sets.SetsV2[i].Fq = cajas.cajas[cajas.Focus].Drv_NETV2.EQ_Fq[i];
-                            cajas.cajas[m_Target].Memorias[m_Mem].Sets.SetsV2[i].Gain = Cajas.Convert_To_GainEQ(cajas.cajas[cajas.Focus].Drv_NETV2.EQ_G[i]);
+                            cajas.cajas[m_Target].Memorias[m_Mem].Sets.SetsV2[i].Gain = (double)Cajas.Convert_To_GainEQ(cajas.cajas[cajas.Focus].Drv_NETV2.EQ_G[i]);
                             // Q is held in hundredths: EQ_Q 70 becomes 0.70.
                             cajas.cajas[m_Target].Memorias[m_Mem].Sets.SetsV2[i].Q = cajas.cajas[cajas.Focus].Drv_NETV2.EQ_Q[i] / 100.0d;
                             cajas.cajas[m_Target].Memorias[m_Mem].Sets.SetsV2[i].Filter = cajas.cajas[cajas.Focus].Drv_NETV2.EQ_F[i];

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Cajas;
+using static DSP_Studio.Cajas;
 using GLib;
 using System.Threading;
 

@@ -610,8 +610,8 @@ namespace DSP_Studio
                 // These are the band edges of the peaking filter: Fq*(sqrt(1+1/(4Q²)) ∓ 1/(2Q)).
                 // Their product is Fq² and their difference is Fq/Q. With Fq = 1000 and Q = 1 this
                 // gives QL ≈ 618 Hz and QR ≈ 1618 Hz.
-                eq[sub].c_QL = (double)((eq[sub].Fq) * (-1 / ((2 * eq[sub].Q)) + Math.Pow((1 + (Math.Pow((((1 / ((2 * eq[sub].Q)))))), 2))), 0.5));
-                eq[sub].c_QR = (double)((eq[sub].Fq) * (1 / ((2 * eq[sub].Q)) + Math.Pow((1 + (Math.Pow((((1 / ((2 * eq[sub].Q)))))), 2))), 0.5));
+                eq[sub].c_QL = (double)((eq[sub].Fq) * (-1 / ((2 * eq[sub].Q)) + Math.Pow((1 + (Math.Pow((((1 / ((2 * eq[sub].Q))))), 2))), 0.5)));
+                eq[sub].c_QR = (double)((eq[sub].Fq) * (1 / ((2 * eq[sub].Q)) + Math.Pow((1 + (Math.Pow((((1 / ((2 * eq[sub].Q))))), 2))), 0.5)));
             }
             for (i = 0; i <= Nf - 1; i++)
             {
@@ -797,9 +797,9 @@ namespace DSP_Studio
                 {
                     eq[subset].Fq = fq_C;
 
-                    // The band's id is PEQ1Fq offset by the band index. Frequency, Q and gain
+                    // The band's id is EQ1 offset by the band index. Frequency, Q and gain
                     // changes all send the whole band record under that id.
-                    if (cajas != null) cajas.Control_Vars_Editor(Cajas.idVars.PEQ1Fq + subset, eq[subset]);
+                    if (cajas != null) cajas.Control_Vars_Editor(Cajas.idVars.EQ1 + subset, eq[subset]);
                 }
             }
             else if (set == 1 || set == 2)
@@ -840,7 +840,7 @@ namespace DSP_Studio
                 if (eq[subset].Q != Q)
                 {
                     eq[subset].Q = Q;
-                    if (cajas != null) cajas.Control_Vars_Editor(Cajas.idVars.PEQ1Fq + subset, eq[subset]);
+                    if (cajas != null) cajas.Control_Vars_Editor(Cajas.idVars.EQ1 + subset, eq[subset]);
                 }
             }
         }
@@ -872,7 +872,7 @@ namespace DSP_Studio
             {
                 eq[subset].Gain = gain;
 
-                if (cajas != null) cajas.Control_Vars_Editor(Cajas.idVars.PEQ1Fq + subset, eq[subset]);
+                if (cajas != null) cajas.Control_Vars_Editor(Cajas.idVars.EQ1 + subset, eq[subset]);
             }
         }
         private int Identificar_Marca()

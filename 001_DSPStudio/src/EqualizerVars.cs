@@ -725,7 +725,7 @@ namespace DSP_Studio
 		/// </summary>
 		public class FQNumericUpDown : NumericUpDown
 		{
-			public void Change_Up()
+			public override void Change_Up()
 			{
 				decimal dValue = this.Value;
 				// The bands differ at boundaries. At 1000, up adds 100 but down subtracts 10. At
@@ -737,7 +737,7 @@ namespace DSP_Studio
 				this.Value = dValue;
 			}
 			
-			public void Change_Down()
+			public override void Change_Down()
 			{
 				decimal dValue = this.Value;
 				if ((dValue <= 20000) && (dValue > 10000))		{dValue = dValue - 500;}

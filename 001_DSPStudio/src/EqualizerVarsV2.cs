@@ -13,7 +13,7 @@ namespace DSP_Studio
         /// Spinner whose arrow step grows with the value: 2 below 100, 10 below 1000, 100 below
         /// 10000, and 500 from 10000 up.
         /// </summary>
-        public class FQNumericUpDown : NumericUpDown
+        public class FQNumericUpDown : System.Windows.Forms.NumericUpDown
         {
 
             /// <summary>

@@ -1024,7 +1024,7 @@ namespace DSP_Studio
                             case "NET":
                                 if (cajas.cajas[t].Drv_NET != null)
                                 {
-                                    cajas.cajas[t].Drv_NET.Command((cajas.cajas[t].Mute == 1) ? Cajas.Command_DSP.MuteActivate : Cajas.Command_DSP.MuteDeactivate);
+                                    cajas.cajas[t].Drv_NET.Command((cajas.cajas[t].Mute == 1) ? Cajas.Command_DSP.MUTE_ON : Cajas.Command_DSP.MUTE_OFF);
                                 }
                                 break;
                             case "NET2":
@@ -1100,7 +1100,7 @@ namespace DSP_Studio
                             case "NET":
                                 if (cajas.cajas[t].Drv_NET != null)
                                 {
-                                    cajas.cajas[t].Drv_NET.Command((cajas.cajas[t].Standby == 1) ? Cajas.Command_DSP.StandBySet : Cajas.Command_DSP.StandByReset);
+                                    cajas.cajas[t].Drv_NET.Command((cajas.cajas[t].Standby == 1) ? Cajas.Command_DSP.STANDBY_ON : Cajas.Command_DSP.STANDBY_OFF);
                                 }
                                 break;
                             case "NET2":
@@ -1157,7 +1157,7 @@ namespace DSP_Studio
                     else
                     {
                         // Info Nou Motor
-                        DLGS_InfoV2 ci_v2 = new DLGS_InfoV2(ref config, ref cajas, t);
+                        DLGS_InfoSetupV2 ci_v2 = new DLGS_InfoSetupV2(ref config, ref cajas, t);
                         ci_v2.ShowDialog();
                     }
                 }
