@@ -50,19 +50,19 @@ namespace DSP_Studio
                 catch (Exception) { x = null; }
             }
             Func<string, string, string> get = (n, d) => x != null && x.Element(n) != null ? x.Element(n).Value : d;
-            unique = get("unique", "False") == "True";
-            splash = get("splash", "True") == "True";
+            unique = Convert.ToBoolean(get("unique", "False"));
+            splash = Convert.ToBoolean(get("splash", "True"));
             Manufacturer = Convert.ToInt32(get("Manufacturer", "0"));
             loc = get("loc", Localize.Translation.BaseLoc);
             Path = get("Path", "");
             DataPath = get("DataPath", @"data\");
-            Modo_Fast = get("Modo_Fast", "False") == "True";
+            Modo_Fast = Convert.ToBoolean(get("Modo_Fast", "False"));
             asistente = Convert.ToInt32(get("asistente", "2"));
             lastproject = get("lastproject", "");
             Grid = Convert.ToInt32(get("Grid", "16"));
-            ModoGrid = get("ModoGrid", "False") == "True";
-            allPass = get("allPass", "False") == "True";
-            net_auto = get("net_auto", "True") == "True";
+            ModoGrid = Convert.ToBoolean(get("ModoGrid", "False"));
+            allPass = Convert.ToBoolean(get("allPass", "False"));
+            net_auto = Convert.ToBoolean(get("net_auto", "True"));
             net_ip_start = get("net_ip_start", "127.0.0.1");
             net_ip_end = get("net_ip_end", "127.0.0.254");
             net_socket = Convert.ToInt32(get("net_socket", "1984"));

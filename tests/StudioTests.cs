@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using DSP_Studio;
+using Xunit;
+
+namespace Tests
+{
+    public class StudioTests
+    {
+        [Fact]
+        public void Configuracion_Save_then_Load_keeps_the_values()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "dspstudio-cfg-" + Guid.NewGuid().ToString("N"));
+            string old = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+            try
+            {
+                var c = new Configuracion();
+                c.Load();
+                Assert.Equal("", c.Path);
+                Assert.Equal(16, c.Grid);
+                c.lastproject = @"C:\p\x.dspstudio"; c.Grid = 24; c.ModoGrid = true; c.asistente = 1;
+                c.net_ip_start = "127.0.0.2"; c.net_socket = 5000; c.splash = false;
+                c.Save();
+                var d = new Configuracion();
+                d.Load();
+                Assert.Equal(@"C:\p\x.dspstudio", d.lastproject);
+                Assert.Equal(24, d.Grid);
+                Assert.True(d.ModoGrid);
+                Assert.Equal(1, d.asistente);
+                Assert.Equal("127.0.0.2", d.net_ip_start);
+                Assert.Equal(5000, d.net_socket);
+                Assert.False(d.splash);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", old);
+                if (Directory.Exists(home)) Directory.Delete(home, true);
+            }
+        }
+
+        [Fact]
+        public void Localize_translates_and_falls_back_to_the_key()
+        {
+            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lang", "xxXX");
+            Directory.CreateDirectory(dir);
+            File.WriteAllLines(Path.Combine(dir, "texts.txt"), new[] { "Ayuda\tHelp" });
+            var l = new Localizacion();
+            Assert.Contains("xxXX", l.Translation.Locs);
+            l.Localize = "xxXX";
+            Assert.Equal("Help", l.Text("Ayuda"));
+            Assert.Equal("Sin traducir", l.Text("Sin traducir"));
+            l.Localize = l.Translation.BaseLoc;
+            Assert.Equal("Ayuda", l.Text("Ayuda"));
+        }
+
+        [Fact]
+        public void IP_Valid_and_IP_Format()
+        {
+            Assert.True(Cajas.IP_Valid("192.168.001.010 "));
+            Assert.Equal("192.168.1.10", Cajas.IP_Format("192.168.001.010 "));
+            Assert.False(Cajas.IP_Valid("192.168.1"));
+            Assert.False(Cajas.IP_Valid("1.2.3.256"));
+            Assert.False(Cajas.IP_Valid("1.2.x.4"));
+        }
+
+        [Fact]
+        public void Equalizer_PEQ_band_edges()
+        {
+            var e = new Equalizer();
+            e.eq[0].Filter = (int)Equalizer.Filtro.PEQ;
+            e.eq[0].Fq = 1000;
+            e.eq[0].Q = 1;
+            e.Grafica(0, e.Fs);
+            Assert.Equal(618, e.eq[0].c_QL, 0);
+            Assert.Equal(1618, e.eq[0].c_QR, 0);
+        }
+    }
+}
