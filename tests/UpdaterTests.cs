@@ -44,7 +44,7 @@ namespace Tests
         static DSP_Update_Firmware.MainForm NewForm()
         {
             var form = new DSP_Update_Firmware.MainForm();
-            form.Disposed += (s, e) => Field<NETK2LIB.Driver_UDP_Listener>(form, "discover").Stop();
+            form.Disposed += (s, e) => { object d = Field<object>(form, "discover"); d.GetType().GetMethod("Stop").Invoke(d, null); };
             return form;
         }
 
