@@ -579,7 +579,7 @@ namespace DSP_Studio
                                             // id.
                                             modelos[n1].Presets[n2].Posicion = n1;
                                             modelos[n1].Presets[n2].Nombre = "PRESET" + n2.ToString();
-                                            modelos[n1].Presets[n2].Imagen = config.Path + "data\\PS.jpg";
+                                            modelos[n1].Presets[n2].Imagen = config.Path + "data/PS.jpg";
                                             modelos[n1].Presets[n2].Comentario="";
                                         }
 
@@ -728,7 +728,7 @@ namespace DSP_Studio
                 // itself, so later saves use the new path too.
                 if (proyecto.ToLower().Contains("programfiles"))
                 {
-                    proyecto =Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\blank.dspstudio";
+                    proyecto =Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "/blank.dspstudio";
                 }
 
                 string archivo = proyecto;

@@ -118,7 +118,7 @@ namespace DSP_Studio
             Grup                        = "";
             Tab                         = "Desktop";
             modoidentificar485          = false;
-            proyecto                    = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\blank.dspstudio";
+            proyecto                    = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "/blank.dspstudio";
             MemoriasLib                 = new SetsEQ[0];
 
             titulo                      = "Proyecto en blanco";

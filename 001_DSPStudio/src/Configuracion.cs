@@ -55,7 +55,7 @@ namespace DSP_Studio
             Manufacturer = Convert.ToInt32(get("Manufacturer", "0"));
             loc = get("loc", Localize.Translation.BaseLoc);
             Path = get("Path", "");
-            DataPath = get("DataPath", @"data\");
+            DataPath = get("DataPath", "data/");
             Modo_Fast = Convert.ToBoolean(get("Modo_Fast", "False"));
             asistente = Convert.ToInt32(get("asistente", "2"));
             lastproject = get("lastproject", "");
@@ -88,7 +88,7 @@ namespace DSP_Studio
 
     /// <summary>
     /// Texts of the interface. The keys are the Spanish texts of the code (BaseLoc); each other
-    /// language has a table Path + code + "\texts.txt" beside the program, UTF-8, one
+    /// language has a table Path + code + "/texts.txt" beside the program, UTF-8, one
     /// "key TAB translation" a line. Text gives the key itself where there is no translation, and
     /// keeps such keys for Save_New.
     /// </summary>
@@ -100,7 +100,7 @@ namespace DSP_Studio
             public string[] Locs = new string[0];
         }
 
-        public string Path = @"lang\";
+        public string Path = "lang/";
         public Traduccion Translation = new Traduccion();
         private string localize = "esES";
         private Dictionary<string, string> table = new Dictionary<string, string>();
@@ -134,7 +134,7 @@ namespace DSP_Studio
             {
                 localize = value;
                 table = new Dictionary<string, string>();
-                var file = Local(Path + value + @"\texts.txt");
+                var file = Local(Path + value + "/texts.txt");
                 if (value == Translation.BaseLoc || !File.Exists(file)) return;
                 foreach (var line in File.ReadAllLines(file))
                 {

@@ -96,8 +96,8 @@ namespace DSP_Studio
             Jalvodor.winAjuda frm = new Jalvodor.winAjuda(config.Localize.Text("Ayuda"));
             frm.Link = cajas.Modelo_Help(cajas.cajas[IdCaja].Model);
             // Help pages are read from the folder for the current language, so the path needs a
-            // trailing backslash.
-            frm.Path = config.Localize.Path + config.Localize.Localize + @"\";
+            // trailing slash.
+            frm.Path = config.Localize.Path + config.Localize.Localize + "/";
             frm.ShowDialog();
         }
         private void bPDF_Click(object sender, EventArgs e)

@@ -1177,7 +1177,7 @@ namespace DSP_Studio
                     eEQV2.Visible = false;
                     eEQ.Visible = true;
                     eEQ.Mode_Image = true;
-                    eEQ.Image = config.Path + "data\\free.jpg";
+                    eEQ.Image = config.Path + "data/free.jpg";
                     eEQ.Grafica(eEQ.Fs);
                     eEQ.Refresh();
                     eEQ.Invalidate();
@@ -1187,7 +1187,7 @@ namespace DSP_Studio
                     eEQ.Visible = false;
                     eEQV2.Visible = true;
                     eEQV2.Mode_Image = true;
-                    eEQV2.Image = config.Path + "data\\free.jpg";
+                    eEQV2.Image = config.Path + "data/free.jpg";
                     eEQV2.Grafica(eEQV2.Fs);
                     eEQV2.Refresh();
                     eEQV2.Invalidate();

@@ -62,9 +62,9 @@ namespace DSP_Studio
                 BackColor = Color.Black;
                 // The relative path resolves against the current working directory.
                 if (config.Manufacturer == 0)
-                    BackgroundImage = new Bitmap("data\\background_1600x1200.jpg");
+                    BackgroundImage = new Bitmap("data/background_1600x1200.jpg");
                 else
-                    BackgroundImage = new Bitmap("data\\background_1600x1200to.jpg");
+                    BackgroundImage = new Bitmap("data/background_1600x1200to.jpg");
                 BackgroundImageLayout = ImageLayout.Stretch;
             }
             safe = _safe;
@@ -550,9 +550,9 @@ namespace DSP_Studio
         {
             Splash splash;
             if (config.Manufacturer == 0)
-                splash = new Splash(config.loc, config.Path + "data\\splash.skin", false);
+                splash = new Splash(config.loc, config.Path + "data/splash.skin", false);
             else
-                splash = new Splash(config.loc, config.Path + "data\\splashTO.skin", false);
+                splash = new Splash(config.loc, config.Path + "data/splashTO.skin", false);
             splash.ShowDialog();
         }
 

@@ -46,11 +46,11 @@ namespace DSP_Studio
                 Splash spl;
                 if (Config.Manufacturer == 0)
                 {
-                    spl = new Splash(Config.loc, Config.Path + @"data\splash.skin");
+                    spl = new Splash(Config.loc, Config.Path + "data/splash.skin");
                 }
                 else
                 {
-                    spl = new Splash(Config.loc, Config.Path + @"data\splashTO.skin");
+                    spl = new Splash(Config.loc, Config.Path + "data/splashTO.skin");
                     
                 }
 
@@ -79,6 +79,7 @@ namespace DSP_Studio
             else
             {
                 var fm = new MainForm(ref Config, false);
+                fm.SetMain(ref fm);
                 Application.Run(fm);
             }
         }

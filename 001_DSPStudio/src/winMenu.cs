@@ -256,8 +256,8 @@ namespace DSP_Studio
                 win.Link = @"helpto.html";
             }
             // The help folder is the localization path plus the language folder and a trailing
-            // backslash. For example, "lang\" and "es" give "lang\es\".
-            win.Path = config.Localize.Path + config.Localize.Localize + @"\";
+            // slash. For example, "lang/" and "esES" give "lang/esES/".
+            win.Path = config.Localize.Path + config.Localize.Localize + "/";
             win.ShowDialog();
         }
 
