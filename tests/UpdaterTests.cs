@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.IO.Compression;
 using System.Net.Sockets;
 using System.Reflection;
@@ -15,15 +16,22 @@ namespace Tests
         // A firmware zip as Load_Modelo reads it: the hash is SHA-1 of the image and 32 zero bytes.
         public static string MakeFirmware(string dir, string model, string version, bool goodHash)
         {
+            string sha;
+            return MakeFirmware(dir, model, version, goodHash, 1032192, out sha);
+        }
+
+        public static string MakeFirmware(string dir, string model, string version, bool goodHash, int size, out string sha)
+        {
             byte[] data = new byte[1032192];
             new Random(7).NextBytes(data);
             string hash;
-            using (SHA1 sha = SHA1.Create())
+            using (SHA1 h = SHA1.Create())
             {
                 byte[] padded = new byte[data.Length + 32];
                 Array.Copy(data, padded, data.Length);
-                hash = BitConverter.ToString(sha.ComputeHash(padded)).Replace("-", "");
+                hash = BitConverter.ToString(h.ComputeHash(padded)).Replace("-", "");
             }
+            using (SHA1 h = SHA1.Create()) sha = BitConverter.ToString(h.ComputeHash(data, 0, size)).Replace("-", "");
             if (!goodHash) hash = hash.Replace(hash[0], hash[0] == 'A' ? 'B' : 'A');
             string file = Path.Combine(dir, "Firmware " + model + " (Test).zip");
             File.Delete(file);
@@ -46,6 +54,11 @@ namespace Tests
             var form = new DSP_Update_Firmware.MainForm();
             form.Disposed += (s, e) => { object d = Field<object>(form, "discover"); d.GetType().GetMethod("Stop").Invoke(d, null); };
             return form;
+        }
+
+        static DataGridViewRow Row(DataGridView grid, string sn)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells["tSN"].Value == sn);
         }
 
         public static T Field<T>(object o, string name)
@@ -115,10 +128,68 @@ namespace Tests
                 byte[] dev = Encoding.ASCII.GetBytes("DEV=00:11:22:33:44:55,127.0.0.1,X212AF,1.2.0,1.0,SN4711,0");
                 udp.Send(dev, dev.Length, "127.0.0.1", 30303);
                 DataGridView grid = Field<DataGridView>(form, "dvLIST");
-                for (int i = 0; i < 50 && grid.Rows.Count == 0; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
-                Assert.Equal("SN4711", grid.Rows[0].Cells["tSN"].Value);
-                Assert.Equal("X212AF", grid.Rows[0].Cells["tMODELO"].Value);
-                Assert.Equal("1.2.0", grid.Rows[0].Cells["tVER"].Value);
+                Assert.True(StandIn.Pump(() => Row(grid, "SN4711") != null, 5));
+                Assert.Equal("X212AF", Row(grid, "SN4711").Cells["tMODELO"].Value);
+                Assert.Equal("1.2.0", Row(grid, "SN4711").Cells["tVER"].Value);
+            }
+        }
+
+        // Three units announce themselves: one over TCP, one Dante unit over UDP, and one whose
+        // version the firmware refuses. Start unticks the refused one and updates the others.
+        [Fact]
+        public void LAN_update_writes_the_whole_image_over_TCP_and_UDP()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "fwlan");
+            Directory.CreateDirectory(dir);
+            string sha, old = Environment.CurrentDirectory;
+            File.Copy(MakeFirmware(dir, "X212AF", "1.3.0", true, 1032192, out sha), Path.Combine(dir, "Firmware X212AF (Current).zip"), true);
+            Environment.CurrentDirectory = dir;
+            using (var tcp = StandIn.Unit("--ip 127.0.0.41 --version 1.2.0"))
+            using (var udp = StandIn.Unit("--ip 127.0.0.42 --version 1.4.1 --dante 1"))
+            using (var refused = StandIn.Unit("--ip 127.0.0.43 --version 0.9.0"))
+            using (var form = NewForm())
+            {
+                Environment.CurrentDirectory = old;
+                form.Show();
+                DataGridView grid = Field<DataGridView>(form, "dvLIST");
+                Func<string, DataGridViewRow> row_ = sn => Row(grid, sn);
+                string[] sns = { "SN00041", "SN00042", "SN00043" };
+                Assert.True(StandIn.Pump(() => sns.All(sn => row_(sn) != null), 10));
+                foreach (string sn in sns) row_(sn).Cells["tUPDATE"].Value = true;
+                Field<ToolStripButton>(form, "bSTART").PerformClick();
+                Assert.False((bool)row_("SN00043").Cells["tUPDATE"].Value);
+                Assert.True(StandIn.Pump(() => (string)row_("SN00041").Cells["tESTADO"].Value == "OK" && (string)row_("SN00042").Cells["tESTADO"].Value == "OK", 120));
+                Assert.Contains("1032192 bytes, SHA-1 " + sha, tcp.WaitFor("firmware received", 1));
+                Assert.Contains("1032192 bytes, SHA-1 " + sha, udp.WaitFor("firmware received", 1));
+                Assert.Null(refused.WaitFor("FUO", 1));
+            }
+        }
+
+        // The USB path: Find locates the unit on a pseudo-terminal, Update writes 31 blocks.
+        [Fact]
+        public void USB_update_finds_the_unit_and_writes_31_blocks()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "fwusb");
+            Directory.CreateDirectory(dir);
+            string sha;
+            using (var pty = new StandIn("socat", "pty,raw,echo=0,link=/tmp/ttyUNIT pty,raw,echo=0,link=/dev/ttyS9"))
+            {
+                Assert.True(StandIn.Pump(() => File.Exists("/tmp/ttyUNIT") && File.Exists("/dev/ttyS9"), 5));
+                using (var unit = StandIn.Unit("--ip 127.0.0.44 --serial /tmp/ttyUNIT"))
+                using (var form = NewForm())
+                {
+                    form.Show();
+                    Assert.True(form.Load_Modelo(MakeFirmware(dir, "X212AF", "1.3.0", true, 507904, out sha)));
+                    var usb = new DSP_Update_Firmware.UpdateUSB(Field<DSP_Update_Firmware.Models_List[]>(form, "Models")[0]);
+                    usb.Show();
+                    TextBox log = Field<TextBox>(usb, "log");
+                    Field<Button>(usb, "bFind").PerformClick();
+                    Assert.True(StandIn.Pump(() => log.Text.Contains("Found!"), 60), log.Text);
+                    Field<Button>(usb, "bUpdate").PerformClick();
+                    Assert.True(StandIn.Pump(() => log.Text.Contains("Firmware updated"), 60), log.Text);
+                    Assert.Contains("507904 bytes, SHA-1 " + sha, unit.WaitFor("firmware received", 1));
+                    usb.Close();
+                }
             }
         }
     }

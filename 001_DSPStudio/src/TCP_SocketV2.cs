@@ -814,8 +814,8 @@ namespace DSP_Studio
         }
         
         /// <summary>
-        /// Completion of BeginReceive. It runs on a thread-pool thread, not the caller's, and
-        /// changes the same ring fields as Read and Purge.
+        /// Completion of BeginReceive, or with ar null a plain receive of one waiting datagram
+        /// (PoolRead). It changes the same ring fields as Read and Purge.
         /// </summary>
         private void UDPReceive(IAsyncResult ar)
         {
@@ -827,7 +827,7 @@ namespace DSP_Studio
 
                 try
                 {
-                    r = udpclient.EndReceive(ar, ref RemoteIpEndPoint);              
+                    r = ar == null ? udpclient.Receive(ref RemoteIpEndPoint) : udpclient.EndReceive(ar, ref RemoteIpEndPoint);
                 }
                 catch
                 {
@@ -866,8 +866,8 @@ namespace DSP_Studio
 
         /// <summary>
         /// Pulls pending data into the ring and returns how many bytes it read. TCP drains
-        /// everything available one byte at a time. UDP only posts a receive, so it always returns
-        /// 0 and the data arrives later through UDPReceive.
+        /// everything available one byte at a time. UDP takes the waiting datagrams whole and
+        /// returns 0.
         /// </summary>
         public int PoolRead()
         {
@@ -913,7 +913,9 @@ namespace DSP_Studio
                     }
                     else
                     {
-                        UDPStartListening();
+                        // Whole datagrams are taken here, on the caller's thread, so the ring is
+                        // never written while the caller reads it.
+                        while (udpclient.Available > 0) UDPReceive(null);
                     }
                 }
                 catch (Exception _e)
