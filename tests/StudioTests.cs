@@ -75,5 +75,33 @@ namespace Tests
             Assert.Equal(618, e.eq[0].c_QL, 0);
             Assert.Equal(1618, e.eq[0].c_QR, 0);
         }
+
+        // S1: MainForm as Program.Main makes it, from the loaded settings, with a blank project.
+        [Fact]
+        public void MainForm_builds_its_tabs_side_panel_and_workplace()
+        {
+            string old = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "dspstudio-start"));
+            try
+            {
+                var config = new Configuracion();
+                config.Load();
+                config.asistente = 0;
+                var fm = new MainForm(ref config, false);
+                fm.SetMain(ref fm);
+                fm.Show();
+                System.Windows.Forms.Application.DoEvents();
+                Assert.Same(fm, fm.mainf);
+                Assert.Equal("Desktop", UpdaterTests.Field<Messir.Windows.Forms.TabStrip>(fm, "mTABS2").Items[0].Text);
+                Assert.NotNull(fm.sMenu.pDSP_Layout);
+                Assert.NotNull(fm.sMenu.pDSP_Info);
+                Assert.True(UpdaterTests.Field<Workplace>(fm, "cWorkplace").Visible);
+                fm.Close();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", old);
+            }
+        }
     }
 }
