@@ -92,7 +92,7 @@ namespace DSP_Studio
         {
             config                      = _config;            
             _logEthernet                = new LogFile(GLib.LogFile.LogFile_Timestamp("Commands") + ".log");
-            jtimeout                    = 250;
+            jtimeout                    = config.jtimeout;
             VeureCheck                  = false;
             modoscanNET                 = false;
             modoscan485                 = false;

@@ -29,6 +29,7 @@ namespace DSP_Studio
         public string net_ip_start;
         public string net_ip_end;
         public int net_socket;
+        public int jtimeout;
         public Localizacion Localize = new Localizacion();
 
         public static string Folder
@@ -66,6 +67,7 @@ namespace DSP_Studio
             net_ip_start = get("net_ip_start", "127.0.0.1");
             net_ip_end = get("net_ip_end", "127.0.0.254");
             net_socket = Convert.ToInt32(get("net_socket", "1984"));
+            jtimeout = Convert.ToInt32(get("jtimeout", "250"));
             modificado = false;
             Localize.Localize = loc;
         }
@@ -81,7 +83,8 @@ namespace DSP_Studio
                 new XElement("lastproject", lastproject), new XElement("Grid", Grid),
                 new XElement("ModoGrid", ModoGrid), new XElement("allPass", allPass),
                 new XElement("net_auto", net_auto), new XElement("net_ip_start", net_ip_start),
-                new XElement("net_ip_end", net_ip_end), new XElement("net_socket", net_socket)
+                new XElement("net_ip_end", net_ip_end), new XElement("net_socket", net_socket),
+                new XElement("jtimeout", jtimeout)
                 ).Save(File_Config);
         }
     }

@@ -125,7 +125,6 @@ namespace DSP_Studio
             this.lTimeout.Size = new System.Drawing.Size(76, 13);
             this.lTimeout.TabIndex = 17;
             this.lTimeout.Text = "Timout Socket";
-            this.lTimeout.Visible = false;
             // 
             // eTimeout
             // 
@@ -133,7 +132,6 @@ namespace DSP_Studio
             this.eTimeout.Name = "eTimeout";
             this.eTimeout.Size = new System.Drawing.Size(100, 20);
             this.eTimeout.TabIndex = 16;
-            this.eTimeout.Visible = false;
             // 
             // cAutoNet
             // 
@@ -196,7 +194,6 @@ namespace DSP_Studio
             this.eSocket.Name = "eSocket";
             this.eSocket.Size = new System.Drawing.Size(115, 20);
             this.eSocket.TabIndex = 1;
-            this.eSocket.Visible = false;
             // 
             // lNET
             // 
@@ -206,7 +203,6 @@ namespace DSP_Studio
             this.lNET.Size = new System.Drawing.Size(176, 13);
             this.lNET.TabIndex = 13;
             this.lNET.Text = "Puerto de comunicaciones (Socket)";
-            this.lNET.Visible = false;
             // 
             // tabProgram
             // 
@@ -258,7 +254,6 @@ namespace DSP_Studio
             this.cFast.TabIndex = 4;
             this.cFast.Text = "Graficos simples";
             this.cFast.UseVisualStyleBackColor = true;
-            this.cFast.Visible = false;
             // 
             // eGrid
             // 

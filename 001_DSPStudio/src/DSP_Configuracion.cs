@@ -90,6 +90,7 @@ namespace DSP_Studio
             gProject.Text = config.Localize.Text("Acción al iniciar");
             cAutoNet.Text = config.Localize.Text("Abrir al iniciar el programa");
             lNET.Text = config.Localize.Text("Puerto de comunicaciones (Socket)");
+            lTimeout.Text = config.Localize.Text("Tiempo de espera (ms)");
             gIPS.Text = config.Localize.Text("Búsqueda");
             lIPMIN.Text = config.Localize.Text("Rango IP mínimo");
             lPIMAX.Text = config.Localize.Text("Rango IP máximo");
@@ -122,8 +123,9 @@ namespace DSP_Studio
                 // Text that is not an integer falls back to 250.
                 _TimeOut = 250; }
 
-            // The timeout goes to the collection and to every slot that has a network driver;
-            // empty slots are skipped.
+            // The timeout goes to the settings, the collection and every slot that has a network
+            // driver; empty slots are skipped.
+            config.jtimeout = _TimeOut;
             if (cajas != null)
             {
                 cajas.jtimeout = _TimeOut;
@@ -199,10 +201,10 @@ namespace DSP_Studio
                 {
                     var dlgAuth = new DLG_AuthCode(ref config, config.Localize.Text("Código de autorización"));
                     dlgAuth.ShowDialog();
-                    if (!dlgAuth.Cancel && dlgAuth.Nombre != "allpassok")
+                    if (dlgAuth.Cancel || dlgAuth.Nombre != "allpassok")
                     {
-                        // This raises CheckStateChanged again, but with the box unchecked the
-                        // handler goes no further.
+                        // Cancel or a wrong code unticks the box. This raises CheckStateChanged
+                        // again, but with the box unchecked the handler goes no further.
                         cAllPass.Checked = false;
                     }
                 }
