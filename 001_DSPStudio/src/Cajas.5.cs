@@ -481,9 +481,8 @@ namespace DSP_Studio
             int _gain = 0;
             int _id1 = 0;
             int _dante = 0;
-            // One settings object is shared by all memories in the file. Values absent from a
-            // memory keep whatever the previous memory set, and only the Insert methods' clones
-            // make each stored copy separate.
+            // Each memory or edit element starts from a fresh settings object, so values absent
+            // from it (memories carry no Delayms/Delaymts) keep their defaults.
             Cajas.SetsEQ sets = new Cajas.SetsEQ();
             try
             {
@@ -513,6 +512,7 @@ namespace DSP_Studio
                             if (num2 == 1)
                             {
                                 num3 = 1;
+                                sets = new Cajas.SetsEQ();
                                 // A memory with no Pos attribute goes to slot 1.
                                 _pos = 1;
                                 if (xmlTextReader.HasAttributes)

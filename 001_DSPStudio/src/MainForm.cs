@@ -260,7 +260,7 @@ namespace DSP_Studio
         }
 
         /// <summary>
-        /// Yes or Cancel keeps the form open. No falls through and closes without saving.
+        /// Cancel, or Yes then Cancelar in wizSave, keeps the form open. No closes without saving.
         /// </summary>
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -270,7 +270,6 @@ namespace DSP_Studio
                     MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning))
                 {
                     case DialogResult.Yes:
-                        e.Cancel = true;
                         if (Save_Project_Dlg(true))
                         {
                             e.Cancel = true;

@@ -30,6 +30,12 @@ namespace DSP_Studio
 
 		private int cC;
 
+		private bool moure;
+
+		private int basex;
+
+		private int basey;
+
 		private MainForm mainForm;
 
 		public const int WM_NCLBUTTONDOWN = 161;
@@ -138,11 +144,11 @@ namespace DSP_Studio
 					}
 					else
 					{
-						// Mouse capture must be released before posting WM_NCLBUTTONDOWN with
-						// HT_CAPTION (the raw 161 and 2). Windows then runs its own window-move
-						// loop, as if the caption had been pressed.
-						MainMenu.ReleaseCapture();
-						MainMenu.SendMessage(this.mainForm.Handle, 161, 2, 0);
+						// The window follows the cursor while the button is held (MouseMove), as
+						// wizOpen does; user32's caption move is not there on Mono.
+						this.moure = true;
+						this.basex = e.X;
+						this.basey = e.Y;
 					}
 				}
 			}
@@ -204,6 +210,11 @@ namespace DSP_Studio
 		{
 			this.cX = e.X;
 			this.cY = e.Y;
+			if (this.moure && e.Button == MouseButtons.Left)
+			{
+				this.mainForm.Left -= this.basex - e.X;
+				this.mainForm.Top -= this.basey - e.Y;
+			}
 			this.MouseOverICO();
 		}
 
@@ -211,6 +222,7 @@ namespace DSP_Studio
 		{
 			this.cX = e.X;
 			this.cY = e.Y;
+			this.moure = false;
 			// Releases inside the top 24 rows return without repainting.
 			if (e.Y < 24)
 			{

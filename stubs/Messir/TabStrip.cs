@@ -57,6 +57,14 @@ namespace Messir.Windows.Forms
 
         public Font SelectedFont { get; set; }
 
+        // MainForm sets the width of a user tab in its Paint handler; Mono's setter repaints even
+        // when the width is unchanged, which would paint the tab over and over.
+        public new int Width
+        {
+            get { return base.Width; }
+            set { if (base.Width != value) base.Width = value; }
+        }
+
         public bool IsSelected
         {
             get { return isSelected; }
