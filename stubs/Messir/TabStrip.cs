@@ -16,11 +16,27 @@ namespace Messir.Windows.Forms
 
         public bool UseVisualStyles { get; set; }
 
-        public ToolStripRenderMode RenderStyle
+        // The tabs are drawn by their Paint handlers (MainForm), which Mono runs before the
+        // renderer draws the button: the renderer leaves the tabs' background and text alone.
+        private class TabRenderer : ToolStripProfessionalRenderer
         {
-            get { return RenderMode; }
-            set { RenderMode = value; }
+            protected override void OnRenderButtonBackground(ToolStripItemRenderEventArgs e)
+            {
+                if (!(e.Item is TabStripButton)) base.OnRenderButtonBackground(e);
+            }
+
+            protected override void OnRenderItemText(ToolStripItemTextRenderEventArgs e)
+            {
+                if (!(e.Item is TabStripButton)) base.OnRenderItemText(e);
+            }
         }
+
+        public TabStrip()
+        {
+            Renderer = new TabRenderer();
+        }
+
+        public ToolStripRenderMode RenderStyle { get; set; }
 
         public TabStripButton SelectedTab
         {
