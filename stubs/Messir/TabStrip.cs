@@ -105,15 +105,6 @@ namespace Messir.Windows.Forms
             set { base.ForeColor = value; }
         }
 
-        // Raised after the button has drawn itself, so an owner's drawing stays on top.
-        public new event PaintEventHandler Paint;
-
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            if (Paint != null) Paint(this, e);
-        }
-
         public override Font Font
         {
             get { return isSelected && SelectedFont != null ? SelectedFont : base.Font; }
