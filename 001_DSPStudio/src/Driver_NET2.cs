@@ -418,7 +418,7 @@ namespace DSP_Studio
                                                         if (_ack.Length >= 3)
                                                         {
                                                             ack_SN = 0;
-                                                            Int32.TryParse(_ack[2], out ack_SN);
+                                                            Int32.TryParse(_ack[2], System.Globalization.NumberStyles.HexNumber, null, out ack_SN);
                                                             ack_SN = ack_SN & 0x0ff;
                                                         }
                                                         if (ack_SN == pck_SN)
