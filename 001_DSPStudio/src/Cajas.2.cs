@@ -389,8 +389,8 @@ namespace DSP_Studio
                        cajas[_list[i]].PollGetTimer = DateTime.Now.AddMilliseconds(200);
                         cajas[_list[i]].MemoriaSeleccionada_New = _v;
                         // BasePreset and BasePreset_Old are both taken from the chosen memory's
-                        // preset. _v must be a valid index into Memorias.
-                        cajas[_list[i]].BasePreset_Old = cajas[_list[i]].BasePreset = cajas[_list[i]].Memorias[_v].Sets.Preset;
+                        // preset; _v is 1-based, like MemoriaSeleccionada.
+                        cajas[_list[i]].BasePreset_Old = cajas[_list[i]].BasePreset = cajas[_list[i]].Memorias[_v - 1].Sets.Preset;
                         if (cajas[_list[i]].Drv_NETV2 != null)
                         {
                             cajas[_list[i]].Drv_NETV2.Vars_Update();
