@@ -7,8 +7,6 @@ using System.Threading;
 using DSP_Studio;
 using Xunit;
 
-// The stand-in units announce themselves on UDP 30303, where the updater's tests listen: one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
