@@ -540,7 +540,7 @@ namespace DSP_Studio
                 }
 
                 // A memory number above 0 is one-based into Memorias. Otherwise the name comes
-                // from the memory at BasePreset's index.
+                // from the preset at BasePreset's index.
                 if (cajas[_idcaja].MemoriaSeleccionada > 0)
                 {
                     cajas[_idcaja].MemoriaEdit.Sets.Name =
@@ -549,7 +549,7 @@ namespace DSP_Studio
                 else
                 {
                     cajas[_idcaja].MemoriaEdit.Sets.Name =
-                        cajas[_idcaja].Memorias[cajas[_idcaja].BasePreset].Sets.Name;
+                        cajas[_idcaja].MemoriasPS[cajas[_idcaja].BasePreset].Sets.Name;
                 }
 
                 String texto_a_enviar = Send_EQ(_v, cajas[_idcaja].MemoriaEdit.Sets.Name);

@@ -874,7 +874,7 @@ namespace DSP_Studio
         /// </summary>
         public bool Load_Lib(string _file, bool _import)
         {
-            string path2 = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + _file;
+            string path2 = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/" + _file;
             if (_import)
             {
                 path2 = _file;
@@ -890,7 +890,7 @@ namespace DSP_Studio
             }
             catch (Exception)
             {
-                string sourceFileName = Environment.CurrentDirectory + "\\" + _file;
+                string sourceFileName = Environment.CurrentDirectory + "/" + _file;
                 try
                 {
                     File.Copy(sourceFileName, path2);
@@ -1060,8 +1060,8 @@ namespace DSP_Studio
         /// </summary>
         public bool Save_Lib(string _file)
         {
-            string path2_1 = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + _file;
-            string path2_2 = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + _file + ".tmp";
+            string path2_1 = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/" + _file;
+            string path2_2 = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/" + _file + ".tmp";
             XmlTextWriter xmlTextWriter = new XmlTextWriter(path2_2, Encoding.ASCII);
             xmlTextWriter.Formatting = Formatting.Indented;
             xmlTextWriter.WriteStartDocument();

@@ -53,6 +53,16 @@ namespace DSP_Studio
         }
 
         /// <summary>
+        /// A NET2 memory as it is kept (name, bands, base preset, gain, limiter, delay, polarity),
+        /// written active into slot _num (1-based); _v takes its bands.
+        /// </summary>
+        public String SaveV2_MEM(EqualizerV2 _v, int _num, SetsEQ _s)
+        {
+            for (int i = 0; i < 6; i++) _v.eq[i] = (SetEQV2)_s.SetsV2[i].Clone();
+            return SaveV2_MEM(_v, _num, _s.Name, _s.Preset - 1, XLAT_GainV2(_s.GainLowV2), _s.GainMuteLow, XLAT_LimiterV2(_s.LimiterLowV2), _s.Delay_ms, _s.Delay_mts, _s.Polarity);
+        }
+
+        /// <summary>
         /// The poll MainForm.pullCOMM runs every 50 ms. Each unit with an address gets the driver its
         /// Driver names, opened once: "NET" a Driver_NET on config.net_socket, pumped by Parser and
         /// Refresh_NETV1; "NET2" a Driver_NET2 on 1984 (UDP for Dante units), run by Refresh_NETV2. A

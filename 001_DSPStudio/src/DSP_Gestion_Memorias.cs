@@ -259,6 +259,10 @@ namespace DSP_Studio
                         {
                             cajas.cajas[IdCaja].Drv_NET.Command(Cajas.Command_DSP.MEM_REN, (byte)m_Focus, dlgRename.Nombre);
                         }
+                        if (cajas.cajas[IdCaja].Drv_NETV2 != null)
+                        {
+                            cajas.cajas[IdCaja].Drv_NETV2.Send_Command(cajas.SaveV2_MEM(eEQV2, (m_Focus & 31) + 1, cajas.cajas[IdCaja].Memorias[m_Focus & 31].Sets), true);
+                        }
                         tablaLista.Rows[m_Pos]["name"] = cajas.cajas[IdCaja].Memorias[m_Focus & 31].Sets.Name;
                     }
                     m_Name = dlgRename.Nombre;
@@ -309,7 +313,9 @@ namespace DSP_Studio
         /// </summary>
         private void bDelete_Click(object sender, EventArgs e)
         {
-            if (System.Windows.Forms.MessageBox.Show(config.Localize.Text("¿Desea eliminar esta memoria?"), config.Localize.Text("¡Atención!"), System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Exclamation) == System.Windows.Forms.DialogResult.Yes)
+            DSP_Delete dlgDelete = new DSP_Delete(ref config, "¿Desea eliminar esta memoria?");
+            dlgDelete.ShowDialog();
+            if (!dlgDelete.Cancel)
             {
                 int[] _select = cajas.Selected(true, false);
                 if (m_EnGrupo)
@@ -429,7 +435,7 @@ namespace DSP_Studio
                             break;
                         case "NET2":								
 								string _save = cajas.SaveV2_MEM(eEQV2, (m_Focus + 1), "*");
-                                if (cajas.cajas[IdCaja].Drv_NET != null)
+                                if (cajas.cajas[IdCaja].Drv_NETV2 != null)
                                 {
                                     cajas.cajas[IdCaja].PollTimer = DateTime.Now.AddMilliseconds(5000);
                                     cajas.cajas[IdCaja].PollUpdateTimer = DateTime.Now.AddMilliseconds(5000);
@@ -490,10 +496,10 @@ namespace DSP_Studio
                         return;
                     }
                 }
-                cajas.cajas[IdCaja].Memorias[m_Focus].Sets.Name = _name;
-                // "NET" units save through DSP_Save_Memoria_BG. Every other driver first copies
-                // the live 6-band EQ from the driver of unit cajas.Focus into eEQV2, and that
-                // curve is what gets saved.
+                cajas.cajas[IdCaja].MemoriaEdit.Sets.Name = cajas.cajas[IdCaja].Memorias[m_Focus].Sets.Name = _name;
+                // "NET" units save through DSP_Save_Memoria_BG, which names the memory after the
+                // edit memory. Every other driver first copies the live 6-band EQ from the
+                // unit's driver into eEQV2, and that curve is what gets saved.
                 if (cajas.cajas[IdCaja].Driver == "NET")
                 {
                     DSP_Save_Memoria_BG dlgSave = new DSP_Save_Memoria_BG(ref config, ref cajas, -1, m_Focus, IdCaja, false);
@@ -503,12 +509,12 @@ namespace DSP_Studio
                 {
                     for (int n = 0; n < 6; n++)
                     {
-                        eEQV2.eq[n].Fq = cajas.cajas[cajas.Focus].Drv_NETV2.EQ_Fq[n];
-                        eEQV2.eq[n].Gain = (double)Cajas.Convert_To_GainEQ(cajas.cajas[cajas.Focus].Drv_NETV2.EQ_G[n]);
-                        eEQV2.eq[n].Q = (double)cajas.cajas[cajas.Focus].Drv_NETV2.EQ_Q[n] / 100.0d;
-                        eEQV2.eq[n].Filter = cajas.cajas[cajas.Focus].Drv_NETV2.EQ_F[n];
-                        eEQV2.eq[n].Order = cajas.cajas[cajas.Focus].Drv_NETV2.EQ_O[n];
-                        eEQV2.eq[n].Bypass = (cajas.cajas[cajas.Focus].Drv_NETV2.EQ_SB[n] == 1);
+                        eEQV2.eq[n].Fq = cajas.cajas[IdCaja].Drv_NETV2.EQ_Fq[n];
+                        eEQV2.eq[n].Gain = (double)Cajas.Convert_To_GainEQ(cajas.cajas[IdCaja].Drv_NETV2.EQ_G[n]);
+                        eEQV2.eq[n].Q = (double)cajas.cajas[IdCaja].Drv_NETV2.EQ_Q[n] / 100.0d;
+                        eEQV2.eq[n].Filter = cajas.cajas[IdCaja].Drv_NETV2.EQ_F[n];
+                        eEQV2.eq[n].Order = cajas.cajas[IdCaja].Drv_NETV2.EQ_O[n];
+                        eEQV2.eq[n].Bypass = (cajas.cajas[IdCaja].Drv_NETV2.EQ_SB[n] == 1);
                     }
                     eEQV2.Grafica(eEQV2.Fs);
                     eEQV2.Refresh();
@@ -831,7 +837,15 @@ namespace DSP_Studio
                     cajas.Copy_Memoria(_select[n], _org, _des);
                 }
             }
-            if (IdCaja != _select[0] || !m_EnGrupo)
+            if ((IdCaja != _select[0] || !m_EnGrupo) && cajas.cajas[IdCaja].Drv_NETV2 != null)
+            {
+                // A "NET2" unit has no copy command: the copy is written as a memory of its own.
+                cajas.Copy_Memoria(IdCaja, _org, _des);
+                cajas.cajas[IdCaja].Memorias[_des & 31].Sets.Name = _name;
+                cajas.cajas[IdCaja].Drv_NETV2.Send_Command(cajas.SaveV2_MEM(eEQV2, (_des & 31) + 1, cajas.cajas[IdCaja].Memorias[_des & 31].Sets), true);
+                cajas.cajas[IdCaja].Memorias[_des & 31].Free = false;
+            }
+            else if (IdCaja != _select[0] || !m_EnGrupo)
             {
                 cajas.cajas[IdCaja].Drv_NET.Command(Cajas.Command_DSP.MEM_COPY, (byte)_org, (byte)_des);
                 cajas.cajas[IdCaja].Memorias[_des & 31].Sets.Name = _name;
@@ -840,7 +854,7 @@ namespace DSP_Studio
             }
             tablaLista.Rows[_indx]["name"] = _name;
             tablaLista.Rows[_indx]["val"] = "M";
-            tablaLista.Rows[_indx]["pos"] = cajas.cajas[IdCaja].Memorias[_des & 31].Sets.Preset;
+            tablaLista.Rows[_indx]["pos"] = cajas.cajas[IdCaja].Memorias[_des & 31].Pos;
             // A fresh copy is not on disk yet, so the row is flagged unsynced.
             tablaLista.Rows[_indx]["syncdisk"] = "0";
             listaMemorias.Invalidate();

@@ -207,6 +207,13 @@ namespace DSP_Studio
                     progressBar.Maximum = 24;
                     progressBar.Minimum = 1;
                     progressBar.Value = 1;
+                    // A first unit with no driver, or one that is not connected, ends the run at
+                    // 128 before anything is sent.
+                    if ((cajas.cajas[m_Target].Drv_NETV2 == null) || (cajas.cajas[m_Target].Connect == 0))
+                    {
+                        m_Fase = 128;
+                        break;
+                    }
                     cajas.cajas[m_Target].ReadyUpdate = 0;
                     cajas.cajas[m_Target].PollTimer = DateTime.Now.AddMilliseconds(5000); //ya no sera necesario con el Suspend
                     cajas.cajas[m_Target].PollUpdateTimer = DateTime.Now.AddMilliseconds(5000);
@@ -294,10 +301,6 @@ namespace DSP_Studio
 
                     cajas.cajas[m_Target].Drv_NETV2.cSocket.Flush();
                     cajas.cajas[m_Target].Drv_NETV2.Exclusive = true;
-                    // A first unit with no driver, or one that is not connected, ends the run at
-                    // 128 before anything is sent.
-                    if ((cajas.cajas[m_Target].Drv_NETV2 == null) || (cajas.cajas[m_Target].Connect == 0))
-                        m_Fase = 128;
                     break;
                 case 16:
                     m_Try = 0;

@@ -210,7 +210,7 @@ namespace DSP_Studio
 				progressBarMaq.Maximum = selected.Length;
 				progressBarMaq.Minimum = 0;
 				progressBarMaq.Value = m_Pos;
-				progressBar.Maximum = 24;
+				progressBar.Maximum = 26;
 				progressBar.Minimum = 1;
 				progressBar.Value = 1;
 				// Units without a driver or connection go straight to phase 139 and are skipped.
@@ -226,7 +226,7 @@ namespace DSP_Studio
 				m_Fase = 130;
 				m_Fase_Val = 0;
 				m_Target = selected[m_Pos];
-				progressBar.Maximum = 24;
+				progressBar.Maximum = 26;
 				progressBar.Minimum = 1;
 				progressBar.Value = 1;
 				if (cajas.cajas[m_Target].Drv_NET == null || cajas.cajas[m_Target].Connect == 0)
@@ -261,7 +261,7 @@ namespace DSP_Studio
 					cajas.cajas[m_Target].Drv_NET.ACK = false;
 				}
 				progressBar.Value = m_Fase_Val + 1;
-				// For example, step 11 gives Value 12, and 12 * 100 / 24 = 50%.
+				// For example, step 11 gives Value 12, and 12 * 100 / 26 = 46%.
 				int num2 = progressBar.Value * 100 / progressBar.Maximum;
 				lProgress.Text = num2.ToString() + "%";
 				switch (m_Fase_Val)
@@ -481,9 +481,9 @@ namespace DSP_Studio
 				break;
 			case 132:
 				m_Fase_Val++;
-				// Only steps 0 to 23 are sent, matching the 1 to 24 range of progressBar. After
-				// the last acknowledged step the memory save begins.
-				if (m_Fase_Val > 23)
+				// Steps 0 to 25 are sent, matching the 1 to 26 range of progressBar. After the
+				// last acknowledged step the memory save begins.
+				if (m_Fase_Val > 25)
 				{
 					m_Fase = 133;
 				}

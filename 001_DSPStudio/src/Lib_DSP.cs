@@ -436,6 +436,7 @@ namespace DSP_Studio
 					)==System.Windows.Forms.DialogResult.Yes) 
 				{
 					cajas.MemoriasLib[m_Focus].Name=g.Nombre;
+					cajas.Save_Lib("Default.dspstudiolib3");
 					// Update_List adds rows in MemoriasLib order, so row index m_Focus is the same
 					// preset as position m_Focus.
 					tablaLista.Rows[m_Focus]["name"]=g.Nombre;
@@ -662,14 +663,9 @@ namespace DSP_Studio
 			if (u.FileName== "") return;
 			
 			cajas.Import_Memoria_Lib(u.FileName);
+			cajas.Save_Lib("Default.dspstudiolib3");
 			Update_List();
-			if (cajas.MemoriasLib.Length==0)
-			{
-				bRename.Enabled=false;
-				bOk.Enabled=false;
-				bDelete.Enabled=false;
-				bExport.Enabled=false;
-			}
+			bRename.Enabled=bOk.Enabled=bDelete.Enabled=bExport.Enabled=cajas.MemoriasLib.Length!=0;
 		}
 
 		private void bExport_Click(object sender, System.EventArgs e)
