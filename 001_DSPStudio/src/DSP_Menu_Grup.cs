@@ -262,7 +262,7 @@ namespace DSP_Studio
         this.fullEQ = new DSP_FullEQ(ref this.config, ref this.cajas);
         this.fullEQ.FormClosing += new FormClosingEventHandler(this.DSP_FullEQ_FormClosing);
       }
-			if (this.fullEQV2 == null || !this.fullEQ.Actiu)
+			if (this.fullEQV2 == null || !this.fullEQV2.Actiu)
 			{
 				this.fullEQV2 = new DSP_FullEQV2(ref this.config, ref this.cajas);
 				this.fullEQV2.FormClosing += new FormClosingEventHandler(this.DSP_FullEQ_FormClosing);
@@ -1183,6 +1183,7 @@ namespace DSP_Studio
 			this.grupos.CellClick += new DataGridViewCellEventHandler(this.grupos_CellDoubleClick);
 			this.grupos.CellDoubleClick += new DataGridViewCellEventHandler(this.grupos_CellDoubleClick);
 			this.grupos.CellEnter += new DataGridViewCellEventHandler(this.grupos_CellEnter);
+			this.grupos.MouseDoubleClick += new MouseEventHandler(this.eEQ_MouseDoubleClick);
 			this.grupos.CellPainting += new DataGridViewCellPaintingEventHandler(this.grupos_CellPainting);
 			// 
 			// idDataGridViewTextBoxColumn1
