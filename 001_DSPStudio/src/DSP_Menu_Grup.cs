@@ -1183,6 +1183,7 @@ namespace DSP_Studio
 			this.grupos.CellClick += new DataGridViewCellEventHandler(this.grupos_CellDoubleClick);
 			this.grupos.CellDoubleClick += new DataGridViewCellEventHandler(this.grupos_CellDoubleClick);
 			this.grupos.CellEnter += new DataGridViewCellEventHandler(this.grupos_CellEnter);
+			this.grupos.MouseDoubleClick += new MouseEventHandler(this.eEQ_MouseDoubleClick);
 			this.grupos.CellPainting += new DataGridViewCellPaintingEventHandler(this.grupos_CellPainting);
 			// 
 			// idDataGridViewTextBoxColumn1
