@@ -49,6 +49,11 @@ namespace Tests
             UpdaterTests.Field<Button>(info, "bGrupo").PerformClick();
             Assert.Equal("Sub#", cajas.cajas[0].Group);
             Assert.Equal("Sub#", UpdaterTests.Field<TextBox>(info, "eGrupo").Text);
+            // The dialog shows the unit's group; OK on it again leaves the unit in it once.
+            OnDialog<DSP_Grupos>(g => UpdaterTests.Field<Button>(g, "bOK").PerformClick());
+            UpdaterTests.Field<Button>(info, "bGrupo").PerformClick();
+            Assert.Equal("Sub#", cajas.cajas[0].Group);
+            info.Close();
         }
     }
 }

@@ -273,7 +273,7 @@ namespace DSP_Studio
         /// <param name="_grp"></param>
         public void Assign_Group(int _c, string _grp)
         {
-            Sub_GrupList_En_Llista(cajas[_c].Group, _grp);
+            cajas[_c].Group = Sub_GrupList_En_Llista(cajas[_c].Group, _grp);
             cajas[_c].Group += _grp + "#";
         }
 
