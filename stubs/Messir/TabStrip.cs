@@ -16,11 +16,27 @@ namespace Messir.Windows.Forms
 
         public bool UseVisualStyles { get; set; }
 
-        public ToolStripRenderMode RenderStyle
+        // The tabs are drawn by their Paint handlers (MainForm), which Mono runs before the
+        // renderer draws the button: the renderer leaves the tabs' background and text alone.
+        private class TabRenderer : ToolStripProfessionalRenderer
         {
-            get { return RenderMode; }
-            set { RenderMode = value; }
+            protected override void OnRenderButtonBackground(ToolStripItemRenderEventArgs e)
+            {
+                if (!(e.Item is TabStripButton)) base.OnRenderButtonBackground(e);
+            }
+
+            protected override void OnRenderItemText(ToolStripItemTextRenderEventArgs e)
+            {
+                if (!(e.Item is TabStripButton)) base.OnRenderItemText(e);
+            }
         }
+
+        public TabStrip()
+        {
+            Renderer = new TabRenderer();
+        }
+
+        public ToolStripRenderMode RenderStyle { get; set; }
 
         public TabStripButton SelectedTab
         {
@@ -56,6 +72,14 @@ namespace Messir.Windows.Forms
         public Color SelectedTextColor { get; set; }
 
         public Font SelectedFont { get; set; }
+
+        // MainForm sets the width of a user tab in its Paint handler; Mono's setter repaints even
+        // when the width is unchanged, which would paint the tab over and over.
+        public new int Width
+        {
+            get { return base.Width; }
+            set { if (base.Width != value) base.Width = value; }
+        }
 
         public bool IsSelected
         {
