@@ -107,8 +107,9 @@ namespace DSP_Studio
 
         /// <summary>
         /// The pending request of a read step of a NET unit (model, firmware, list, operands) goes
-        /// out at once and again each second until its answer comes (Driver_NET.Parser). After
-        /// MemListTry requests the step goes back to 0, and Refresh_NETV1 starts it over.
+        /// out once a second, timed from MemListTimeout (0: at once), until its answer comes
+        /// (Driver_NET.Parser). After MemListTry requests the step goes back to 0, and
+        /// Refresh_NETV1 starts it over.
         /// </summary>
         private void Control_Read(int _hid, Command_DSP _cmd, int _val, ref int _paso)
         {
