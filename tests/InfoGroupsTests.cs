@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DSP_Studio;
 using Xunit;
@@ -54,6 +55,74 @@ namespace Tests
             UpdaterTests.Field<Button>(info, "bGrupo").PerformClick();
             Assert.Equal("Sub#", cajas.cajas[0].Group);
             info.Close();
+            cajas.Cerrar();
+        }
+        // A unit of the model at the address, in the group, online through Cajas.Control (MainForm's poll).
+        static void Online(Cajas cajas, params string[] units)
+        {
+            for (int i = 0; i < units.Length; i += 2)
+            {
+                cajas.Add_In_Project(units[i], units[i + 1], "");
+                cajas.Assign_Group(i / 2, "G");
+            }
+            Assert.True(Poll(cajas, () => cajas.cajas.Take(units.Length / 2).All(c => c.MemoriasLeidas && c.Connect == 1)));
+        }
+
+        static bool Poll(Cajas cajas, Func<bool> ok) { return StandIn.Pump(() => { cajas.Control(); return ok(); }, 20); }
+
+        // A click on a control, as the form raises it.
+        static void Click(Control c, string on, EventArgs e)
+        {
+            c.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
+        }
+
+        // S12: a click on the group in GRUPOS selects its units, MUTE ON mutes them; their next status shows it.
+        [Fact]
+        public void A_groups_mute_reaches_two_units()
+        {
+            Configuracion config;
+            var cajas = NewCajas(out config);
+            using (StandIn u1 = StandIn.Unit("--ip 127.0.0.94 --model X102"), u2 = StandIn.Unit("--ip 127.0.0.95 --dante 1"))
+            try
+            {
+                Online(cajas, "X102", "127.0.0.94", "X212AF", "127.0.0.95");
+                var menu = new DSP_Menu_Grup();
+                var f = new Form();
+                f.Controls.Add(menu);
+                f.Show();
+                menu.Set_Globals(ref config, ref cajas);
+                Click(UpdaterTests.Field<DataGridView>(menu, "grupos"), "OnCellClick", new DataGridViewCellEventArgs(0, 0));
+                Assert.Equal(new[] { 0, 1 }, cajas.Selected(true, false));
+                Click(UpdaterTests.Field<Ctrl_IconButton>(menu, "bMute_On"), "OnClick", EventArgs.Empty);
+                Assert.True(Poll(cajas, () => u1.Count(">> V1 E3 0C8") > 0 && u2.Count("11010000=1#") > 0 && cajas.cajas[1].Mute == 1));
+                f.Close();
+            }
+            finally
+            {
+                cajas.Cerrar();
+            }
+        }
+
+        // S8: the V2 info dialog's ECO change goes to the unit, and its next status shows it.
+        [Fact]
+        public void The_V2_info_dialogs_ECO_reaches_the_unit()
+        {
+            Configuracion config;
+            var cajas = NewCajas(out config);
+            using (StandIn u = StandIn.Unit("--ip 127.0.0.96 --dante 1"))
+            try
+            {
+                Online(cajas, "X212AF", "127.0.0.96");
+                var dlg = new DLGS_InfoSetupV2(ref config, ref cajas, 0);
+                dlg.Show();
+                UpdaterTests.Field<RadioButton>(dlg, "oECO_ON").Checked = true;
+                Assert.True(Poll(cajas, () => u.Count("11030000=1#") > 0 && cajas.cajas[0].Eco == 1));
+                dlg.Close();
+            }
+            finally
+            {
+                cajas.Cerrar();
+            }
         }
     }
 }
