@@ -68,7 +68,7 @@ namespace Tests
             Assert.True(Poll(cajas, () => cajas.cajas.Take(units.Length / 2).All(c => c.MemoriasLeidas && c.Connect == 1)));
         }
 
-        static bool Poll(Cajas cajas, Func<bool> ok) { return StandIn.Pump(() => { cajas.Control(); return ok(); }, 20); }
+        static bool Poll(Cajas cajas, Func<bool> ok, int s = 20) { return StandIn.Pump(() => { cajas.Control(); return ok(); }, s); }
 
         // A click on a control, as the form raises it.
         static void Click(Control c, string on, EventArgs e)
@@ -76,7 +76,8 @@ namespace Tests
             c.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
         }
 
-        // S12: a click on the group in GRUPOS selects its units, MUTE ON mutes them; their next status shows it.
+        // S12: a click on the group in GRUPOS selects its units and sends its gain, MUTE ON mutes them;
+        // their next status shows it. A unit taken out of the group leaves the others' group gain alone.
         [Fact]
         public void A_groups_mute_reaches_two_units()
         {
@@ -86,6 +87,7 @@ namespace Tests
             try
             {
                 Online(cajas, "X102", "127.0.0.94", "X212AF", "127.0.0.95");
+                cajas.Add_Group_Gain("G", 20);
                 var menu = new DSP_Menu_Grup();
                 var f = new Form();
                 f.Controls.Add(menu);
@@ -93,8 +95,11 @@ namespace Tests
                 menu.Set_Globals(ref config, ref cajas);
                 Click(UpdaterTests.Field<DataGridView>(menu, "grupos"), "OnCellClick", new DataGridViewCellEventArgs(0, 0));
                 Assert.Equal(new[] { 0, 1 }, cajas.Selected(true, false));
+                Assert.True(Poll(cajas, () => u1.Count("<< V1 A2 08F220") > 0));   // VOLC1 at +4 dB
                 Click(UpdaterTests.Field<Ctrl_IconButton>(menu, "bMute_On"), "OnClick", EventArgs.Empty);
                 Assert.True(Poll(cajas, () => u1.Count(">> V1 E3 0C8") > 0 && u2.Count("11010000=1#") > 0 && cajas.cajas[1].Mute == 1));
+                cajas.Remove_Group(1, "G");
+                Assert.False(Poll(cajas, () => u1.Count("<< V1 A2 08F218") > 0, 1));
                 f.Close();
             }
             finally

@@ -431,19 +431,12 @@ namespace DSP_Studio
         }
 
         /// <summary>
-        /// A unit that still belongs to any group gets its relative gain re-sent. Only an ungrouped
-        /// unit gets its stored low and high gains back.
+        /// Re-sends this unit's low and high gains plus what its remaining groups add, so an
+        /// ungrouped unit gets its stored gains back. Only this unit is sent to, not the selection.
         /// </summary>
         public void Restore_Gain( int _pos )
         {
-            if (!string.IsNullOrEmpty(this.cajas[_pos].Group))
-            {
-                Control_Vars_Editor_RelGain(idVars.RelGain, _pos);
-                return;
-            }
-
-            Control_Vars_Editor(idVars.GainLow, (float)this.cajas[_pos].MemoriaEdit.Sets.GainLow);
-            Control_Vars_Editor(idVars.GainHigh, (float)this.cajas[_pos].MemoriaEdit.Sets.GainHigh);
+            Control_Vars_Editor_RelGain(idVars.RelGain, _pos);
         }
 
         /// <summary>
