@@ -48,14 +48,6 @@ namespace Tests
             return file;
         }
 
-        // The program never closes its listener; a test closes it so the next form gets the announcements.
-        static DSP_Update_Firmware.MainForm NewForm()
-        {
-            var form = new DSP_Update_Firmware.MainForm();
-            form.Disposed += (s, e) => { object d = Field<object>(form, "discover"); d.GetType().GetMethod("Stop").Invoke(d, null); };
-            return form;
-        }
-
         static DataGridViewRow Row(DataGridView grid, string sn)
         {
             return grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells["tSN"].Value == sn);
@@ -94,7 +86,7 @@ namespace Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "fwtest");
             Directory.CreateDirectory(dir);
-            using (var form = NewForm())
+            using (var form = new DSP_Update_Firmware.MainForm())
             {
                 Assert.True(form.Load_Modelo(MakeFirmware(dir, "X212AF", "1.3.0", true)));
                 string msg = CloseMessageBox(() => Assert.False(form.Load_Modelo(MakeFirmware(dir, "X212AF", "1.3.1", false))));
@@ -111,7 +103,7 @@ namespace Tests
         [InlineData("3.3.0", false)]  // past the range
         public void Parser_Versio_rules(string version, bool allowed)
         {
-            using (var form = NewForm())
+            using (var form = new DSP_Update_Firmware.MainForm())
             {
                 Assert.Equal(allowed, form.Parser_Versio(version, "1.2.0,1.*,3.0-3.2", "0.*", 0));
                 Assert.True(form.Parser_Versio(version, "1.2.0,1.*,3.0-3.2", "0.*", 1));
@@ -121,12 +113,13 @@ namespace Tests
         [Fact]
         public void Announced_unit_is_listed()
         {
-            using (var form = NewForm())
+            using (var form = new DSP_Update_Firmware.MainForm())
             using (var udp = new UdpClient())
             {
                 form.Show();
                 byte[] dev = Encoding.ASCII.GetBytes("DEV=00:11:22:33:44:55,127.0.0.1,X212AF,1.2.0,1.0,SN4711,0");
-                udp.Send(dev, dev.Length, "127.0.0.1", 30303);
+                udp.EnableBroadcast = true;
+                udp.Send(dev, dev.Length, "127.255.255.255", 30303);
                 DataGridView grid = Field<DataGridView>(form, "dvLIST");
                 Assert.True(StandIn.Pump(() => Row(grid, "SN4711") != null, 5));
                 Assert.Equal("X212AF", Row(grid, "SN4711").Cells["tMODELO"].Value);
@@ -147,7 +140,7 @@ namespace Tests
             using (var tcp = StandIn.Unit("--ip 127.0.0.41 --version 1.2.0"))
             using (var udp = StandIn.Unit("--ip 127.0.0.42 --version 1.4.1 --dante 1"))
             using (var refused = StandIn.Unit("--ip 127.0.0.43 --version 0.9.0"))
-            using (var form = NewForm())
+            using (var form = new DSP_Update_Firmware.MainForm())
             {
                 Environment.CurrentDirectory = old;
                 form.Show();
@@ -176,7 +169,7 @@ namespace Tests
             {
                 Assert.True(StandIn.Pump(() => File.Exists("/tmp/ttyUNIT") && File.Exists("/dev/ttyS9"), 5));
                 using (var unit = StandIn.Unit("--ip 127.0.0.44 --serial /tmp/ttyUNIT"))
-                using (var form = NewForm())
+                using (var form = new DSP_Update_Firmware.MainForm())
                 {
                     form.Show();
                     Assert.True(form.Load_Modelo(MakeFirmware(dir, "X212AF", "1.3.0", true, 507904, out sha)));
