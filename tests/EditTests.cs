@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DSP_Studio;
+using Xunit;
+
+namespace Tests
+{
+    // S9: the EDITAR panel (DSP_Menu_Info) and the full EQ windows, on stand-in units brought online
+    // by MainForm's poll; the panel's controls are worked with the mouse events they handle.
+    public class EditTests
+    {
+        static void Mouse(Control c, string ev, int x, int y)
+        {
+            typeof(Control).GetMethod("On" + ev, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        static void Click(Control c, int x, int y)
+        {
+            Mouse(c, "MouseDown", x, y);
+            Mouse(c, "MouseUp", x, y);
+        }
+
+        static void Drag(Control c, int x, int y, int y2)
+        {
+            Mouse(c, "MouseDown", x, y);
+            Mouse(c, "MouseMove", x, y2);
+            Mouse(c, "MouseUp", x, y2);
+        }
+
+        // The main window with one unit of the driver online at the address, focused in EDITAR, for the body.
+        static void Editar(string driver, string ip, Action<DSP_Menu_Info, StandIn, Cajas.Caja> body)
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "dspstudio-edit"));
+            var config = new Configuracion();
+            config.Load();
+            config.asistente = 0;
+            var fm = new MainForm(ref config, false);
+            fm.SetMain(ref fm);
+            fm.Show();
+            Cajas.Cajas_Modelos model = Array.Find(fm.cajas.modelos, m => m != null && m.Driver == driver);
+            Cajas.Caja c = fm.cajas.cajas[0];
+            using (StandIn unit = StandIn.Unit("--ip " + ip + " --model " + model.Id + " --dante " + model.Dante))
+            {
+                try
+                {
+                    fm.cajas.Add_In_Project(model.Id, ip, "Desktop");
+                    Assert.True(StandIn.Pump(() => c.MemoriasLeidas, 30));
+                    fm.sMenu.Menu = 1;
+                    fm.sMenu.Update_Menus();
+                    // As a click on its tile: selected; the poll then loads it into the panel.
+                    fm.cajas.Select(0, true);
+                    StandIn.Pump(() => false, 1);
+                    if (driver == "NET2") c.MemoriaEdit.Sets.SetsV2[1].Filter = (int)EqualizerV2.Filtro.PEQ;
+                    fm.sMenu.pDSP_Info.Iniciar_Datos();
+                    StandIn.Pump(() => false, 1);
+                    body(fm.sMenu.pDSP_Info, unit, c);
+                    Assert.True(c.Modificado);
+                }
+                finally
+                {
+                    c.Modificado = false;
+                    fm.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void Gain_delay_and_EQ_band_from_the_panel_reach_a_NET2_unit()
+        {
+            Editar("NET2", "127.0.0.81", (p, unit, c) =>
+            {
+                Click(UpdaterTests.Field<Ctrl_GainV2>(p, "cGainV2"), 30, 109);        // step 19: -9.5 dB
+                Click(UpdaterTests.Field<Ctrl_DelayV2>(p, "cDelayV2"), 89, 50);       // 50 m
+                EqualizerV2 eq = UpdaterTests.Field<EqualizerV2>(p, "eEQV2");
+                Drag(eq, (int)eq.eq[1].c_G, 36, 20);                                  // band 2 to +2 dB
+                Assert.NotNull(unit.WaitFor("11040100=41#", 10));
+                Assert.NotNull(unit.WaitFor("11060101=5000#", 10));
+                Assert.NotNull(unit.WaitFor("live settings written", 10));
+                // The unit's next status shows the band.
+                Assert.True(StandIn.Pump(() => Cajas.Convert_To_GainEQ(c.Drv_NETV2.EQ_G[1]) == 2, 10));
+                Assert.Equal(-9.5, c.MemoriaEdit.Sets.GainLowV2);
+            });
+        }
+
+        [Fact]
+        public void Gain_delay_and_EQ_band_from_the_panel_reach_a_NET_unit()
+        {
+            Editar("NET", "127.0.0.82", (p, unit, c) =>
+            {
+                Click(UpdaterTests.Field<Ctrl_Gain>(p, "cGain"), 30, 95);             // low to +1 dB: step 26
+                Click(UpdaterTests.Field<Ctrl_Delay>(p, "cDelay"), 100, 50);          // 2.5 m: 25
+                Equalizer eq = UpdaterTests.Field<Equalizer>(p, "eEQ");
+                Drag(eq, (int)eq.eq[0].c_G, 36, 20);                                  // band 1 to +2 dB
+                Assert.NotNull(unit.WaitFor("<< V1 A2 08F21A", 10));
+                Assert.NotNull(unit.WaitFor("<< V1 A2 08FA19", 10));
+                Assert.NotNull(unit.WaitFor("<< V1 A2 2E34", 10));
+                Assert.Equal(2, c.MemoriaEdit.Sets.Sets[0].Gain);
+            });
+        }
+
+        // A double-click on the panel's EQ (as Workplace makes it) opens the full EQ window; a band's
+        // gain typed there reaches the unit, and the panel shows it once the window closes.
+        [Fact]
+        public void The_full_EQ_window_edits_a_band()
+        {
+            Editar("NET2", "127.0.0.83", (p, unit, c) =>
+            {
+                var t = new Timer { Interval = 200 };
+                t.Tick += (s, e) =>
+                {
+                    t.Stop();
+                    Form w = Application.OpenForms[Application.OpenForms.Count - 1];
+                    try { UpdaterTests.Field<System.Windows.Forms.NumericUpDown>(UpdaterTests.Field<EqualizerVarsV2[]>(w, "eVars")[1], "gnG").Value = 3; }
+                    finally { w.Close(); }
+                };
+                t.Start();
+                p.eEQV2_MouseDoubleClick(null, null);
+                Assert.NotNull(unit.WaitFor("live settings written", 10));
+                Assert.True(StandIn.Pump(() => Cajas.Convert_To_GainEQ(c.Drv_NETV2.EQ_G[1]) == 3, 10));
+                Assert.Equal(3, UpdaterTests.Field<EqualizerV2>(p, "eEQV2").eq[1].Gain);
+                Assert.True(p.Visible);
+            });
+        }
+    }
+}
