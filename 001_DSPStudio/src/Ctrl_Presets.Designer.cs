@@ -110,6 +110,8 @@ namespace DSP_Studio
             listaMemorias.RowHeadersVisible = false;
             listaMemorias.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.DisableResizing;
             dataGridViewCellStyle4.ForeColor = System.Drawing.Color.Black;
+            // A font that fits the 13 px rows: Mono draws no text in a row lower than its font.
+            dataGridViewCellStyle4.Font = new System.Drawing.Font("Arial", 7F);
             listaMemorias.RowsDefaultCellStyle = dataGridViewCellStyle4;
             listaMemorias.RowTemplate.DefaultCellStyle.BackColor = System.Drawing.Color.FromArgb(63, 63, 63);
             listaMemorias.RowTemplate.DefaultCellStyle.ForeColor = System.Drawing.Color.White;

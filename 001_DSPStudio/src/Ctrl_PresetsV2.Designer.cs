@@ -112,6 +112,8 @@ namespace DSP_Studio
             this.listaMemorias.RowHeadersVisible = false;
             this.listaMemorias.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.DisableResizing;
             dataGridViewCellStyle4.ForeColor = System.Drawing.Color.Black;
+            // A font that fits the 13 px rows: Mono draws no text in a row lower than its font.
+            dataGridViewCellStyle4.Font = new System.Drawing.Font("Arial", 7F);
             this.listaMemorias.RowsDefaultCellStyle = dataGridViewCellStyle4;
             this.listaMemorias.RowTemplate.DefaultCellStyle.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(63)))), ((int)(((byte)(63)))), ((int)(((byte)(63)))));
             this.listaMemorias.RowTemplate.DefaultCellStyle.ForeColor = System.Drawing.Color.White;
