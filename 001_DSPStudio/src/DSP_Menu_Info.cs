@@ -207,9 +207,9 @@ namespace DSP_Studio
 		}
 
 		/// <summary>
-		/// While the full EQ window is open the panel is hidden and cajas.FullEQ is set, so the
-		/// side menu folds (Ctrl_Slider_Main); closing it shows the panel again with the values
-		/// the window edited.
+		/// While the full EQ window is open the panel is hidden, and cajas.FullEQ is set if the
+		/// side menu is unfolded (its menu area has a width), so Ctrl_Slider_Main folds it until
+		/// the window closes; the panel then shows the values the window edited.
 		/// </summary>
 		public void DSP_FullEQ_FormClosing(object sender, FormClosingEventArgs e)
 		{
@@ -225,7 +225,7 @@ namespace DSP_Studio
 				this.fullEQ = new DSP_FullEQ(ref this.config, ref this.cajas);
 				this.fullEQ.FormClosing += new FormClosingEventHandler(this.DSP_FullEQ_FormClosing);
 			}
-			this.cajas.FullEQ = true;
+			this.cajas.FullEQ = (this.Parent.Width > 0);
 			this.Visible = false;
 			this.fullEQ.Actualizar();
 			this.fullEQ.ShowDialog();
@@ -238,7 +238,7 @@ namespace DSP_Studio
 				this.fullEQV2 = new DSP_FullEQV2(ref this.config, ref this.cajas);
 				this.fullEQV2.FormClosing += new FormClosingEventHandler(this.DSP_FullEQ_FormClosing);
 			}
-			this.cajas.FullEQ = true;
+			this.cajas.FullEQ = (this.Parent.Width > 0);
 			this.Visible = false;
 			this.fullEQV2.Actualizar();
 			this.fullEQV2.ShowDialog();
