@@ -1,11 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using DSP_Studio;
 using Xunit;
@@ -19,81 +16,48 @@ namespace Tests
         Configuracion config = new Configuracion();
         Cajas cajas;
         DSP_Gestion_Memorias manager;
-        readonly StringBuilder log = new StringBuilder();
+        StandIn unit;
         string name;        // what the next name prompt is answered with
         int copyTo;         // the memory the nested copy picker chooses
         string file;        // the file the next file dialog picks
 
-        // Runs a test on a thread of its own as the program's UI thread, with a project of one unit of the given model
-        // online (stand-in at 127.0.0.110, NET at .111), or none; the test awaits it, so that the pool keeps threads free for the save
-        // dialogs' BackgroundWorkers (Mono adds pool threads slowly).
-        Task UI(string model, Action test)
+        // Runs a test with a project of one unit of the given model online (stand-in at 127.0.0.110, NET at .111), or none.
+        void UI(string model, Action test)
         {
-            var done = new TaskCompletionSource<bool>();
-            Jobs.Add(() =>
+            string home = Path.Combine(Path.GetTempPath(), "dspstudio-memories-" + Guid.NewGuid().ToString("N")), old = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            // The thread's message queue, without which Mono starts no timer of it; the save dialogs' workers report to it.
+            Application.DoEvents();
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            Timer poll = new Timer { Interval = 50 }, answer = new Timer { Interval = 100 };
+            try
             {
-                string home = Path.Combine(Path.GetTempPath(), "dspstudio-memories-" + Guid.NewGuid().ToString("N")), old = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-                Process unit = null;
-                Timer poll = new Timer { Interval = 50 };
-                try
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+                Directory.CreateDirectory(home);
+                config.Load();
+                cajas = new Cajas(ref config);
+                poll.Tick += (s, e) => cajas.Control();   // MainForm's pullCOMM
+                poll.Start();
+                answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f.Tag == null && Prompt(f)) f.Tag = "answered"; };
+                answer.Start();
+                if (model == null) { test(); return; }
+                string ip = model == "X102" ? "127.0.0.111" : "127.0.0.110";
+                using (unit = StandIn.Unit("--ip " + ip + " --model " + model))
                 {
-                    Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
-                    Directory.CreateDirectory(home);
-                    config.Load();
-                    File.WriteAllText("cabinets.models", "<models><model name=\"X212AF\" model=\"X212AF\" driver=\"NET2\"/><model name=\"X102\" model=\"X102\" driver=\"NET\"/></models>");
-                    Cajas.HashFile("cabinets.models", true);
-                    cajas = new Cajas(ref config);
-                    if (model != null)
-                    {
-                        string ip = model == "X102" ? "127.0.0.111" : "127.0.0.110";
-                        unit = Unit("--ip " + ip + " --model " + model);
-                        File.WriteAllText(Path.Combine(home, "m.dspstudio"), "<cabinets><cabinet model=\"" + model + "\" hid=\"" + ip + "\"></cabinet></cabinets>");
-                        Assert.True(cajas.Load(Path.Combine(home, "m.dspstudio"), false), cajas.error);
-                        poll.Tick += (s, e) => cajas.Control();   // MainForm's pullCOMM
-                        poll.Start();
-                        Assert.True(StandIn.Pump(() => cajas.cajas[0].MemoriasLeidas, 30));
-                        cajas.Select(0, true);
-                    }
-                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                    var answer = new Timer { Interval = 100 };
-                    answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f.Tag == null && Prompt(f)) f.Tag = "answered"; };
-                    answer.Start();
+                    File.WriteAllText(Path.Combine(home, "m.dspstudio"), "<cabinets><cabinet model=\"" + model + "\" hid=\"" + ip + "\"></cabinet></cabinets>");
+                    Assert.True(cajas.Load(Path.Combine(home, "m.dspstudio"), false), cajas.error);
+                    Assert.True(StandIn.Pump(() => cajas.cajas[0].MemoriasLeidas, 30));
+                    cajas.Select(0, true);
                     test();
-                    answer.Stop();
-                    done.SetResult(true);
                 }
-                catch (Exception e) { done.SetException(e); }
-                finally
-                {
-                    poll.Stop();
-                    cajas.Cerrar();
-                    if (unit != null) { unit.Kill(); unit.WaitForExit(); }
-                    Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", old);
-                    Directory.Delete(home, true);
-                }
-            });
-            return done.Task;
-        }
-
-        // One thread for all of them: on Mono the timers of a second such thread did not fire once the first had ended.
-        static readonly System.Collections.Concurrent.BlockingCollection<Action> Jobs = NewUIThread();
-        static System.Collections.Concurrent.BlockingCollection<Action> NewUIThread()
-        {
-            var jobs = new System.Collections.Concurrent.BlockingCollection<Action>();
-            var t = new Thread(() => { foreach (Action job in jobs.GetConsumingEnumerable()) job(); }) { IsBackground = true };
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            return jobs;
-        }
-
-        // The stand-in unit, its output kept in log by a thread of its own (not the pool's), once it listens.
-        Process Unit(string args)
-        {
-            var p = Process.Start(new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DspUnit.exe") + " " + args) { UseShellExecute = false, RedirectStandardOutput = true });
-            var up = new ManualResetEvent(false);
-            new Thread(() => { string l; while ((l = p.StandardOutput.ReadLine()) != null) { lock (log) log.AppendLine(l); if (l.Contains("listening")) up.Set(); } }) { IsBackground = true }.Start();
-            up.WaitOne(10000);
-            return p;
+            }
+            finally
+            {
+                poll.Stop();
+                answer.Stop();
+                cajas.Cerrar();
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", old);
+                Directory.Delete(home, true);
+            }
         }
 
         // Answers what the program asks in modal dialogs: names, yes, the copy target, a file; closes a finished save.
@@ -102,9 +66,16 @@ namespace Tests
             if (f is DSP_Rename) { UpdaterTests.Field<TextBox>(f, "eNombre").Text = name; Click(f, "bRename"); }
             else if (f is DSP_Copy) { UpdaterTests.Field<TextBox>(f, "eNombre").Text = name; Click(f, "bOK"); }
             else if (f is DSP_Delete) Click(f, "bOK");
+            else if (f is DSP_Lib && f.Modal) Click(f, "bOk");
             else if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.Yes;
             else if (f is DSP_Gestion_Memorias && f != manager) { Row((DSP_Gestion_Memorias)f, copyTo); Click(f, "bOk"); }
             else if ((f as DSP_Save_MemoriaV2_BG)?.Final == true || (f as DSP_Save_Memoria_BG)?.Final == true) f.Close();
+            else if (f is DSP_Save_MemoriaV2_BG || f is DSP_Save_Memoria_BG)
+            {
+                // The report of the save's worker, which the test host's pool may give no thread for a long time.
+                f.GetType().GetMethod("bgSave_ProgressChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, null });
+                return false;
+            }
             else if (f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm")
             {
                 f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
@@ -131,7 +102,7 @@ namespace Tests
         }
 
         [Fact]
-        public Task NET2_save_rename_copy_and_delete_show_in_the_list_read_back_from_the_unit() => UI("X212AF", () =>
+        public void NET2_save_rename_copy_and_delete_show_in_the_list_read_back_from_the_unit() => UI("X212AF", () =>
         {
             Cajas.Caja c = cajas.cajas[0];
             cajas.Control_Vars_EditorV2(Cajas.idVars.GainLow, -6f);
@@ -165,10 +136,22 @@ namespace Tests
             ReadBack();
             Assert.True(c.Memorias[5].Free);
             Assert.Equal("STAGE", c.Memorias[1].Sets.Name);
+
+            // The edit panel's library entry: the memory picked goes to the unit's settings.
+            var m = new Cajas.SetsEQ { Name = "LIB", GainLow = -4.5 };
+            m.SetsV2[2].Fq = 2000;
+            cajas.Inserta_Memoria_Lib(m);
+            var panel = new DSP_Menu_Info();
+            panel.Set_Globals(ref config, ref cajas);
+            panel.Iniciar_Datos();
+            UpdaterTests.Field<ContextMenuStrip>(panel, "mMemorias").Items[3].PerformClick();
+            Assert.Equal(2000, c.MemoriaEdit.Sets.SetsV2[2].Fq);
+            Assert.NotNull(unit.WaitFor("11040100=20#", 10));
+            Assert.NotNull(unit.WaitFor("live settings written", 10));
         });
 
         [Fact]
-        public Task NET_save_writes_the_edit_memory_into_the_unit() => UI("X102", () =>
+        public void NET_save_writes_the_edit_memory_into_the_unit() => UI("X102", () =>
         {
             Cajas.Caja c = cajas.cajas[0];
             c.MemoriaEdit.Sets.GainLow = -3;
@@ -183,11 +166,11 @@ namespace Tests
             Assert.Equal("LIVE", c.Memorias[2].Sets.Name);
             Assert.Equal(-3, c.Memorias[2].Sets.GainLow);
             // Its last steps, the mutes, went too.
-            lock (log) Assert.Contains("<< V1 A2 09F0020", log.ToString());
+            Assert.NotNull(unit.WaitFor("<< V1 A2 09F0020", 1));
         });
 
         [Fact]
-        public Task Library_memory_exported_and_imported_again_holds_its_values() => UI(null, () =>
+        public void Library_memory_exported_and_imported_again_holds_its_values() => UI(null, () =>
         {
             string def = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Default.dspstudiolib3"), dir = Path.GetDirectoryName(typeof(MemoriesTests).Assembly.Location);
             byte[] kept = File.ReadAllBytes(def);
@@ -201,12 +184,14 @@ namespace Tests
                 file = Path.Combine(dir, "a.dspstudiolib3");
                 Click(lib, "bImport");
                 Assert.Equal(n + 1, cajas.MemoriasLib.Length);
-                typeof(DSP_Lib).GetMethod("listaMemorias_CellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lib, new object[] { null, new DataGridViewCellEventArgs(0, n) });
+                Action pick = () => typeof(DSP_Lib).GetMethod("listaMemorias_CellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lib, new object[] { null, new DataGridViewCellEventArgs(0, n) });
+                pick();
                 file = Path.Combine(dir, "b.dspstudiolib3");
                 Click(lib, "bExport");
                 Click(lib, "bDelete");
                 Assert.Equal(n, cajas.MemoriasLib.Length);
                 Click(lib, "bImport");
+                pick();
                 name = "RENAMED";
                 Click(lib, "bRename");
                 lib.Close();

@@ -963,6 +963,19 @@ namespace DSP_Studio
 			if (System.Windows.Forms.MessageBox.Show(config.Localize.Text(config.Localize.Text("¿Desea sobreescribir la memoria del elemento con los parámetros guardados en disco?")), config.Localize.Text("¡Atención!"), System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Exclamation) == System.Windows.Forms.DialogResult.Yes)
             {
 				cajas.Sincronizar_Memoria(IdCaja, m_Focus);
+				// The unit takes the disk copy: a "NET2" unit as a memory of its own, a "NET" unit
+				// through the save of its edit memory.
+				Cajas.SetsEQ s = cajas.cajas[IdCaja].Memorias[m_Focus & 31].Sets;
+				if (cajas.cajas[IdCaja].Drv_NETV2 != null)
+				{
+					cajas.cajas[IdCaja].Drv_NETV2.Send_Command(cajas.SaveV2_MEM(eEQV2, (m_Focus & 31) + 1, s), true);
+				}
+				if (cajas.cajas[IdCaja].Drv_NET != null)
+				{
+					cajas.cajas[IdCaja].MemoriaEdit.Sets = s = (Cajas.SetsEQ)s.Clone();
+					for (int n = 0; n < 5; n++) s.Sets[n].AB_Array = Equalizer.Calcula_Abs((Equalizer.Filtro)s.Sets[n].Filter, s.Sets[n].Gain, s.Sets[n].Fq, s.Sets[n].Q, s.Sets[n].Order, 96000);
+					new DSP_Save_Memoria_BG(ref config, ref cajas, IdCaja, m_Focus, IdCaja, true).ShowDialog();
+				}
 				cajas.Memorias_Sincronizar(IdCaja, IdCaja);
 				Insert_Memorias(false);
 			}

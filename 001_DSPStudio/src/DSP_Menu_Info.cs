@@ -28,6 +28,8 @@ namespace DSP_Studio
 		private ToolTip ttMenu;
 		private Timer tVumetros;
 		private Label lInfo;
+		private Button bMemorias;
+		private ContextMenuStrip mMemorias;
 
 		private Equalizer eEQ;
 		private Ctrl_Presets cPresets;
@@ -93,6 +95,79 @@ namespace DSP_Studio
 			this.ttMenu.SetToolTip(this.cIN, this.config.Localize.Text("Entrada"));
 			this.ttMenu.SetToolTip(this.cOUT3, this.config.Localize.Text("Salidas"));
 			this.ttMenu.SetToolTip(this.cGAINR3, this.config.Localize.Text("Reducción de ganancia"));
+			this.bMemorias.Text = this.config.Localize.Text("Memorias");
+			this.mMemorias.Items.Clear();
+			this.mMemorias.Items.Add(this.config.Localize.Text("Grabar memoria"), null, new EventHandler(this.mGrabar_Click));
+			this.mMemorias.Items.Add(this.config.Localize.Text("Gestionar memorias"), null, new EventHandler(this.mGestionar_Click));
+			this.mMemorias.Items.Add(this.config.Localize.Text("Actualizar memoria"), null, new EventHandler(this.mActualizar_Click));
+			this.mMemorias.Items.Add(this.config.Localize.Text("Libreria"), null, new EventHandler(this.mLibreria_Click));
+		}
+
+		/// <summary>
+		/// The memories of the focused unit, once they are read from it: save the current settings
+		/// into one, manage them, update the loaded one (NET2) and the library (V2 memories).
+		/// </summary>
+		private void bMemorias_Click(object sender, EventArgs e)
+		{
+			Cajas.Caja c = this.cajas.cajas[this.cajas.Focus];
+			bool leidas = (c.MemoriasLeidas && c.Hardware_ID != "0");
+			this.mMemorias.Items[0].Enabled = this.mMemorias.Items[1].Enabled = leidas;
+			this.mMemorias.Items[2].Enabled = (leidas && this.m_Modo == 2 && c.MemoriaSeleccionada > 0);
+			this.mMemorias.Items[3].Enabled = (leidas && this.m_Modo == 2);
+			this.mMemorias.Show(this.bMemorias, 0, this.bMemorias.Height);
+		}
+
+		private void mGrabar_Click(object sender, EventArgs e)
+		{
+			new DSP_Gestion_Memorias(ref this.config, ref this.cajas, this.cajas.Focus, false, true, false, false).ShowDialog();
+			this.Iniciar_Datos();
+		}
+
+		private void mGestionar_Click(object sender, EventArgs e)
+		{
+			new DSP_Gestion_Memorias(ref this.config, ref this.cajas, this.cajas.Focus, false, false, false, false).ShowDialog();
+			this.Iniciar_Datos();
+		}
+
+		/// <summary>
+		/// The memory loaded on the unit takes the edited settings.
+		/// </summary>
+		private void mActualizar_Click(object sender, EventArgs e)
+		{
+			Cajas.Caja c = this.cajas.cajas[this.cajas.Focus];
+			Cajas.SetsEQ s = (Cajas.SetsEQ)c.MemoriaEdit.Sets.Clone();
+			s.Name = c.Memorias[c.MemoriaSeleccionada - 1].Sets.Name;
+			c.Memorias[c.MemoriaSeleccionada - 1].Sets = s;
+			new DSP_Update_MemoriaV2_BG(ref this.config, ref this.cajas, this.cajas.Focus, c.MemoriaSeleccionada - 1, this.eEQV2, s.Name).ShowDialog();
+			this.Iniciar_Datos();
+		}
+
+		/// <summary>
+		/// A library memory picked goes to the focused unit's settings: its EQ, and unless "Solo
+		/// EQ" its gain, limiter, delay and polarity, as the panel's controls send them.
+		/// </summary>
+		private void mLibreria_Click(object sender, EventArgs e)
+		{
+			DSP_Lib dlgLib = new DSP_Lib(ref this.config, ref this.cajas);
+			dlgLib.ShowDialog();
+			if (dlgLib.Cancel)
+			{
+				return;
+			}
+			Cajas.SetsEQ s = dlgLib.Seleccionado;
+			for (int n = 0; n < Cajas.SetsEQ.MAX_SETS_EQV2; n++)
+			{
+				this.eEQV2.eq[n] = (Cajas.SetEQV2)s.SetsV2[n].Clone();
+			}
+			this.cajas.Control_Vars_EditorV2(Cajas.idVars.EQ, this.eEQV2);
+			if (!dlgLib.EQ_Only)
+			{
+				this.cajas.Control_Vars_EditorV2(Cajas.idVars.GainLow, (float)s.GainLow);
+				this.cajas.Control_Vars_EditorV2(Cajas.idVars.LimiterLow, (float)s.LimiterLow);
+				this.cajas.Control_Vars_EditorV2(Cajas.idVars.Delay, Cajas.V2_Convertir_Delay_mts_a_ms(s.Delay_mts), s.Delay_mts);
+				this.cajas.Control_Vars_EditorV2(Cajas.idVars.Polatiry, s.Polarity, 0);
+			}
+			this.Iniciar_Datos();
 		}
 
 		/// <summary>
@@ -110,6 +185,7 @@ namespace DSP_Studio
 			{
 				c.Visible = (_modo == 2);
 			}
+			this.bMemorias.Visible = (_modo != 0);
 			this.ResumeLayout();
 		}
 
@@ -263,6 +339,8 @@ namespace DSP_Studio
 			this.ttMenu = new ToolTip(this.components);
 			this.tVumetros = new Timer(this.components);
 			this.lInfo = new Label();
+			this.bMemorias = new Button();
+			this.mMemorias = new ContextMenuStrip(this.components);
 			this.eEQ = new Equalizer();
 			this.cPresets = new Ctrl_Presets();
 			this.cGain = new Ctrl_Gain();
@@ -283,6 +361,9 @@ namespace DSP_Studio
 			this.lInfo.ForeColor = Color.FromArgb(51, 51, 51);
 			this.lInfo.Location = new Point(4, 1);
 			this.lInfo.Size = new Size(290, 16);
+			this.bMemorias.Bounds = new Rectangle(216, 0, 80, 18);
+			this.bMemorias.Font = new Font("Arial", 7f);
+			this.bMemorias.Click += new EventHandler(this.bMemorias_Click);
 			this.eEQ.EscalaY = 2;
 			this.eEQ.Location = new Point(0, 18);
 			this.eEQ.MouseDoubleClick += new MouseEventHandler(this.eEQ_MouseDoubleClick);
@@ -307,6 +388,7 @@ namespace DSP_Studio
 			this.tVumetros.Tick += new EventHandler(this.tVumetros_Tick);
 			this.setV1 = new Control[] { this.eEQ, this.cPresets, this.cGain, this.cLimiter, this.cDelay, this.cPolarity };
 			this.setV2 = new Control[] { this.eEQV2, this.cPresetsV2, this.cGainV2, this.cLimiterV2, this.cDelayV2, this.cPolarityV2, this.cIN, this.cOUT3, this.cGAINR3 };
+			this.Controls.Add(this.bMemorias);
 			this.Controls.Add(this.lInfo);
 			this.Controls.AddRange(this.setV1);
 			this.Controls.AddRange(this.setV2);
