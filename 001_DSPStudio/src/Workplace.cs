@@ -1007,7 +1007,7 @@ namespace DSP_Studio
             }
             if (t != -1)
             {
-                if (cajas.cajas[pos].mMute)
+                if (cajas.cajas[t].mMute)
                 {
                     if (t != cajas.Focus)
                     {
@@ -1063,7 +1063,7 @@ namespace DSP_Studio
             }
             if (t != -1)
             {
-                if (cajas.cajas[pos].mStandBy)
+                if (cajas.cajas[t].mStandBy)
                 {
                     if (t != cajas.Focus)
                     {
@@ -1265,7 +1265,7 @@ namespace DSP_Studio
         {
             for (int i = 0; i < cajas.cajasDetect.Length; i++)
             {
-                if ((cajas.cajasDetect[i].Hardware_ID == _ip) && (cajas.cajasDetect[i].Model == _model))
+                if ((cajas.cajasDetect[i].Hardware_ID == _ip) && (cajas.cajasDetect[i].HardwareModelo == _model))
                 {
                     return true;
                 }
