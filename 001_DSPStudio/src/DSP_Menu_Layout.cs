@@ -395,7 +395,7 @@ namespace DSP_Studio
 			base.Dispose(disposing);
 		}
 
-		private static DataGridView Lista(string _name, int _y)
+		private static DataGridView Lista(string _name, int _y, int _h)
 		{
 			DataGridView l = new DataGridView();
 			l.AllowUserToAddRows = false;
@@ -416,7 +416,7 @@ namespace DSP_Studio
 			l.RowTemplate.Height = 39;
 			l.ScrollBars = ScrollBars.Vertical;
 			l.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-			l.Size = new Size(297, 117);
+			l.Size = new Size(297, _h);
 			return l;
 		}
 
@@ -485,19 +485,19 @@ namespace DSP_Studio
 			Color cBar = Color.FromArgb(63, 63, 63);
 			this.pDetect = Barra("pDetect", 0, 21, cTitle);
 			this.mDetect = Barra("mDetect", 21, 52, cBar);
-			this.lDetect = Lista("lDetect", 73);
-			this.pModelos = Barra("pModelos", 190, 21, cTitle);
-			this.mModelos = Barra("mModelos", 211, 31, cBar);
-			this.lModelos = Lista("lModelos", 242);
-			this.pBottom = Barra("pBottom", 359, 21, cTitle);
+			this.lDetect = Lista("lDetect", 73, 195);
+			this.pModelos = Barra("pModelos", 268, 21, cTitle);
+			this.mModelos = Barra("mModelos", 289, 31, cBar);
+			this.lModelos = Lista("lModelos", 320, 117);
+			this.pBottom = Barra("pBottom", 437, 21, cTitle);
 			this.bDetect = Boton("bDetect", 5, 24, global::DSP_Studio.Properties.Resources.Detect_normal, global::DSP_Studio.Properties.Resources.Detect_over, global::DSP_Studio.Properties.Resources.Detect_off, new EventHandler(this.bDetect_Click));
 			this.bAdd_D = Boton("bAdd_D", 187, 34, global::DSP_Studio.Properties.Resources.Add_to_grup_normal, global::DSP_Studio.Properties.Resources.Add_to_grup_cover, global::DSP_Studio.Properties.Resources.Add_to_grup_off, new EventHandler(this.bAdd_D_Click));
 			this.bAssign = Switch("bAssign", 213, 34, global::DSP_Studio.Properties.Resources.Assign_IP_normal, global::DSP_Studio.Properties.Resources.Assign_IP_over, global::DSP_Studio.Properties.Resources.Assign_IP_click, global::DSP_Studio.Properties.Resources.Assign_IP_off, new EventHandler(this.bAssign_Click));
 			this.bUnassign = Switch("bUnassign", 239, 34, global::DSP_Studio.Properties.Resources.Remove_IP_normal, global::DSP_Studio.Properties.Resources.Remove_IP_over, global::DSP_Studio.Properties.Resources.Remove_IP_click, global::DSP_Studio.Properties.Resources.Remove_IP_off, new EventHandler(this.bUnassign_Click));
-			this.bAdd = Boton("bAdd", 5, 214, global::DSP_Studio.Properties.Resources.Add_to_grup_normal, global::DSP_Studio.Properties.Resources.Add_to_grup_cover, global::DSP_Studio.Properties.Resources.Add_to_grup_off, new EventHandler(this.bAdd_Click));
-			this.bSub = Boton("bSub", 31, 214, global::DSP_Studio.Properties.Resources.Remove_from_grup_normal, global::DSP_Studio.Properties.Resources.Remove_from_grup_over, global::DSP_Studio.Properties.Resources.Remove_from_grup_off, new EventHandler(this.bSub_Click));
-			this.bLink = Switch("bLink", 213, 214, global::DSP_Studio.Properties.Resources.Add_to_link_normal, global::DSP_Studio.Properties.Resources.Add_to_link_over, global::DSP_Studio.Properties.Resources.Add_to_link_click, global::DSP_Studio.Properties.Resources.Add_to_link_off, new EventHandler(this.bLink_Click));
-			this.bUnlink = Switch("bUnlink", 239, 214, global::DSP_Studio.Properties.Resources.Remove_link_normal, global::DSP_Studio.Properties.Resources.Remove_link_over, global::DSP_Studio.Properties.Resources.Remove_link_click, global::DSP_Studio.Properties.Resources.Remove_link_off, new EventHandler(this.bUnlink_Click));
+			this.bAdd = Boton("bAdd", 5, 292, global::DSP_Studio.Properties.Resources.Add_to_grup_normal, global::DSP_Studio.Properties.Resources.Add_to_grup_cover, global::DSP_Studio.Properties.Resources.Add_to_grup_off, new EventHandler(this.bAdd_Click));
+			this.bSub = Boton("bSub", 31, 292, global::DSP_Studio.Properties.Resources.Remove_from_grup_normal, global::DSP_Studio.Properties.Resources.Remove_from_grup_over, global::DSP_Studio.Properties.Resources.Remove_from_grup_off, new EventHandler(this.bSub_Click));
+			this.bLink = Switch("bLink", 213, 292, global::DSP_Studio.Properties.Resources.Add_to_link_normal, global::DSP_Studio.Properties.Resources.Add_to_link_over, global::DSP_Studio.Properties.Resources.Add_to_link_click, global::DSP_Studio.Properties.Resources.Add_to_link_off, new EventHandler(this.bLink_Click));
+			this.bUnlink = Switch("bUnlink", 239, 292, global::DSP_Studio.Properties.Resources.Remove_link_normal, global::DSP_Studio.Properties.Resources.Remove_link_over, global::DSP_Studio.Properties.Resources.Remove_link_click, global::DSP_Studio.Properties.Resources.Remove_link_off, new EventHandler(this.bUnlink_Click));
 			this.SuspendLayout();
 			this.pDetect.Paint += new PaintEventHandler(this.pTitle_Paint);
 			this.pModelos.Paint += new PaintEventHandler(this.pTitle_Paint);
@@ -532,7 +532,7 @@ namespace DSP_Studio
 			this.Controls.Add(this.pDetect);
 			this.DoubleBuffered = true;
 			this.Name = "DSP_Menu_Layout";
-			this.Size = new Size(297, 380);
+			this.Size = new Size(297, 458);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

@@ -1771,9 +1771,9 @@ namespace DSP_Studio
                 return;
             }
 
-            // The last delta is applied on release, and the boxes snap to the grid afterwards when
-            // grid mode is on.
-            if (cajas.Grafset)
+            // The last delta of a drag is applied on release, and the boxes snap to the grid
+            // afterwards when grid mode is on.
+            if (moure && cajas.Grafset)
             {
                 int resulx = e.X - basex, resuly = e.Y - basey;
                
