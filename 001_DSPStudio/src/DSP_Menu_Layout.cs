@@ -182,10 +182,18 @@ namespace DSP_Studio
 		/// </summary>
 		public void Update_Botons()
 		{
-			this.bAssign.OnOff = this.cajas.ModoLinkIP == 1;
-			this.bUnassign.OnOff = this.cajas.ModoLinkIP == 2;
-			this.bLink.OnOff = this.cajas.ModoLink > 0;
-			this.bUnlink.OnOff = this.cajas.ModoLink == 0;
+			Estado(this.bAssign, this.cajas.ModoLinkIP == 1);
+			Estado(this.bUnassign, this.cajas.ModoLinkIP == 2);
+			Estado(this.bLink, this.cajas.ModoLink > 0);
+			Estado(this.bUnlink, this.cajas.ModoLink == 0);
+		}
+
+		private static void Estado(Ctrl_IconButtonSwitch _b, bool _on)
+		{
+			if (_b.OnOff != _on)
+			{
+				_b.OnOff = _on;
+			}
 		}
 
 		private void tDetect_Tick(object sender, EventArgs e)
