@@ -42,6 +42,9 @@ namespace Tests
             return found;
         }
 
+        // How many lines printed so far hold text.
+        public int Count(string text) { lock (lines) return lines.Count(l => l.Contains(text)); }
+
         // Runs the message loop until the condition holds or the time is out.
         public static bool Pump(Func<bool> done, int seconds)
         {
