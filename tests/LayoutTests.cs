@@ -116,6 +116,7 @@ namespace Tests
             ca.Memorias[3].Free = ca.MemoriasDisk[3].Free = false;
             ca.Memorias[3].Sets.Name = ca.MemoriasDisk[3].Sets.Name = "LIVE";
 
+            fm.cajas.Select(b, true);   // the last tile dragged stays selected
             Call(fm.sMenu.pDSP_Layout, "bLink_Click", null, EventArgs.Empty);
             Click(fm, a);
             string sync = null;

@@ -374,13 +374,23 @@ namespace DSP_Studio
 
 		/// <summary>
 		/// 999666 arms link mode: the first tile clicked is the source, each later tile of its
-		/// model joins its link and takes its memories (Workplace). A second press disarms it.
+		/// model joins its link and takes its memories (Workplace). The selection is cleared
+		/// first, because the workplace ends the mode when the pick leaves more than one tile
+		/// selected. A second press disarms it.
 		/// </summary>
 		private void bLink_Click(object sender, EventArgs e)
 		{
 			this.cajas.ModoLinkIP = -1;
 			this.cajas.ModoLinkModel = "";
-			this.cajas.ModoLink = (this.cajas.ModoLink > 0) ? -1 : 999666;
+			if (this.cajas.ModoLink > 0)
+			{
+				this.cajas.ModoLink = -1;
+			}
+			else
+			{
+				this.cajas.UnSelectAll(true);
+				this.cajas.ModoLink = 999666;
+			}
 			this.Update_Botons();
 		}
 

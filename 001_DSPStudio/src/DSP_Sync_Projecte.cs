@@ -44,7 +44,7 @@ namespace DSP_Studio
             }
             progressBar.Maximum = cajas.cajas[m_Pos].Memorias.Length;
             progressBar.Value = progressBar.Maximum;
-            lProgress.Text = string.Format(config.Localize.Text("{0} memorias de {1} copiadas en {2}"), n,
+            lProgress.Text = string.Format(config.Localize.Text("{0} memorias de {1}\ncopiadas en {2}"), n,
                 cajas.cajas[m_Focus].Name + " " + cajas.cajas[m_Focus].Hardware_ID,
                 cajas.cajas[m_Pos].Name + " " + cajas.cajas[m_Pos].Hardware_ID);
         }
@@ -63,7 +63,7 @@ namespace DSP_Studio
             // 
             // progressBar
             // 
-            this.progressBar.Location = new System.Drawing.Point(4, 30);
+            this.progressBar.Location = new System.Drawing.Point(4, 40);
             this.progressBar.Name = "progressBar";
             this.progressBar.Size = new System.Drawing.Size(280, 20);
             this.progressBar.TabIndex = 2;
@@ -77,7 +77,7 @@ namespace DSP_Studio
             // 
             // bOK
             // 
-            this.bOK.Location = new System.Drawing.Point(209, 58);
+            this.bOK.Location = new System.Drawing.Point(209, 68);
             this.bOK.Name = "bOK";
             this.bOK.Size = new System.Drawing.Size(75, 23);
             this.bOK.TabIndex = 0;
@@ -89,7 +89,7 @@ namespace DSP_Studio
             this.AcceptButton = this.bOK;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(288, 87);
+            this.ClientSize = new System.Drawing.Size(288, 97);
             this.Controls.Add(this.bOK);
             this.Controls.Add(this.progressBar);
             this.Controls.Add(this.lProgress);

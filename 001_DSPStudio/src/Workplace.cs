@@ -1580,12 +1580,13 @@ namespace DSP_Studio
 
             // Movimiento de caja
             int[] selectA = cajas.Selected(true, false);
-            // Dragging starts only in Grafset mode and with selopt 1. When more than one box is
-            // selected, the whole selection moves together.
+            // Dragging starts only in Grafset mode, with selopt 1 and the button still down (a
+            // link's dialogs above take the release). When more than one box is selected, the
+            // whole selection moves together.
             mouregrup = false;
             if (!moure)
             {
-                if (cajas.Grafset)
+                if (cajas.Grafset && (Control.MouseButtons & MouseButtons.Left) != 0)
                 {
                     if (selopt == 1)
                     {
