@@ -76,7 +76,7 @@ namespace Tests
         [Fact]
         public void Detected_unit_is_added_removed_assigned_and_unassigned()
         {
-            using (StandIn unit = StandIn.Unit("--ip 127.0.0.75 --model X212AF"))
+            using (StandIn unit = StandIn.Unit("--ip 127.0.0.75 --model X212AF --dante 1"))
             {
                 MainForm fm = Studio();
                 DSP_Menu_Layout layout = fm.sMenu.pDSP_Layout;
@@ -92,16 +92,21 @@ namespace Tests
                 Assert.Equal(-1, c.Pos);
                 Assert.Equal(-1, fm.cajas.Focus);
 
-                // Found again, its address goes to a tile of its model by a click, and goes away.
+                // Found again, its address goes to a tile of its model by a click, the unit is read,
+                // and the address goes away; the second time the unit is read again.
                 int n = Add_Model(fm, "X212AF");
-                layout.Remote_Start_Detect();
-                Assert.True(StandIn.Pump(() => Detected(fm, "127.0.0.75"), 20));
-                Call(layout, "bAssign_Click", null, EventArgs.Empty);
-                Click(fm, n);
-                Assert.Equal("127.0.0.75", fm.cajas.cajas[n].Hardware_ID);
-                Call(layout, "bUnassign_Click", null, EventArgs.Empty);
-                Click(fm, n);
-                Assert.Equal("0", fm.cajas.cajas[n].Hardware_ID);
+                for (int i = 0; i < 2; i++)
+                {
+                    layout.Remote_Start_Detect();
+                    Assert.True(StandIn.Pump(() => Detected(fm, "127.0.0.75"), 20));
+                    Call(layout, "bAssign_Click", null, EventArgs.Empty);
+                    Click(fm, n);
+                    Assert.Equal("127.0.0.75", fm.cajas.cajas[n].Hardware_ID);
+                    Assert.True(StandIn.Pump(() => fm.cajas.cajas[n].MemoriasLeidas, 10));
+                    Call(layout, "bUnassign_Click", null, EventArgs.Empty);
+                    Click(fm, n);
+                    Assert.Equal("0", fm.cajas.cajas[n].Hardware_ID);
+                }
                 Close(fm);
             }
         }

@@ -2057,6 +2057,7 @@ namespace DSP_Studio
                                                             }
                                                         }
                                                         caja.MemoriasIdentificadas = 1;
+                                                        caja.Sync = 0;
                                                         Activa = true;
                                                         pck_OK = 0;
                                                         ACK = true;
