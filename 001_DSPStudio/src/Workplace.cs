@@ -1007,7 +1007,7 @@ namespace DSP_Studio
             }
             if (t != -1)
             {
-                if (cajas.cajas[pos].mMute)
+                if (cajas.cajas[t].mMute)
                 {
                     if (t != cajas.Focus)
                     {
@@ -1063,7 +1063,7 @@ namespace DSP_Studio
             }
             if (t != -1)
             {
-                if (cajas.cajas[pos].mStandBy)
+                if (cajas.cajas[t].mStandBy)
                 {
                     if (t != cajas.Focus)
                     {
@@ -1265,7 +1265,7 @@ namespace DSP_Studio
         {
             for (int i = 0; i < cajas.cajasDetect.Length; i++)
             {
-                if ((cajas.cajasDetect[i].Hardware_ID == _ip) && (cajas.cajasDetect[i].Model == _model))
+                if ((cajas.cajasDetect[i].Hardware_ID == _ip) && (cajas.cajasDetect[i].HardwareModelo == _model))
                 {
                     return true;
                 }
@@ -1580,12 +1580,13 @@ namespace DSP_Studio
 
             // Movimiento de caja
             int[] selectA = cajas.Selected(true, false);
-            // Dragging starts only in Grafset mode and with selopt 1. When more than one box is
-            // selected, the whole selection moves together.
+            // Dragging starts only in Grafset mode, with selopt 1 and the button still down (a
+            // link's dialogs above take the release). When more than one box is selected, the
+            // whole selection moves together.
             mouregrup = false;
             if (!moure)
             {
-                if (cajas.Grafset)
+                if (cajas.Grafset && (Control.MouseButtons & MouseButtons.Left) != 0)
                 {
                     if (selopt == 1)
                     {
@@ -1771,9 +1772,9 @@ namespace DSP_Studio
                 return;
             }
 
-            // The last delta is applied on release, and the boxes snap to the grid afterwards when
-            // grid mode is on.
-            if (cajas.Grafset)
+            // The last delta of a drag is applied on release, and the boxes snap to the grid
+            // afterwards when grid mode is on.
+            if (moure && cajas.Grafset)
             {
                 int resulx = e.X - basex, resuly = e.Y - basey;
                
