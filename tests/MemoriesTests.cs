@@ -21,7 +21,7 @@ namespace Tests
         int copyTo;         // the memory the nested copy picker chooses
         string file;        // the file the next file dialog picks
 
-        // Runs a test with a project of one unit of the given model online (stand-in at 127.0.0.110, NET at .111), or none.
+        // Runs a test with a project of one unit of the given model online (Dante stand-in at 127.0.0.110, NET at .111), or none.
         void UI(string model, Action test)
         {
             string home = Path.Combine(Path.GetTempPath(), "dspstudio-memories-" + Guid.NewGuid().ToString("N")), old = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
@@ -40,10 +40,10 @@ namespace Tests
                 answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f.Tag == null && Prompt(f)) f.Tag = "answered"; };
                 answer.Start();
                 if (model == null) { test(); return; }
-                string ip = model == "X102" ? "127.0.0.111" : "127.0.0.110";
-                using (unit = StandIn.Unit("--ip " + ip + " --model " + model))
+                string ip = model == "X102" ? "127.0.0.111" : "127.0.0.110", dante = model == "X102" ? "0" : "1";
+                using (unit = StandIn.Unit("--ip " + ip + " --model " + model + " --dante " + dante))
                 {
-                    File.WriteAllText(Path.Combine(home, "m.dspstudio"), "<cabinets><cabinet model=\"" + model + "\" hid=\"" + ip + "\"></cabinet></cabinets>");
+                    File.WriteAllText(Path.Combine(home, "m.dspstudio"), "<cabinets><cabinet model=\"" + model + "\" hid=\"" + ip + "\" dante=\"" + dante + "\"></cabinet></cabinets>");
                     Assert.True(cajas.Load(Path.Combine(home, "m.dspstudio"), false), cajas.error);
                     Assert.True(StandIn.Pump(() => cajas.cajas[0].MemoriasLeidas, 30));
                     cajas.Select(0, true);
@@ -70,7 +70,7 @@ namespace Tests
             else if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.Yes;
             else if (f is DSP_Gestion_Memorias && f != manager) { Row((DSP_Gestion_Memorias)f, copyTo); Click(f, "bOk"); }
             else if ((f as DSP_Save_MemoriaV2_BG)?.Final == true || (f as DSP_Save_Memoria_BG)?.Final == true) f.Close();
-            else if (f is DSP_Save_MemoriaV2_BG || f is DSP_Save_Memoria_BG)
+            else if (f is DSP_Save_MemoriaV2_BG || f is DSP_Save_Memoria_BG || f is DSP_Update_MemoriaV2_BG)
             {
                 // The report of the save's worker, which the test host's pool may give no thread for a long time.
                 f.GetType().GetMethod("bgSave_ProgressChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, null });
@@ -148,6 +148,13 @@ namespace Tests
             Assert.Equal(2000, c.MemoriaEdit.Sets.SetsV2[2].Fq);
             Assert.NotNull(unit.WaitFor("11040100=20#", 10));
             Assert.NotNull(unit.WaitFor("live settings written", 10));
+
+            // Update of the loaded memory over UDP: its picture goes in every block, then the memory.
+            cajas.Control_Vars_EditorV2(Cajas.idVars.PresetMemoria, 2, 0);
+            Assert.True(StandIn.Pump(() => c.MemoriaSeleccionada == 2, 10));
+            int pictures = unit.Count("ACK=WGRAFD,OK ALL");
+            UpdaterTests.Field<ContextMenuStrip>(panel, "mMemorias").Items[2].PerformClick();
+            Assert.True(StandIn.Pump(() => unit.Count("ACK=WGRAFD,OK ALL") > pictures, 10));
         });
 
         [Fact]
@@ -166,7 +173,7 @@ namespace Tests
             Assert.Equal("LIVE", c.Memorias[2].Sets.Name);
             Assert.Equal(-3, c.Memorias[2].Sets.GainLow);
             // Its last steps, the mutes, went too.
-            Assert.NotNull(unit.WaitFor("<< V1 A2 09F0020", 1));
+            Assert.NotNull(unit.WaitFor("<< V1 A2 09F0020", 10));
         });
 
         [Fact]

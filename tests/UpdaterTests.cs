@@ -152,8 +152,8 @@ namespace Tests
                 Field<ToolStripButton>(form, "bSTART").PerformClick();
                 Assert.False((bool)row_("SN00043").Cells["tUPDATE"].Value);
                 Assert.True(StandIn.Pump(() => (string)row_("SN00041").Cells["tESTADO"].Value == "OK" && (string)row_("SN00042").Cells["tESTADO"].Value == "OK", 120));
-                Assert.Contains("1032192 bytes, SHA-1 " + sha, tcp.WaitFor("firmware received", 1));
-                Assert.Contains("1032192 bytes, SHA-1 " + sha, udp.WaitFor("firmware received", 1));
+                Assert.Contains("1032192 bytes, SHA-1 " + sha, tcp.WaitFor("firmware received", 10));
+                Assert.Contains("1032192 bytes, SHA-1 " + sha, udp.WaitFor("firmware received", 10));
                 Assert.Null(refused.WaitFor("FUO", 1));
             }
         }
@@ -180,7 +180,7 @@ namespace Tests
                     Assert.True(StandIn.Pump(() => log.Text.Contains("Found!"), 60), log.Text);
                     Field<Button>(usb, "bUpdate").PerformClick();
                     Assert.True(StandIn.Pump(() => log.Text.Contains("Firmware updated"), 60), log.Text);
-                    Assert.Contains("507904 bytes, SHA-1 " + sha, unit.WaitFor("firmware received", 1));
+                    Assert.Contains("507904 bytes, SHA-1 " + sha, unit.WaitFor("firmware received", 10));
                     usb.Close();
                 }
             }

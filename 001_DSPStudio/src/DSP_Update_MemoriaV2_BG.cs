@@ -265,7 +265,7 @@ namespace DSP_Studio
                     v = m_Target;
 
                     // A memory named "*" gets no picture and is packed with flag 0. In that case
-                    // PackIMG stays null and step 2 is skipped.
+                    // PackIMG and PackIMG_UDP stay null and step 2 is skipped.
                     if (cajas.cajas[m_Target].Memorias[m_Mem].Sets.Name != "*")
                     {
                         if (cajas.cajas[m_Target].Drv_NETV2.MODOUDP != 1)
@@ -274,7 +274,10 @@ namespace DSP_Studio
                             PackIMG_UDP = cajas.SaveV2_MEM_Image_UDP(eq, m_Mem);
                     }
                     else
+                    {
                         PackIMG = null;
+                        PackIMG_UDP = null;
+                    }
 
                     // The memory goes out one-based (m_Mem 0 is sent as 1), and the base preset is
                     // sent as BasePreset - 1.
@@ -368,7 +371,7 @@ namespace DSP_Studio
                                 cajas.cajas[m_Target].PollUpdateTimer = DateTime.Now.AddMilliseconds(5000);
                                 cajas.cajas[m_Target].PollGetTimer = DateTime.Now.AddMilliseconds(5000);
 
-                                if (PackIMG != null)
+                                if ((PackIMG != null) || (PackIMG_UDP != null))
                                 {
                                     if (cajas.cajas[m_Target].Drv_NETV2.MODOUDP != 1)
                                         cajas.cajas[m_Target].Drv_NETV2.CommandBin(PackIMG);
@@ -457,6 +460,13 @@ namespace DSP_Studio
                                     if (cajas.cajas[m_Target].Drv_NETV2.ImageACKStored == false)
                                     {
                                         m_Fase = 16; // comprobar reintento
+                                        break;
+                                    }
+                                    // In UDP mode step 2 sends the next image block until all are
+                                    // acknowledged (ImageACK_B -1).
+                                    if ((cajas.cajas[m_Target].Drv_NETV2.MODOUDP == 1) && (cajas.cajas[m_Target].Drv_NETV2.ImageACK_B != -1))
+                                    {
+                                        m_Fase = 17;
                                         break;
                                     }
                                     m_Fase_Val++;
