@@ -22,6 +22,7 @@ namespace Tests
         string file;        // the file the next file dialog picks
 
         // Runs a test with a project of one unit of the given model online (Dante stand-in at 127.0.0.110, NET at .111), or none.
+        // The project keeps memory 3, which the unit has not.
         void UI(string model, Action test)
         {
             string home = Path.Combine(Path.GetTempPath(), "dspstudio-memories-" + Guid.NewGuid().ToString("N")), old = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
@@ -43,7 +44,7 @@ namespace Tests
                 string ip = model == "X102" ? "127.0.0.111" : "127.0.0.110", dante = model == "X102" ? "0" : "1";
                 using (unit = StandIn.Unit("--ip " + ip + " --model " + model + " --dante " + dante))
                 {
-                    File.WriteAllText(Path.Combine(home, "m.dspstudio"), "<cabinets><cabinet model=\"" + model + "\" hid=\"" + ip + "\" dante=\"" + dante + "\"></cabinet></cabinets>");
+                    File.WriteAllText(Path.Combine(home, "m.dspstudio"), "<cabinets><cabinet model=\"" + model + "\" hid=\"" + ip + "\" dante=\"" + dante + "\"><memories><memory Name=\"DISK\" Pos=\"3\" Preset=\"1\"></memory></memories></cabinet></cabinets>");
                     Assert.True(cajas.Load(Path.Combine(home, "m.dspstudio"), false), cajas.error);
                     Assert.True(StandIn.Pump(() => cajas.cajas[0].MemoriasLeidas, 30));
                     cajas.Select(0, true);
@@ -102,7 +103,7 @@ namespace Tests
         }
 
         [Fact]
-        public void NET2_save_rename_copy_and_delete_show_in_the_list_read_back_from_the_unit() => UI("X212AF", () =>
+        public void NET2_save_rename_copy_sync_delete_and_update_show_in_the_list_read_back_from_the_unit() => UI("X212AF", () =>
         {
             Cajas.Caja c = cajas.cajas[0];
             cajas.Control_Vars_EditorV2(Cajas.idVars.GainLow, -6f);
@@ -130,12 +131,17 @@ namespace Tests
             ReadBack();
             Assert.Equal(new[] { "STAGE", "COPY" }, new[] { c.Memorias[1].Sets.Name, c.Memorias[5].Sets.Name });
             Assert.Equal(-6, c.Memorias[5].Sets.GainLowV2);
+            // Sync: memory 3 takes the project's copy.
+            Row(manager, 6);
+            Click(manager, "bSync");
+            System.Data.DataRow row = UpdaterTests.Field<System.Data.DataTable>(manager, "tablaLista").Rows[6];
+            Assert.Equal(new object[] { "DISK", "M", "1" }, new[] { row["name"], row["val"], row["syncdisk"] });
             Row(manager, 8);
             Click(manager, "bDelete");
             manager.Close();
             ReadBack();
             Assert.True(c.Memorias[5].Free);
-            Assert.Equal("STAGE", c.Memorias[1].Sets.Name);
+            Assert.Equal(new[] { "STAGE", "DISK" }, new[] { c.Memorias[1].Sets.Name, c.Memorias[3].Sets.Name });
 
             // The edit panel's library entry: the memory picked goes to the unit's settings.
             var m = new Cajas.SetsEQ { Name = "LIB", GainLow = -4.5 };

@@ -729,6 +729,7 @@ namespace DSP_Studio
         public void Sincronizar_Memoria(int _hid, int _pos)
         {
             cajas[_hid].Memorias[_pos & 0x1F].Sets = (SetsEQ)cajas[_hid].MemoriasDisk[_pos & 0x1F].Sets.Clone();
+            cajas[_hid].Memorias[_pos & 0x1F].Free = cajas[_hid].MemoriasDisk[_pos & 0x1F].Free;
             cajas[_hid].Memorias[_pos & 0x1F].SyncDisk = true;
         }
 
