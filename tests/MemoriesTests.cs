@@ -102,20 +102,25 @@ namespace Tests
             Assert.True(StandIn.Pump(() => c.Driver == "NET2" ? c.MemoriasIdentificadas == 1 : c.MemoriasLeidas, 30));
         }
 
+        // Save mode, as the edit panel opens it, lists the memories only: the memory of the row takes the unit's settings as "LIVE".
+        void Save(int row)
+        {
+            manager = new DSP_Gestion_Memorias(ref config, ref cajas, cajas.Focus, false, true, false, false);
+            manager.Show();
+            Row(manager, row);
+            name = "LIVE";
+            Click(manager, "bOk");
+            manager.Close();
+            ReadBack();
+        }
+
         [Fact]
         public void NET2_save_rename_copy_sync_delete_and_update_show_in_the_list_read_back_from_the_unit() => UI("X212AF", () =>
         {
             Cajas.Caja c = cajas.cajas[0];
             cajas.Control_Vars_EditorV2(Cajas.idVars.GainLow, -6f);
             StandIn.Pump(() => false, 1);
-            // Save mode lists the memories only: row 1 is memory 1.
-            manager = new DSP_Gestion_Memorias(ref config, ref cajas, cajas.Focus, false, true, false, false);
-            manager.Show();
-            Row(manager, 1);
-            name = "LIVE";
-            Click(manager, "bOk");
-            manager.Close();
-            ReadBack();
+            Save(1);
             Assert.Equal("LIVE", c.Memorias[1].Sets.Name);
             Assert.Equal(-6, c.Memorias[1].Sets.GainLowV2);
 
@@ -169,13 +174,7 @@ namespace Tests
             Cajas.Caja c = cajas.cajas[0];
             c.MemoriaEdit.Sets.GainLow = -3;
             c.MemoriaEdit.Sets.GainMuteHigh = 1;
-            manager = new DSP_Gestion_Memorias(ref config, ref cajas, cajas.Focus, false, true, false, false);
-            manager.Show();
-            Row(manager, 2);
-            name = "LIVE";
-            Click(manager, "bOk");
-            manager.Close();
-            ReadBack();
+            Save(2);
             Assert.Equal("LIVE", c.Memorias[2].Sets.Name);
             Assert.Equal(-3, c.Memorias[2].Sets.GainLow);
             // Its last steps, the mutes, went too.
