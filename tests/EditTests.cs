@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -27,6 +28,17 @@ namespace Tests
             Mouse(c, "MouseDown", x, y);
             Mouse(c, "MouseMove", x, y2);
             Mouse(c, "MouseUp", x, y2);
+        }
+
+        // Picks a row of a presets list as a click and a double-click do, answering Yes to its question.
+        static void Pick(Control presets, int row)
+        {
+            var t = new Timer { Interval = 100 };
+            t.Tick += (s, e) => { foreach (Form f in Application.OpenForms) if (f.GetType().Name == "MessageBoxForm") { f.DialogResult = DialogResult.Yes; return; } };
+            t.Start();
+            foreach (string ev in new[] { "listaMemorias_CellEnter", "listaMemorias_CellDoubleClick" })
+                presets.GetType().GetMethod(ev, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(presets, new object[] { null, new DataGridViewCellEventArgs(0, row) });
+            t.Stop();
         }
 
         // The main window with one unit of the driver online at the address, focused in EDITAR, for the body.
@@ -66,26 +78,48 @@ namespace Tests
             }
         }
 
+        // The base preset is picked from the presets list (SPEECH, then FLAT again), and the EQ edit
+        // between carries it; the polarity shown is the one the unit gets.
         [Fact]
-        public void Gain_delay_and_EQ_band_from_the_panel_reach_a_NET2_unit()
+        public void Gain_delay_EQ_band_preset_and_polarity_from_the_panel_reach_a_NET2_unit()
         {
             Editar("NET2", "127.0.0.81", (p, unit, c) =>
             {
                 Click(UpdaterTests.Field<Ctrl_GainV2>(p, "cGainV2"), 30, 109);        // step 19: -9.5 dB
                 Click(UpdaterTests.Field<Ctrl_DelayV2>(p, "cDelayV2"), 89, 50);       // 50 m
+                Ctrl_PresetsV2 presets = UpdaterTests.Field<Ctrl_PresetsV2>(p, "cPresetsV2");
+                Pick(presets, 1);                                                     // SPEECH
+                Assert.NotNull(unit.WaitFor("PS=1", 10));
+                Assert.True(StandIn.Pump(() => c.BasePreset == 2, 10));                // as the unit's next status gives it
                 EqualizerV2 eq = UpdaterTests.Field<EqualizerV2>(p, "eEQV2");
                 Drag(eq, (int)eq.eq[1].c_G, 36, 20);                                  // band 2 to +2 dB
                 Assert.NotNull(unit.WaitFor("11040100=41#", 10));
                 Assert.NotNull(unit.WaitFor("11060101=5000#", 10));
                 Assert.NotNull(unit.WaitFor("live settings written", 10));
+                // WMEM=len,num,activa,name,g,g,l,l,ms,ms,m,m,ps: the live settings on base preset 1.
+                string wmem = unit.WaitFor("WMEM=", 10);
+                Assert.Equal("1", wmem.Substring(wmem.IndexOf("WMEM=")).Split(',')[12]);
+                Pick(presets, 0);                                                     // FLAT
+                Assert.NotNull(unit.WaitFor("PS=0", 10));
+                Assert.Equal("FLAT", c.MemoriasPS[eq.Preset].Sets.Name);
+                Ctrl_PolarityV2 polarity = UpdaterTests.Field<Ctrl_PolarityV2>(p, "cPolarityV2");
+                Button sw = UpdaterTests.Field<Button>(polarity, "bSwitch");
+                sw.PerformClick();
+                polarity.Refresh();
+                int positive = polarity.Positive ? 1 : 0;
+                Assert.Equal(positive, c.Polarity);
+                Assert.NotNull(unit.WaitFor("11020100=" + positive + "#", 10));
+                // Positive is drawn as the V1 control draws it: switch to the left.
+                Assert.Equal(positive == 1 ? ContentAlignment.MiddleLeft : ContentAlignment.MiddleRight, sw.ImageAlign);
                 // The unit's next status shows the band.
                 Assert.True(StandIn.Pump(() => Cajas.Convert_To_GainEQ(c.Drv_NETV2.EQ_G[1]) == 2, 10));
                 Assert.Equal(-9.5, c.MemoriaEdit.Sets.GainLowV2);
             });
         }
 
+        // The preset picked from the presets list is the one highlighted.
         [Fact]
-        public void Gain_delay_and_EQ_band_from_the_panel_reach_a_NET_unit()
+        public void Gain_delay_EQ_band_and_preset_from_the_panel_reach_a_NET_unit()
         {
             Editar("NET", "127.0.0.82", (p, unit, c) =>
             {
@@ -97,6 +131,10 @@ namespace Tests
                 Assert.NotNull(unit.WaitFor("<< V1 A2 08FA19", 10));
                 Assert.NotNull(unit.WaitFor("<< V1 A2 2E34", 10));
                 Assert.Equal(2, c.MemoriaEdit.Sets.Sets[0].Gain);
+                Ctrl_Presets presets = UpdaterTests.Field<Ctrl_Presets>(p, "cPresets");
+                Pick(presets, 1);
+                Assert.NotNull(unit.WaitFor("<< V1 A5 080142", 10));
+                Assert.Equal("SPEECH", UpdaterTests.Field<System.Data.DataTable>(presets, "tablaLista").Rows[eq.Preset - 1]["name"]);
             });
         }
 

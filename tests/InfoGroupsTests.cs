@@ -39,21 +39,26 @@ namespace Tests
             Configuracion config;
             var cajas = NewCajas(out config);
             cajas.Add_In_Project("X102", "0", "");
+            cajas.cajas[0].Group = "REAR#";
             cajas.lgrupos = new[] { "Front", "Sub" };
             var info = new DSP_Caja_Info(ref config, ref cajas, 0);
             info.Show();
+            // No group chosen: Aceptar changes nothing.
+            OnDialog<DSP_Grupos>(g => UpdaterTests.Field<Button>(g, "bOK").PerformClick());
+            UpdaterTests.Field<Button>(info, "bGrupo").PerformClick();
+            Assert.Equal("REAR#", cajas.cajas[0].Group);
             OnDialog<DSP_Grupos>(g =>
             {
-                UpdaterTests.Field<ComboBox>(g, "eGrupo").SelectedIndex = 2;
+                UpdaterTests.Field<ComboBox>(g, "eGrupo").SelectedIndex = 1;
                 UpdaterTests.Field<Button>(g, "bOK").PerformClick();
             });
             UpdaterTests.Field<Button>(info, "bGrupo").PerformClick();
-            Assert.Equal("Sub#", cajas.cajas[0].Group);
-            Assert.Equal("Sub#", UpdaterTests.Field<TextBox>(info, "eGrupo").Text);
+            Assert.Equal("REAR#Sub#", cajas.cajas[0].Group);
+            Assert.Equal("REAR#Sub#", UpdaterTests.Field<TextBox>(info, "eGrupo").Text);
             // The dialog shows the unit's group; OK on it again leaves the unit in it once.
             OnDialog<DSP_Grupos>(g => UpdaterTests.Field<Button>(g, "bOK").PerformClick());
             UpdaterTests.Field<Button>(info, "bGrupo").PerformClick();
-            Assert.Equal("Sub#", cajas.cajas[0].Group);
+            Assert.Equal("REAR#Sub#", cajas.cajas[0].Group);
             info.Close();
             cajas.Cerrar();
         }
@@ -76,8 +81,9 @@ namespace Tests
             c.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
         }
 
-        // S12: a click on the group in GRUPOS selects its units and sends its gain, MUTE ON mutes them;
-        // their next status shows it. A unit taken out of the group leaves the others' group gain alone.
+        // S12: a click on the group in GRUPOS selects its units and sends its gain (-4 dB added to each
+        // unit's gain), MUTE ON mutes them; their next status shows it. A unit taken out of the group
+        // gets its own gain back and leaves the others' group gain alone.
         [Fact]
         public void A_groups_mute_reaches_two_units()
         {
@@ -87,7 +93,7 @@ namespace Tests
             try
             {
                 Online(cajas, "X102", "127.0.0.94", "X212AF", "127.0.0.95");
-                cajas.Add_Group_Gain("G", 20);
+                cajas.Add_Group_Gain("G", 4);
                 var menu = new DSP_Menu_Grup();
                 var f = new Form();
                 f.Controls.Add(menu);
@@ -95,11 +101,13 @@ namespace Tests
                 menu.Set_Globals(ref config, ref cajas);
                 Click(UpdaterTests.Field<DataGridView>(menu, "grupos"), "OnCellClick", new DataGridViewCellEventArgs(0, 0));
                 Assert.Equal(new[] { 0, 1 }, cajas.Selected(true, false));
-                Assert.True(Poll(cajas, () => u1.Count("<< V1 A2 08F220") > 0));   // VOLC1 at +4 dB
+                Assert.True(Poll(cajas, () => u1.Count("<< V1 A2 08F210") > 0 && u2.Count("11040100=18#") > 0));   // VOLC1 and gain at -4 dB
                 Click(UpdaterTests.Field<Ctrl_IconButton>(menu, "bMute_On"), "OnClick", EventArgs.Empty);
                 Assert.True(Poll(cajas, () => u1.Count(">> V1 E3 0C8") > 0 && u2.Count("11010000=1#") > 0 && cajas.cajas[1].Mute == 1));
+                int own = u2.Count("11040100=2#");
                 cajas.Remove_Group(1, "G");
-                Assert.False(Poll(cajas, () => u1.Count("<< V1 A2 08F218") > 0, 1));
+                Assert.True(Poll(cajas, () => u2.Count("11040100=2#") > own));
+                Assert.Equal(0, u1.Count("<< V1 A2 08F218"));
                 f.Close();
             }
             finally
@@ -108,20 +116,26 @@ namespace Tests
             }
         }
 
-        // S8: the V2 info dialog's ECO change goes to the unit, and its next status shows it.
+        // S8: the V2 info dialog's ECO, and on an X102FD its Dante source and ALC, go to the unit, and
+        // its next status shows them.
         [Fact]
-        public void The_V2_info_dialogs_ECO_reaches_the_unit()
+        public void The_V2_info_dialogs_ECO_source_and_ALC_reach_the_unit()
         {
             Configuracion config;
             var cajas = NewCajas(out config);
-            using (StandIn u = StandIn.Unit("--ip 127.0.0.96 --dante 1"))
+            using (StandIn u = StandIn.Unit("--ip 127.0.0.96 --model X102FD --dante 1"))
             try
             {
-                Online(cajas, "X212AF", "127.0.0.96");
+                Online(cajas, "X102FD", "127.0.0.96");
                 var dlg = new DLGS_InfoSetupV2(ref config, ref cajas, 0);
                 dlg.Show();
                 UpdaterTests.Field<RadioButton>(dlg, "oECO_ON").Checked = true;
                 Assert.True(Poll(cajas, () => u.Count("11030000=1#") > 0 && cajas.cajas[0].Eco == 1));
+                Assert.True(UpdaterTests.Field<GroupBox>(dlg, "gSource").Visible && UpdaterTests.Field<GroupBox>(dlg, "gALC").Visible);
+                UpdaterTests.Field<RadioButton>(dlg, "oDANTE_Dante").Checked = true;
+                Assert.True(Poll(cajas, () => u.Count("SETSOURCE=1#") > 0 && cajas.cajas[0].Dante_Source == 1));
+                UpdaterTests.Field<RadioButton>(dlg, "oALC_Auto").Checked = true;
+                Assert.True(Poll(cajas, () => u.Count("SETALC=1#") > 0 && cajas.cajas[0].Dante_ALC == 1));
                 dlg.Close();
             }
             finally

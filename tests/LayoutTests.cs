@@ -29,6 +29,7 @@ namespace Tests
         static void Close(MainForm fm)
         {
             foreach (Cajas.Caja c in fm.cajas.cajas) c.Modificado = false;
+            fm.config.modificado = false;
             fm.Close();
         }
 
@@ -141,6 +142,26 @@ namespace Tests
             Assert.Equal("LIVE", cb.MemoriasDisk[3].Sets.Name);
             Assert.Contains("memorias", sync);
             Close(fm);
+        }
+
+        // Units announcing together are each listed once, with their own address and serial.
+        [Fact]
+        public void Detect_lists_every_announcing_unit_with_its_own_serial()
+        {
+            string[] ips = { "127.0.0.76", "127.0.0.77", "127.0.0.78" };
+            StandIn[] units = ips.Select(ip => new StandIn("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DspUnit.exe") + " --ip " + ip)).ToArray();
+            try
+            {
+                foreach (StandIn u in units) u.WaitFor("listening", 10);
+                MainForm fm = Studio();
+                fm.sMenu.pDSP_Layout.Remote_Start_Detect();
+                Assert.True(StandIn.Pump(() => ips.All(ip => fm.cajas.cajasDetect.Count(d => d.Hardware_ID == ip && d.SN == "SN000" + ip.Substring(8)) == 1), 20));
+                Close(fm);
+            }
+            finally
+            {
+                foreach (StandIn u in units) u.Dispose();
+            }
         }
 
         // X218 is not in cabinets.models, so its tile has no standby button; the X212AF tile's

@@ -141,6 +141,10 @@ namespace Tests
             Click(manager, "bSync");
             System.Data.DataRow row = UpdaterTests.Field<System.Data.DataTable>(manager, "tablaLista").Rows[6];
             Assert.Equal(new object[] { "DISK", "M", "1" }, new[] { row["name"], row["val"], row["syncdisk"] });
+            // Sync of memory 5, which the project keeps free: the unit's memory is cleared, not stored as "*".
+            Row(manager, 8);
+            Click(manager, "bSync");
+            Assert.NotNull(unit.WaitFor("memory 5 cleared", 10));
             Row(manager, 8);
             Click(manager, "bDelete");
             manager.Close();
@@ -161,8 +165,14 @@ namespace Tests
             Assert.NotNull(unit.WaitFor("live settings written", 10));
 
             // Update of the loaded memory over UDP: its picture goes in every block, then the memory.
+            // The loaded memory is not offered for deletion.
             cajas.Control_Vars_EditorV2(Cajas.idVars.PresetMemoria, 2, 0);
             Assert.True(StandIn.Pump(() => c.MemoriaSeleccionada == 2, 10));
+            manager = new DSP_Gestion_Memorias(ref config, ref cajas, cajas.Focus, false, false, false, false);
+            manager.Show();
+            Row(manager, 4);
+            Assert.False(UpdaterTests.Field<Button>(manager, "bDelete").Enabled);
+            manager.Close();
             int pictures = unit.Count("ACK=WGRAFD,OK ALL");
             UpdaterTests.Field<ContextMenuStrip>(panel, "mMemorias").Items[2].PerformClick();
             Assert.True(StandIn.Pump(() => unit.Count("ACK=WGRAFD,OK ALL") > pictures, 10));

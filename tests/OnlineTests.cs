@@ -41,7 +41,7 @@ namespace Tests
                 Assert.Equal("SPEECH", a.MemoriasPS[2].Sets.Name);
                 Assert.Equal("X102", b.HardwareModelo);
                 Assert.Equal("Firmware v1.2, EEPROM v1.0", b.FirmwareVersion);
-                Assert.Equal("SPEECH", b.MemoriasPS[1].Sets.Name);
+                Assert.Equal("SPEECH", b.MemoriasPS[2].Sets.Name);
 
                 // A memory the NET unit stores is read with its settings once the memories are reloaded.
                 b.Drv_NET.Command(Cajas.Command_DSP.MEM_SAVE, 2);
@@ -75,6 +75,30 @@ namespace Tests
             finally
             {
                 if (cajas != null) cajas.Cerrar();
+            }
+        }
+
+        // A Dante unit that stops goes offline and stays so, and is online again once it is back.
+        [Fact]
+        public void A_stopped_Dante_unit_goes_offline_and_comes_back()
+        {
+            Configuracion config = new Configuracion();
+            config.Load();
+            Cajas cajas = new Cajas(ref config);
+            try
+            {
+                cajas.Add_In_Project("X212AF", "127.0.0.103", "");
+                Cajas.Caja a = cajas.cajas[0];
+                using (StandIn.Unit("--ip 127.0.0.103 --dante 1"))
+                    Assert.True(Poll(cajas, () => a.MemoriasLeidas && a.Connect == 1));
+                Assert.True(Poll(cajas, () => a.Connect == 0));
+                Assert.False(Poll(cajas, () => a.Connect != 0, 2));
+                using (StandIn.Unit("--ip 127.0.0.103 --dante 1"))
+                    Assert.True(Poll(cajas, () => a.Connect == 1));
+            }
+            finally
+            {
+                cajas.Cerrar();
             }
         }
     }

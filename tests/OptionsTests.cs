@@ -34,9 +34,15 @@ namespace Tests
                 var c = new Configuracion();
                 c.Load();
                 Assert.Equal("Options", c.Localize.Text("Opciones"));
+                Assert.Equal(new[] { "DETECTED UNITS", "Desktop" }, new[] { c.Localize.Text("EQUIPOS DETECTADOS"), c.Localize.Text("Escritorio") });
                 Assert.Equal(new object[] { "enGB", 1, true, false, true, 20, false, 2000, "127.0.0.1", "127.0.0.50" },
                     new object[] { c.loc, c.asistente, c.Modo_Fast, c.splash, c.ModoGrid, c.Grid, c.net_auto, c.net_socket, c.net_ip_start, c.net_ip_end });
-                Assert.Equal(500, new Cajas(ref c).jtimeout);
+                // The NET driver the poll makes for a unit takes it.
+                var cj = new Cajas(ref c);
+                cj.Add_In_Project("X102", "127.0.0.9", "");
+                cj.Control();
+                Assert.Equal(500, cj.cajas[0].Drv_NET.jtimeout);
+                cj.Cerrar();
             });
         }
 

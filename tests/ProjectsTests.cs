@@ -123,8 +123,10 @@ namespace Tests
             var fm = new MainForm(ref config, false);
             fm.SetMain(ref fm);
             fm.Show();
-            fm.cajas.Add_In_Project("X102", "0", "Desktop");
-            fm.cajas.cajas[0].Modificado = true;
+            // A unit of the first model added from the layout panel.
+            DSP_Menu_Layout layout = fm.sMenu.pDSP_Layout;
+            UpdaterTests.Field<DataGridView>(layout, "lModelos").Rows[0].Selected = true;
+            typeof(DSP_Menu_Layout).GetMethod("bAdd_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(layout, new object[] { null, EventArgs.Empty });
             fm.cajas.proyecto = Path.Combine(home, "c.dspstudio");
             // Answers Yes to the prompt, then Guardar in wizSave.
             var t = new Timer { Interval = 100 };

@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using DSP_Studio;
 using Xunit;
 
@@ -74,6 +76,33 @@ namespace Tests
             e.Grafica(0, e.Fs);
             Assert.Equal(618, e.eq[0].c_QL, 0);
             Assert.Equal(1618, e.eq[0].c_QR, 0);
+        }
+
+        // S1: with the unique setting, a copy started while another runs quits before any window.
+        [Fact]
+        public void With_unique_on_a_second_copy_quits()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "dspstudio-unique-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(home, "DSPStudio"));
+            File.WriteAllText(Path.Combine(home, "DSPStudio", "Configuracion.xml"), "<Configuracion><unique>true</unique><splash>false</splash></Configuracion>");
+            Func<string, Process> start = settings =>
+            {
+                var info = new ProcessStartInfo("mono", "DSPStudio.exe") { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false };
+                info.EnvironmentVariables["XDG_CONFIG_HOME"] = settings;
+                return Process.Start(info);
+            };
+            Process first = start(Path.Combine(home, "first"));
+            try
+            {
+                Thread.Sleep(2000);
+                Assert.True(start(home).WaitForExit(20000));
+                Assert.False(first.HasExited);
+            }
+            finally
+            {
+                first.Kill();
+                Directory.Delete(home, true);
+            }
         }
 
         // S1: MainForm as Program.Main makes it, from the loaded settings, with a blank project.

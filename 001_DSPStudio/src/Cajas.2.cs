@@ -883,8 +883,8 @@ namespace DSP_Studio
         }
        
         /// <summary>
-        /// Sends one EQ curve to all selected units. Gain, limiter, delay, polarity, mute and name
-        /// come from the first selected unit. At least one unit must be selected, or _list[0]
+        /// Sends one EQ curve to all selected units. Gain, limiter, delay, polarity, mute, base
+        /// preset and name come from the first selected unit. At least one unit must be selected, or _list[0]
         /// throws.
         /// </summary>
         public void Control_Vars_EditorV2(idVars _id, EqualizerV2 _v)
@@ -900,6 +900,11 @@ namespace DSP_Studio
                     _v.Delay_mts = cajas[_list[0]].Delay_mts ;
                     _v.Polarity = cajas[_list[0]].Polarity ; 
                     _v.Mute =  cajas[_list[0]].Mute ;
+                    _v.BasePreset = cajas[_list[0]].BasePreset - 1;
+                    if (_v.BasePreset < 0)
+                    {
+                        _v.BasePreset = 0;
+                    }
                     for (int j = 0; j < 6; j++)
                     {
                         cajas[_list[0]].MemoriaEdit.Sets.SetsV2[j] = _v.eq[j];

@@ -439,13 +439,13 @@ namespace DSP_Studio
 
                                 break;
                             case "NET2":
-                                // For NET2 only the stored relative gain is recorded; the value
-                                // sent is still derived from GainLowV2 alone.
+                                // NET2 gets its gain plus the group sum, which XLAT_GainV2 clamps
+                                // to the unit's range.
                                 cajas[id].MemoriaEdit.Sets.Gain = _v;
 
                                 if (cajas[id].Drv_NETV2 != null)
                                 {
-                                    cajas[id].Gain = XLAT_GainV2(cajas[id].MemoriaEdit.Sets.GainLowV2);
+                                    cajas[id].Gain = XLAT_GainV2(cajas[id].MemoriaEdit.Sets.GainLowV2 + _v);
                                     cajas[id].Drv_NETV2.Vars_Update();
                                 }
                                 break;
@@ -498,6 +498,11 @@ namespace DSP_Studio
                 {
                     int t = XLAT_Gain(low);
                     cajas[_pos].Drv_NET.Command(Command_DSP.VOLC1_DSP, (byte)t);
+                }
+                if (cajas[_pos].Drv_NETV2 != null)
+                {
+                    cajas[_pos].Gain = XLAT_GainV2(cajas[_pos].MemoriaEdit.Sets.GainLowV2 + v);
+                    cajas[_pos].Drv_NETV2.Vars_Update();
                 }
             }
         }

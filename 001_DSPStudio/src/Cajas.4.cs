@@ -260,6 +260,12 @@ namespace DSP_Studio
 							cajas [_hid].Drv_NETV2.UdpConnect=0;
 							cajas [_hid].Connect = 0;
 						}
+						// After a drop the next pass starts over at -2, where the unit stays offline
+						// until it answers again.
+						if(cajas [_hid].Drv_NETV2.cSocket.HiHaActivitat==0 && cajas [_hid].Drv_NETV2.UdpConnect==-1)
+						{
+							cajas [_hid].Connect = 0;
+						}
 						//Si tenemos activity y estaba mal puesto entonces pasamos a modo UDP
 						if(cajas [_hid].Drv_NETV2.cSocket.HiHaActivitat==1 && cajas [_hid].Drv_NETV2.UdpConnect==-1)
 						{

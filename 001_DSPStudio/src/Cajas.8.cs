@@ -87,6 +87,7 @@ namespace DSP_Studio
                         {
                             // The link counts its 30 s of silence from its opening.
                             c.Drv_NET = new Driver_NET(ref cajas[_hid], c.Hardware_ID, config.net_socket);
+                            c.Drv_NET.jtimeout = jtimeout;
                             c.UltimaActividad = CommonTools.EncodeDateInt(DateTime.Now);
                             c.Connect = 0;
                             c.Drv_NET.Open();
@@ -150,9 +151,10 @@ namespace DSP_Studio
         }
 
         /// <summary>
-        /// The memory list of a NET unit: LIST of each preset (0x40 | n) until the unit answers the
-        /// end of the bank, then of each memory (0x80 | n), 32 at most each. Driver_NET.Parser puts
-        /// the entries in MemoriasPS and Memorias and sets MemList 4 (entry) or 6 (end); 7 waits.
+        /// The memory list of a NET unit: LIST of each preset (0x40 | n, n from 1 as the presets
+        /// panel and cabinets.models number them) until the unit answers the end of the bank, then
+        /// of each memory (0x80 | n), 32 at most each. Driver_NET.Parser puts the entries in
+        /// MemoriasPS and Memorias and sets MemList 4 (entry) or 6 (end); 7 waits.
         /// </summary>
         public void Control_MemList(int _hid)
         {
@@ -180,7 +182,7 @@ namespace DSP_Studio
                     d.MemListPos = 0x80;
                     break;
                 default:
-                    d.MemListPos = 0x40;
+                    d.MemListPos = 0x41;
                     break;
             }
             d.MemList = 7;

@@ -206,6 +206,7 @@ namespace DSP_Studio
         public void New_Tab( string _tab )
         {
             Tab = _tab;            
+            config.modificado = true;
         }
 
         /// <summary>
@@ -215,6 +216,7 @@ namespace DSP_Studio
         public void Remove_Tab( string _tab )
         {
             Tab = "Desktop";
+            config.modificado = true;
 
             for (int c = 0; c < MAX_CAJAS; c++)
             {

@@ -101,16 +101,16 @@ namespace DSP_Studio
             if (!string.IsNullOrEmpty(m_Title))
                 e.Graphics.DrawString(m_Title, this.Font, sbTitle, 6, this.Height / 2 - e.Graphics.MeasureString(m_Title, this.Font).Height / 2);
 
-            if (!m_positive)
+            if (m_positive)
                 bSwitch.ImageAlign = ContentAlignment.MiddleLeft;
             else
                 bSwitch.ImageAlign = ContentAlignment.MiddleRight;
 
             if (!string.IsNullOrEmpty(m_false))
-                e.Graphics.DrawString(m_true, fval, !m_positive ? sbSel : sbTitle, 80, this.Height / 2 - e.Graphics.MeasureString(m_true, fval).Height / 2);
+                e.Graphics.DrawString(m_true, fval, m_positive ? sbSel : sbTitle, 80, this.Height / 2 - e.Graphics.MeasureString(m_true, fval).Height / 2);
 
             if (!string.IsNullOrEmpty(m_true))
-                e.Graphics.DrawString(m_false, fval, m_positive ? sbSel : sbTitle, 196, this.Height / 2 - e.Graphics.MeasureString(m_false, fval).Height / 2);
+                e.Graphics.DrawString(m_false, fval, !m_positive ? sbSel : sbTitle, 196, this.Height / 2 - e.Graphics.MeasureString(m_false, fval).Height / 2);
         }
 
         private void Ctrl_Polarity_Load(object sender, EventArgs e)

@@ -190,8 +190,8 @@ namespace DSP_Studio
             {
                 new_ps = m_Focus;
                 cajas.Control_Vars_EditorV2(Cajas.idVars.Preset, m_Focus, 0, -1);
-                // Written directly, so eq.Preset is not changed here. The rebuild below reselects
-                // the row from m_Value.
+                // The rebuild below reselects the row from m_Value.
+                eq.Preset = m_Focus;
                 m_Value = m_Focus;
 
                 Iniciar_Datos();

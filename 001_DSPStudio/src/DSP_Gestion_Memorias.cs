@@ -955,8 +955,8 @@ namespace DSP_Studio
         }
 
         /// <summary>
-        /// Overwrites the unit's focused memory with the stored disk copy, then resyncs and
-        /// rebuilds the list.
+        /// Overwrites the unit's focused memory with the stored disk copy (a free copy clears it),
+        /// then resyncs and rebuilds the list.
         /// </summary>
         private void bSync_Click(object sender, EventArgs e)
 		{
@@ -964,13 +964,18 @@ namespace DSP_Studio
             {
 				cajas.Sincronizar_Memoria(IdCaja, m_Focus);
 				// The unit takes the disk copy: a "NET2" unit as a memory of its own, a "NET" unit
-				// through the save of its edit memory.
+				// through the save of its edit memory. A free copy clears the memory, as a delete does.
 				Cajas.SetsEQ s = cajas.cajas[IdCaja].Memorias[m_Focus & 31].Sets;
+				bool free = cajas.cajas[IdCaja].Memorias[m_Focus & 31].Free;
 				if (cajas.cajas[IdCaja].Drv_NETV2 != null)
 				{
-					cajas.cajas[IdCaja].Drv_NETV2.Send_Command(cajas.SaveV2_MEM(eEQV2, (m_Focus & 31) + 1, s), true);
+					cajas.cajas[IdCaja].Drv_NETV2.Send_Command(free ? cajas.SaveV2_MEM(eEQV2, (m_Focus & 31) + 1, "*") : cajas.SaveV2_MEM(eEQV2, (m_Focus & 31) + 1, s), true);
 				}
-				if (cajas.cajas[IdCaja].Drv_NET != null)
+				if (cajas.cajas[IdCaja].Drv_NET != null && free)
+				{
+					cajas.cajas[IdCaja].Drv_NET.Command(Cajas.Command_DSP.MEM_DEL, (byte)m_Focus);
+				}
+				else if (cajas.cajas[IdCaja].Drv_NET != null)
 				{
 					cajas.cajas[IdCaja].MemoriaEdit.Sets = s = (Cajas.SetsEQ)s.Clone();
 					for (int n = 0; n < 5; n++) s.Sets[n].AB_Array = Equalizer.Calcula_Abs((Equalizer.Filtro)s.Sets[n].Filter, s.Sets[n].Gain, s.Sets[n].Fq, s.Sets[n].Q, s.Sets[n].Order, 96000);
@@ -1122,9 +1127,9 @@ namespace DSP_Studio
                 switch (Drv)
                 {
                     case "NET2":
-						// On "NET2" the loaded memory index is BasePreset - TopPreset - 1, not the
-						// low bits of MemoriaSelect.
-						ini = (cajas.cajas[IdCaja].BasePreset - cajas.cajas[IdCaja].TopPreset)-1;
+						// On "NET2" the loaded memory is MemoriaSeleccionada (1-based, 0 for none),
+						// not the low bits of MemoriaSelect.
+						ini = cajas.cajas[IdCaja].MemoriaSeleccionada - 1;
 						break;
                 }
                 if (ini == m_Focus)

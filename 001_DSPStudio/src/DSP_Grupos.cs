@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace DSP_Studio
 {
     /// <summary>
-    /// Picks the group of a unit: one of the project's groups (cajas.lgrupos) or none (""). Cancel
-    /// stays true unless Aceptar is pressed, and Grupo then holds the choice.
+    /// Picks the group of a unit: one of the project's groups (cajas.lgrupos). Cancel stays true
+    /// unless Aceptar is pressed with a group chosen, and Grupo then holds the choice.
     /// </summary>
     public class DSP_Grupos : Form
     {
@@ -30,15 +30,12 @@ namespace DSP_Studio
             InitializeComponent();
             Localize();
 
-            // The first entry is "no group". The unit's chain ("A#B#") selects its first group in
-            // the list.
-            eGrupo.Items.Add(config.Localize.Text("Ninguno"));
-            eGrupo.SelectedIndex = 0;
+            // The unit's chain ("A#B#") selects its first group in the list.
             for (int i = 0; i < cajas.lgrupos.Length; i++)
             {
                 if (cajas.lgrupos[i] == "") continue;
                 eGrupo.Items.Add(cajas.lgrupos[i]);
-                if (eGrupo.SelectedIndex == 0 && cajas.Find_Group(_grupo, cajas.lgrupos[i]))
+                if (eGrupo.SelectedIndex < 0 && cajas.Find_Group(_grupo, cajas.lgrupos[i]))
                     eGrupo.SelectedIndex = eGrupo.Items.Count - 1;
             }
             Text = config.Localize.Text("Grupo") + " - " + cajas.cajas[_idCaja].Model;
@@ -55,8 +52,11 @@ namespace DSP_Studio
 
         private void bOK_Click(object sender, EventArgs e)
         {
-            Grupo = (eGrupo.SelectedIndex <= 0) ? "" : eGrupo.SelectedItem.ToString();
-            Cancel = false;
+            if (eGrupo.SelectedIndex >= 0)
+            {
+                Grupo = eGrupo.SelectedItem.ToString();
+                Cancel = false;
+            }
             Close();
         }
 

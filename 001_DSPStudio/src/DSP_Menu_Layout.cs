@@ -299,6 +299,7 @@ namespace DSP_Studio
 			{
 				MessageBox.Show(this.config.Localize.Text("El equipo aún no responde, inténtelo de nuevo"), this.config.Localize.Text("¡Atención!"));
 			}
+			else this.config.modificado = true;
 			this.Update_Detect();
 		}
 
@@ -354,6 +355,7 @@ namespace DSP_Studio
 				return;
 			}
 			this.cajas.Add_In_Project(this.lmodelos[this.lModelos.SelectedRows[0].Index], "0", this.cajas.Tab);
+			this.config.modificado = true;
 		}
 
 		/// <summary>
@@ -370,6 +372,7 @@ namespace DSP_Studio
 			}
 			this.cajas.UnSelectAll(true);
 			this.cajas.Clear = true;
+			this.config.modificado = true;
 		}
 
 		/// <summary>

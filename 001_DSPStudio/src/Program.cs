@@ -37,8 +37,9 @@ namespace DSP_Studio
             if (Config.unique)
             {
                 // The count includes this process, so more than one means another copy is already
-                // running.
-                if (Process.GetProcessesByName(Assembly.GetExecutingAssembly().GetName().Name).Length > 1) return;
+                // running. Under Mono the other copies run as mono-sgen with this program loaded.
+                string name = Assembly.GetExecutingAssembly().GetName().Name;
+                if (Process.GetProcessesByName(name).Length + Process.GetProcessesByName("mono-sgen").Count(p => p.Modules.Cast<ProcessModule>().Any(m => m.ModuleName == name + ".exe")) > 1) return;
             }
 
             if (Config.splash == true)

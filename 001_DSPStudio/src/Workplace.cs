@@ -968,6 +968,8 @@ namespace DSP_Studio
 
                         DSP_Gestion_Memorias dlg = new DSP_Gestion_Memorias(ref config, ref cajas, t, true, false, false, true, null);
                         dlg.ShowDialog();
+                        // The dialog took the button's release, so the drag begun by this click ends.
+                        moure = false;
 
                         // Only a changed bank loads the new memory into the editor, resyncs the
                         // selected group and refreshes the presets view. Closing the dialog
@@ -1160,6 +1162,7 @@ namespace DSP_Studio
                         DLGS_InfoSetupV2 ci_v2 = new DLGS_InfoSetupV2(ref config, ref cajas, t);
                         ci_v2.ShowDialog();
                     }
+                    moure = false;
                 }
                 Invalidate();
             } 
@@ -1311,6 +1314,7 @@ namespace DSP_Studio
                         if (cajas.cajas[pos].Hardware_ID == "0")
                         {
                             cajas.Assign_Detect_In_Project(pos, cajas.ModoLinkIP_Select);
+                            config.modificado = true;
 
                             cajas.ModoLinkIP = -1;
                             cajas.ModoLinkIP_Select = "";
@@ -1360,6 +1364,7 @@ namespace DSP_Studio
                         cajas.cajas[pos].MemoriasLeidas = false;
                         cajas.cajas[pos].MemoriasSync = false;
                         cajas.cajas[pos].Modificado = true;
+                        config.modificado = true;
                         cajas.ModoLinkIP = -1;
                         cajas.ModoLinkIP_Select = "";
                         cajas.SetupVars++;
@@ -1383,6 +1388,7 @@ namespace DSP_Studio
                     {
                         cajas.cajas[pos].Link = -1;
                         cajas.cajas[pos].Modificado = true;
+                        config.modificado = true;
                         modelink = true;
                     }
                     else
@@ -1417,6 +1423,7 @@ namespace DSP_Studio
                                 if (MessageBox.Show(config.Localize.Text("Con la unión va a modificar los datos, ¿desea continuar?"), config.Localize.Text("¡Atención!"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                                 {
                                     cajas.cajas[pos].Modificado = true;
+                                    config.modificado = true;
                                     cajas.cajas[pos].Link = (cajas.ModoLink == 0) ? -1 : cajas.ModoLink;
 
                                     // Update destino con la memorias del origen!
@@ -1754,6 +1761,7 @@ namespace DSP_Studio
                 int resulx = e.X - basex, resuly = e.Y - basey;
                
                 cajas.Moure_Caixes(resulx, resuly);
+                if (resulx != 0 || resuly != 0) config.modificado = true;
                 basex = e.X; basey = e.Y;
 
                 Invalidate();

@@ -74,11 +74,12 @@ namespace Messir.Windows.Forms
         public Font SelectedFont { get; set; }
 
         // MainForm sets the width of a user tab in its Paint handler; Mono's setter repaints even
-        // when the width is unchanged, which would paint the tab over and over.
+        // when the width is unchanged, which would paint the tab over and over. A new width lays
+        // the strip out again, so the tabs after it move and the whole tab takes clicks.
         public new int Width
         {
             get { return base.Width; }
-            set { if (base.Width != value) base.Width = value; }
+            set { if (base.Width != value) { base.Width = value; if (Owner != null) Owner.PerformLayout(); } }
         }
 
         public bool IsSelected

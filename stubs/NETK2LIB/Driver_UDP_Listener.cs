@@ -3,7 +3,8 @@
 // Control_V2). Datagram format of this stand-in, one ASCII announcement a datagram:
 //   DEV=<MAC>,<IP>,<MODEL>,<VSW>,<VPR>,<SN>,<DANTE>
 // An empty <IP> takes the sender's address. Announcements wait in a queue; the oldest is shown in
-// the fields while NouEquip is true, and setting NouEquip false brings on the next.
+// the fields while NouEquip is true. Setting NouEquip false keeps the fields as they are; the next
+// announcement comes into them when the caller asks NouEquip again.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -38,7 +39,7 @@ namespace NETK2LIB
         public bool NouEquip
         {
             get { lock (pending) { if (!nouEquip) Next(); return nouEquip; } }
-            set { lock (pending) { nouEquip = value; if (!value) Next(); } }
+            set { lock (pending) nouEquip = value; }
         }
 
         public void Open()
