@@ -107,7 +107,7 @@ namespace Tests
                 int own = u2.Count("11040100=2#");
                 cajas.Remove_Group(1, "G");
                 Assert.True(Poll(cajas, () => u2.Count("11040100=2#") > own));
-                Assert.Equal(0, u1.Count("<< V1 A2 08F218"));
+                Assert.False(Poll(cajas, () => u1.Count("<< V1 A2 08F218") > 0, 1));
                 f.Close();
             }
             finally

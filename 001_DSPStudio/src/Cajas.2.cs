@@ -884,8 +884,8 @@ namespace DSP_Studio
        
         /// <summary>
         /// Sends one EQ curve to all selected units. Gain, limiter, delay, polarity, mute, base
-        /// preset and name come from the first selected unit. At least one unit must be selected, or _list[0]
-        /// throws.
+        /// preset and name come from the first selected unit. At least one unit must be selected,
+        /// or _list[0] throws.
         /// </summary>
         public void Control_Vars_EditorV2(idVars _id, EqualizerV2 _v)
         {
