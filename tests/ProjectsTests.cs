@@ -41,8 +41,11 @@ namespace Tests
                 c.cajas[1].MemoriaEdit.Sets.Delay_ms = 5;
                 c.cajas[1].Memorias[3].Sets.Name = "SALA";
                 c.cajas[1].Memorias[3].Sets.GainLow = -3;
+                c.cajas[1].Memorias[4].Sets.GainLow = 3;
                 c.proyecto = Path.Combine(home, "p.dspstudio");
                 Assert.True(c.Save(), c.error);
+                // The disk copy keeps a NET gain above 0 dB.
+                Assert.Equal(3, c.cajas[1].MemoriasDisk[4].Sets.GainLow);
 
                 c.Reset();
                 Assert.True(c.Load(c.proyecto, false), c.error);

@@ -715,8 +715,8 @@ namespace DSP_Studio
         /// <summary>
         /// Writes every placed cabinet, its edit buffer, its stored memories and the named groups
         /// to the file in proyecto. The XML goes to "proyecto-tmp" first and is then swapped in.
-        /// Returns false only if building the XML throws. The message goes to error, and the
-        /// modified flags are left set.
+        /// Returns false if building the XML or copying it into place throws. The message goes to
+        /// error, and the modified flags are left set.
         /// </summary>
         public bool Save()
         {
@@ -943,9 +943,9 @@ namespace DSP_Studio
 
             try
             {
-                // Each step of the swap swallows its own errors. If the copy fails, the project
-                // file may already be deleted while the data is only in "-tmp", and the method
-                // still reports success.
+                // The delete steps of the swap swallow their own errors. If the copy fails, the
+                // project file may already be deleted while the data is only in "-tmp", and the
+                // method returns false.
                 File.Delete( proyecto);
             }
             catch     {
@@ -955,7 +955,10 @@ namespace DSP_Studio
             {
                 File.Copy(proyecto+"-tmp", proyecto);
             }
-            catch     {
+            catch (Exception err)
+            {
+                error = err.Message;
+                return false;
             }
             
             try
@@ -1413,10 +1416,10 @@ namespace DSP_Studio
                 Temp.Delay_Old = -1;
                 Temp.Delay_ms_Old = -1;
                 Temp.GainHigh = this.GainHigh;
-                Temp.GainLow = this.GainLow;
-                // GainLowV2 writes the same field as GainLow but clamps it to −24 to 0 dB. A
-                // copied GainLow above 0 becomes 0 in the clone.
+                // GainLowV2 writes the same field as GainLow but clamps it to −24 to 0 dB, so
+                // GainLow is copied after it and the clone keeps the real value.
                 Temp.GainLowV2 = this.GainLowV2;
+                Temp.GainLow = this.GainLow;
                 Temp.GainMuteHigh = this.GainMuteHigh;
                 Temp.GainMuteLow = this.GainMuteLow;
                 Temp.LimiterHigh = this.LimiterHigh;
