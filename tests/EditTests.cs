@@ -124,12 +124,18 @@ namespace Tests
             Editar("NET", "127.0.0.82", (p, unit, c) =>
             {
                 Click(UpdaterTests.Field<Ctrl_Gain>(p, "cGain"), 30, 95);             // low to +1 dB: step 26
-                Click(UpdaterTests.Field<Ctrl_Delay>(p, "cDelay"), 100, 50);          // 2.5 m: 25
+                Ctrl_Delay delay = UpdaterTests.Field<Ctrl_Delay>(p, "cDelay");
+                Click(delay, 100, 50);                                                // 2.5 m: 25
                 Equalizer eq = UpdaterTests.Field<Equalizer>(p, "eEQ");
                 Drag(eq, (int)eq.eq[0].c_G, 36, 20);                                  // band 1 to +2 dB
                 Assert.NotNull(unit.WaitFor("<< V1 A2 08F21A", 10));
                 Assert.NotNull(unit.WaitFor("<< V1 A2 08FA19", 10));
                 Assert.NotNull(unit.WaitFor("<< V1 A2 2E34", 10));
+                // A drag released where it last moved sends that step: 3.5 m.
+                Mouse(delay, "MouseDown", 100, 50);
+                Mouse(delay, "MouseMove", 130, 50);
+                Mouse(delay, "MouseUp", 130, 50);
+                Assert.NotNull(unit.WaitFor("<< V1 A2 08FA23", 10));
                 Assert.Equal(2, c.MemoriaEdit.Sets.Sets[0].Gain);
                 Ctrl_Presets presets = UpdaterTests.Field<Ctrl_Presets>(p, "cPresets");
                 Pick(presets, 1);

@@ -340,9 +340,14 @@ namespace DSP_Studio
             delayMov = 0;
             if (slider == 1)
             {
-                // Sends only if the release point gives a different step from the last one
+                // Sends the step at the release point, even when it matches the last one
                 // computed during the drag.
-                Update_Pos(e.X);
+                Calc(e.X);
+                if (cajas != null)
+                {
+                    cajas.Control_Vars_Editor(Cajas.idVars.Delay, m_Pos);
+                }
+                this.Invalidate();
                 slider = 0;
                 this.son = 0;
             }
