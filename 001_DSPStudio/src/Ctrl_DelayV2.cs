@@ -522,7 +522,7 @@ namespace DSP_Studio
                 if (cajas != null)
                 {
                     this.nomod++;
-                    this.Meters = m_Pos / 100;
+                    this.Meters = m_Pos / 100f;
                     this.nomod--;
                     if (this.nomod == 0 && IsReady)
                     {
@@ -612,7 +612,7 @@ namespace DSP_Studio
                     if (cajas != null)
                     {
                         this.nomod++;
-                        this.Meters = m_Pos / 100;
+                        this.Meters = m_Pos / 100f;
                         this.nomod--;
                     }
 
