@@ -12,6 +12,9 @@ namespace DSP_Studio
         System.Drawing.SolidBrush sbTitle;
         bool uv;
         bool edit;
+        bool downState;
+        int downX;
+        bool dragged;
         
 
         #region Constructor
@@ -112,8 +115,8 @@ namespace DSP_Studio
 
         private void bSwitch_Click(object sender, EventArgs e)
         {
-            // Click fires after MouseUp, so it toggles whatever state a drag left.
-            m_positive = !m_positive;
+            // Click fires after MouseUp; a drag already set the state, so only a plain click toggles.
+            if (!dragged) m_positive = !downState;
             Valor();
         }
 
@@ -123,6 +126,7 @@ namespace DSP_Studio
             // state.
             if (edit)
             {
+                if (e.X != downX) dragged = true;
                 // With the 56 px button, X above 28 means on.
                 if (e.X > bSwitch.Width / 2) { m_positive = true; Valor(); }
                 else { m_positive = false; Valor(); }
@@ -132,6 +136,9 @@ namespace DSP_Studio
         private void bSwitch_MouseDown(object sender, MouseEventArgs e)
         {
             edit = true;
+            downState = m_positive;
+            downX = e.X;
+            dragged = false;
             Valor();
         }
 
