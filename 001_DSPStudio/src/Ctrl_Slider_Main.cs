@@ -248,6 +248,7 @@ namespace DSP_Studio
             // Only in FullEQ mode does the panel width track the info menu: showing it expands,
             // hiding it collapses.
             if ((cajas == null) || (!cajas.FullEQ)) return;
+            if (Full == pDSP_Info.Visible) return;
             Full = pDSP_Info.Visible;
             Draw_Slider();
         }
