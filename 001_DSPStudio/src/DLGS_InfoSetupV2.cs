@@ -115,12 +115,14 @@ namespace DSP_Studio
             }
 
             iMODEL.Text = cajas.cajas[IdCaja].Model;
+            noupdate++;
             Update_Info();
+            noupdate--;
         }
 
         /// <summary>
         /// Copies the unit's reported state into the controls. It is only called with noupdate
-        /// raised or before the timer starts, so the change handlers do not act on it.
+        /// raised, so the change handlers do not act on it.
         /// </summary>
         private void Update_Info()
         {
