@@ -173,6 +173,7 @@ namespace DSP_Studio
                         bOk.Text = config.Localize.Text("Borrar");
                         bCancel.Text = config.Localize.Text("Salir");
                         m_Fase = 1;
+                        m_Pos = 0;
                         break;
                     case 1: Application.DoEvents();
                         break;
@@ -182,7 +183,6 @@ namespace DSP_Studio
                         m_Try = 0;
                         m_Fase = 130;
                         m_Mem = 1;
-                        m_Pos = 0;
                         m_Target = selected[m_Pos];
                         // The bar counts memories from 1 to Memorias.Length.
                         progressBar.Maximum = cajas.cajas[m_Target].Memorias.Length;
@@ -197,7 +197,7 @@ namespace DSP_Studio
                         }
                         else
                         {
-                            // Suspend stays true until phase 133 clears it.
+                            // Suspend stays true until phase 133 or 143 clears it.
                             cajas.cajas[m_Target].Suspend = true;
                             cajas.cajas[m_Target].MemoriaSelect = 65;
                             cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_LOAD, (byte)cajas.cajas[m_Target].MemoriaSelect);
@@ -268,7 +268,7 @@ namespace DSP_Studio
                         }
                         break;
                     // Finishing fills the bar, releases Suspend and zeroes both identification
-                    // counts, then returns to idle through phase 0.
+                    // counts, then starts the next selected unit or returns to idle through phase 0.
                     case 133:
                         m_Try = 0;
                         m_Mem = 0;
@@ -278,10 +278,16 @@ namespace DSP_Studio
                         cajas.cajas[m_Target].Suspend = false;
                         cajas.cajas[m_Target].MemoriasIdentificadas = 0;
                         cajas.cajas[m_Target].OperandosIdentificados = 0;
+                        m_Pos++;
+                        if (m_Pos < selected.Length)
+                        {
+                            m_Fase = 128;
+                        }
                         break;
-                    // Abort resets the bar to its minimum and returns to idle.
+                    // Abort resets the bar to its minimum, releases Suspend and returns to idle.
                     case 143: progressBar.Value = progressBar.Minimum;
                         progressBar.Invalidate();
+                        cajas.cajas[m_Target].Suspend = false;
                         m_Try = 0;
                         m_Mem = 0;
                         m_Fase = 0;
@@ -292,6 +298,14 @@ namespace DSP_Studio
 
                 enint = false;
             }
+        }
+        /// <summary>
+        /// The dialog is shown modally and so is not disposed on closing; the worker loop ends
+        /// here, when run is cleared.
+        /// </summary>
+        private void DSP_Formatear_Memoria_BG_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            run = false;
         }
         #region Codigo generado por el Diseñador de Windows Forms
         protected override void Dispose(bool disposing)
@@ -371,6 +385,7 @@ namespace DSP_Studio
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Load += new System.EventHandler(this.DSP_Formatear_Memoria_BG_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.DSP_Formatear_Memoria_BG_FormClosed);
             this.ResumeLayout(false);
             this.PerformLayout();
 
