@@ -552,7 +552,7 @@ namespace DSP_Studio
 					dataRow["nombre"] = this.cajas.lgrupos[j];
 					if (this.cajas.lgrupos[j] == this.m_Grupo)
 					{
-						num = j;
+						num = (this.tablaGrupos as DataTable).Rows.Count;
 					}
 					(this.tablaGrupos as DataTable).Rows.Add(dataRow);
 				}
