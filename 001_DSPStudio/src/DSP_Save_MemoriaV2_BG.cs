@@ -589,7 +589,8 @@ namespace DSP_Studio
                 case 143:
                     m_Try = 0;
                     TimeOutActividad_Reset();
-                    m_Mem = 0;
+                    cajas.cajas[m_Target].Suspend = false;
+                    cajas.cajas[m_Target].ReadyUpdate = 1;
                     m_Fase = 0;
                     break;
             }
@@ -600,9 +601,9 @@ namespace DSP_Studio
         {
             try
             {
-                // Exclusive is cleared on whichever unit m_Target points to when the window
-                // closes. Any error there is ignored, so closing always completes.
-                cajas.cajas[m_Target].Drv_NETV2.Exclusive = false;
+                // Exclusive is cleared on the first selected unit, where state 2 set it. Any
+                // error there is ignored, so closing always completes.
+                cajas.cajas[selected[0]].Drv_NETV2.Exclusive = false;
             }
             catch { };
             // Clearing run is what ends the worker loop, since DoWork never checks
