@@ -189,6 +189,13 @@ namespace Tests
             Assert.Equal(-3, c.Memorias[2].Sets.GainLow);
             // Its last steps, the mutes, went too.
             Assert.NotNull(unit.WaitFor("<< V1 A2 09F0020", 10));
+            // A save cancelled half-way gives the unit back to polling.
+            var dlg = new DSP_Save_Memoria_BG(ref config, ref cajas, 0, 2, 0, false);
+            dlg.Show();
+            Assert.True(StandIn.Pump(() => c.Suspend, 10));
+            dlg.bCancel.PerformClick();
+            Assert.True(StandIn.Pump(() => !c.Suspend, 10));
+            dlg.Close();
         });
 
         [Fact]

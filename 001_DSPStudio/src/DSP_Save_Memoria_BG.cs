@@ -181,6 +181,7 @@ namespace DSP_Studio
 			{
 			case 4:
 			{
+				cajas.cajas[m_Target].Suspend = false;
 				Label label3 = lProgress;
 				label3.Text = config.Localize.Text("Error en caja: ") + cajas.cajas[m_Target].Hardware_ID;
 				bPause.Enabled = true;
@@ -241,7 +242,7 @@ namespace DSP_Studio
 				break;
 			case 130:
 			{
-				// Suspend stays set on this unit until phase 139.
+				// Suspend stays set on this unit until phase 139, or until the error or cancel phase.
 				cajas.cajas[m_Target].Suspend = true;
 				if (m_Mem > cajas.cajas[m_Target].Memorias.Length)
 				{
@@ -499,6 +500,7 @@ namespace DSP_Studio
 				{
 					// Save, rename and load all send the memory number with its top bit set. The
 					// local copy in phase 137 indexes with m_Mem & 0x1F instead.
+					cajas.cajas[m_Target].Drv_NET.ACK = false;
 					cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_SAVE, (byte)((uint)m_Mem | 0x80u));
 				}
 				lProgress.Text = config.Localize.Text("Grabando Memoria");
@@ -529,6 +531,7 @@ namespace DSP_Studio
 			case 135:
 				if (cajas.cajas[m_Target].Drv_NET != null)
 				{
+					cajas.cajas[m_Target].Drv_NET.ACK = false;
 					cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_REN, (byte)((uint)m_Mem | 0x80u), cajas.cajas[m_Origen].MemoriaEdit.Sets.Name);
 				}
 				lProgress.Text = config.Localize.Text("Actualizando nombre");
@@ -575,6 +578,7 @@ namespace DSP_Studio
 				{
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
+						cajas.cajas[m_Target].Drv_NET.ACK = false;
 						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_LOAD, (byte)((uint)m_Mem | 0x80u));
 					}
 					lProgress.Text = config.Localize.Text("Seleccionando memoria");
@@ -654,9 +658,9 @@ namespace DSP_Studio
 				}
 				break;
 			case 143:
+				cajas.cajas[m_Target].Suspend = false;
 				m_Try = 0;
 				TimeOutActividad_Reset();
-				m_Mem = 0;
 				m_Fase = 0;
 				break;
 			case 1:
