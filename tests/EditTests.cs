@@ -127,7 +127,7 @@ namespace Tests
                 Ctrl_Delay delay = UpdaterTests.Field<Ctrl_Delay>(p, "cDelay");
                 Click(delay, 100, 50);                                                // 2.5 m: 25
                 Equalizer eq = UpdaterTests.Field<Equalizer>(p, "eEQ");
-                Drag(eq, (int)eq.eq[0].c_G, 36, 20);                                  // band 1 to +2 dB
+                Drag(eq, (int)eq.eq[0].c_G, 36, 32);                                  // band 1 to +2 dB (2 px per dB)
                 Assert.NotNull(unit.WaitFor("<< V1 A2 08F21A", 10));
                 Assert.NotNull(unit.WaitFor("<< V1 A2 08FA19", 10));
                 Assert.NotNull(unit.WaitFor("<< V1 A2 2E34", 10));

@@ -621,8 +621,9 @@ namespace DSP_Studio
                 a2 = Math.Pow((b0c + b1c * Math.Cos(y) + b2c * Math.Cos(2 * y)), 2) + Math.Pow((-b1c * Math.Sin(y) - b2c * Math.Sin(2 * y)), 2);
 
                 // This is 10*log10(|B|²/|A|²), which equals 20*log10|H|, the band's gain in dB at
-                // frequency f. For example, |B|²/|A|² = 4 gives about 6.02 dB.
-                abs[sub, i] = (Math.Log(a2) - Math.Log(a1)) * b;
+                // frequency f. For example, |B|²/|A|² = 4 gives about 6.02 dB. A bypassed band is
+                // flat, so it adds nothing to the sum.
+                abs[sub, i] = eq[sub].Bypass ? 0 : (Math.Log(a2) - Math.Log(a1)) * b;
 
                 datosC[sub, i, 0] = f;
                 datosC[sub, i, 1] = abs[sub, i];
@@ -809,7 +810,7 @@ namespace DSP_Studio
                 // The exponent spans three decades, so f1 covers 20 Hz to 20000 Hz across the
                 // control width (Right - Left). xp offsets the log so it starts at log10(20).
                 // Values outside that span are clamped just below.
-                double f1 = Math.Pow(10.0, (3 * (x - Left + xp) / (Right - Left)));
+                double f1 = Math.Pow(10.0, (3 * (x + xp) / (Right - Left)));
 
                 if (f1 > 20000)
                     f1 = 20000;
@@ -826,6 +827,8 @@ namespace DSP_Studio
                     Q = (l * f1) / (Math.Pow(l, 2) - Math.Pow(f1, 2));
                 else
                     Q = (l * f1) / (Math.Pow(f1, 2) - Math.Pow(l, 2));
+                if (double.IsInfinity(Q))
+                    Q = 20;
 
                 // Truncates Q toward zero to one decimal, so 2.37 becomes 20 + 3 = 23, then 2.3.
                 Q = Math.Truncate(Q / 1) * 10 + Math.Truncate((Q - Math.Truncate(Q / 1)) * 10 / 1);
@@ -859,10 +862,10 @@ namespace DSP_Studio
                 y = this.Height;
 
             double gain;
-            // The subtraction and the division by 2 are integer operations, so gain moves in 0.25
-            // dB steps every two pixels. It is positive above the middle. With Height 144, y = 0
-            // gives +9, y = 100 gives -3.5, and y = 73 gives 0.
-            gain = (y - this.Height / 2) / 2;
+            // The arithmetic is integer, so gain moves in 0.25 dB steps at the drawn scale of
+            // EscalaY px per dB. It is positive above the middle. With EscalaY 8 and Height 288,
+            // y = 128 gives +2 and y = 145 gives 0.
+            gain = (y - this.Height / 2) * 4 / m_EscalaY;
             gain *= -0.25;
 
             if (gain < -12) gain = -12;
