@@ -92,7 +92,7 @@ namespace Tests
                 Assert.NotNull(unit.WaitFor("PS=1", 10));
                 Assert.True(StandIn.Pump(() => c.BasePreset == 2, 10));                // as the unit's next status gives it
                 EqualizerV2 eq = UpdaterTests.Field<EqualizerV2>(p, "eEQV2");
-                Drag(eq, (int)eq.eq[1].c_G, 36, 20);                                  // band 2 to +2 dB
+                Drag(eq, (int)eq.eq[1].c_G, 36, 32);                                  // band 2 to +2 dB (2 px per dB)
                 Assert.NotNull(unit.WaitFor("11040100=41#", 10));
                 Assert.NotNull(unit.WaitFor("11060101=5000#", 10));
                 Assert.NotNull(unit.WaitFor("live settings written", 10));

@@ -822,8 +822,8 @@ namespace DSP_Studio
             double q;
             double f_fq = k;
 
-            // Coefficients and curve are computed the same way whether or not the band is
-            // bypassed. Bypass only affects drawing and hit-testing.
+            // Coefficients are computed the same way whether or not the band is bypassed. A
+            // bypassed band's curve is flat, so it adds nothing to the sum.
             if (!eq[sub].Bypass)
             {
                 arrAB = Calcula_Abs((Filtro)eq[sub].Filter, eq[sub].Gain, eq[sub].Fq, eq[sub].Q, eq[sub].Order, fs);
@@ -881,7 +881,7 @@ namespace DSP_Studio
                 num_img = Math.Pow(y3 + y4 * Math.Cos(q) + y5 * Math.Cos(2 * q), 2) + Math.Pow(-y4 * Math.Sin(q) - y5 * Math.Sin(2 * q), 2);
                 // _alpha_dB is 10/ln 10, so this is 10·log10 of the power ratio. A ratio of 4
                 // gives 6.02 dB.
-                module[sub, i] = (Math.Log(num_img) - Math.Log(num_real)) * _alpha_dB;
+                module[sub, i] = eq[sub].Bypass ? 0 : (Math.Log(num_img) - Math.Log(num_real)) * _alpha_dB;
                 datosC[sub, i, 0] = f_fq;
                 datosC[sub, i, 1] = module[sub, i];
 
@@ -1078,9 +1078,9 @@ namespace DSP_Studio
             else if ((j == 1) || (j == 2))
             {
                 double offset = Math.Log(20.0) / Math.Log(10.0) / 3 * (this.Right - this.Left);
-                // Maps three decades across the control width: 20 Hz at x = Left and 20 kHz at x =
-                // Right.
-                double frq = Math.Pow(10.0, 3 * (x - this.Left + offset) / (this.Right - this.Left));
+                // Maps three decades across the control width: 20 Hz at x = 0 and 20 kHz at the
+                // right edge.
+                double frq = Math.Pow(10.0, 3 * (x + offset) / (this.Right - this.Left));
                 if (frq > 20000) frq = 20000;
                 if (frq < 20) frq = 20;
 
@@ -1119,9 +1119,9 @@ namespace DSP_Studio
                 if (y < 0) y = 0;
                 if (y > Height) y = Height;
 
-                // The integer division happens before scaling, so gain moves 0.25 dB for every 2
-                // px. A point 16 px above the centre gives +2 dB. The result is clamped to ±12 dB.
-                double nuevog = ((y - Height / 2) / 2 * -0.25);
+                // Gain moves in 0.25 dB steps at the drawn scale of EscalaY px per dB: at EscalaY
+                // 8, a point 16 px above the centre gives +2 dB. The result is clamped to ±12 dB.
+                double nuevog = ((y - Height / 2) * 4 / m_EscalaY * -0.25);
                 if (nuevog < -12) nuevog = -12;
                 if (nuevog > 12) nuevog = 12;
 
