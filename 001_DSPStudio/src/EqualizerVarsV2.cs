@@ -126,6 +126,7 @@ namespace DSP_Studio
                 if (eq != null)
                 {
                     bMute.OnOff = eq.eq[m_Subset].Bypass;
+                    orden.Enabled = gnFq.Enabled = gnG.Enabled = gnQ.Enabled = filtro.Enabled = !bMute.OnOff;
 
                     cajas.Control_Vars_EditorV2(Cajas.idVars.EQ, eq);
                     eq.Grafica(m_Subset);
@@ -170,6 +171,7 @@ namespace DSP_Studio
                 }
                 gnQ.Value = (decimal)eq.eq[m_Subset].Q;
                 bMute.OnOff=eq.eq[m_Subset].Bypass;
+                orden.Enabled = gnFq.Enabled = gnG.Enabled = gnQ.Enabled = filtro.Enabled = !bMute.OnOff;
             }
             modosetup--;
             Invalidate();
