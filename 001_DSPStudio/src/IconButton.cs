@@ -105,10 +105,15 @@ namespace DSP_Studio
 		private void bBoton_Paint(object sender, PaintEventArgs e)
 		{
 			Bitmap img__ = null;
-			// Disabled takes precedence over hover, and hover over the normal image. A null image
-			// for that state draws nothing.
+			// Disabled takes precedence; otherwise the checked or unchecked image for the hover state
+			// is used, falling back to the hover or normal image. A null image draws nothing.
 			if (this.Enabled == false) {img__ = img_disabled;}
-			else {if (fhovered == true) {img__ = img_over;} else {img__ = img;}}
+			else
+			{
+				if (m_Checked == true) {img__ = fhovered ? img_true_over : img_true;}
+				else {img__ = fhovered ? img_false_over : img_false;}
+				if (img__ == null) {if (fhovered == true) {img__ = img_over;} else {img__ = img;}}
+			}
 			// Drawn at the origin at native size, so an image larger than the button is clipped.
 			if (img__ != null) {e.Graphics.DrawImageUnscaled(img__, 0, 0, img__.Width, img__.Height);}
 		}
