@@ -20,6 +20,14 @@ namespace Tests
             return false;
         }
 
+        // The NET silence rule counts seconds across a month's end, and from "never" (0).
+        [Fact]
+        public void Seconds_between_activity_stamps_cross_the_month_end()
+        {
+            Assert.Equal(1, Jalvodor.CommonTools.EncodeDateDifInt(20270101000000, 20261231235959));
+            Assert.True(Jalvodor.CommonTools.EncodeDateDifInt(20261214120000, 0) > 30);
+        }
+
         [Fact]
         public void Units_of_a_project_go_online_are_read_and_take_the_tile_mute()
         {

@@ -69,10 +69,17 @@ namespace Jalvodor
 			Int64 d10 = (d1 / 1000000) % 100;
 			Int64 d20 = (d2 / 1000000) % 100;
 
-			Int64 bt1 = (d10 * 24 * 60 * 60) + (h10 * 60 * 60) + (mi10 * 60) + s10;
-			Int64 bt2 = (d20 * 24 * 60 * 60) + (h20 * 60 * 60) + (mi20 * 60) + s20;
+			Int64 mo10 = (d1 / 100000000) % 100;
+			Int64 mo20 = (d2 / 100000000) % 100;
 
-			return (Int32)(bt1 - bt2);
+			Int64 y10 = d1 / 10000000000;
+			Int64 y20 = d2 / 10000000000;
+
+			// 0, which callers store for "never", counts as second 0.
+			Int64 bt1 = d1 == 0 ? 0 : EncodeDateIntTimer(new DateTime((int)y10, (int)mo10, (int)d10, (int)h10, (int)mi10, (int)s10));
+			Int64 bt2 = d2 == 0 ? 0 : EncodeDateIntTimer(new DateTime((int)y20, (int)mo20, (int)d20, (int)h20, (int)mi20, (int)s20));
+
+			return (Int32)Math.Min(bt1 - bt2, Int32.MaxValue);
 		}
 
 		/// <summary>
