@@ -266,7 +266,6 @@ namespace Jalvodor
 						if (xReader.Name == "text")
 						{
 							xReader.MoveToContent();
-							_text = xReader.Value.ToString();
 
 							_bga = 0;
 
@@ -277,7 +276,6 @@ namespace Jalvodor
 								if (xReader.Name == "color")
 								{
 									_fg = attrParser("color", 0, 0, xReader.Value.ToString());
-									_fg = 16777215;
 								}
 								if (xReader.Name == "colorbg")
 								{
@@ -288,6 +286,9 @@ namespace Jalvodor
 								if (xReader.Name == "y") _y = attrParser("y", 0, 0, xReader.Value.ToString());
 								if (xReader.Name == "align") _align = attrParser("align", 0, 0, xReader.Value.ToString());
 							}
+
+							xReader.MoveToElement();
+							_text = xReader.ReadString();
 
 							Label newlabel = new Label();
 							newlabel.AutoSize = true;
