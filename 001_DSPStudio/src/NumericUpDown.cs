@@ -150,6 +150,7 @@ namespace DSP_Studio {
 			{
 				e.SuppressKeyPress = true;
 				e.Handled = true;
+				this.Validate();
 			}
 			if (e.KeyCode == System.Windows.Forms.Keys.Down)
 			{
