@@ -831,6 +831,7 @@ namespace DSP_Studio
                 }
                 catch
                 {
+                    return;
                 }
 
                 HiHaActivitat = 1;
