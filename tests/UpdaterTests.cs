@@ -155,6 +155,14 @@ namespace Tests
                 Assert.Contains("1032192 bytes, SHA-1 " + sha, tcp.WaitFor("firmware received", 10));
                 Assert.Contains("1032192 bytes, SHA-1 " + sha, udp.WaitFor("firmware received", 10));
                 Assert.Null(refused.WaitFor("FUO", 1));
+                // Stop during an update closes its connection.
+                Field<ToolStripButton>(form, "bSTART").PerformClick();
+                int sent = tcp.Count("<< FUS="), closed = tcp.Count(" closed");
+                Assert.True(StandIn.Pump(() => tcp.Count("<< FUS=") > sent, 20));
+                Field<ToolStripButton>(form, "bSTOP").PerformClick();
+                Assert.True(StandIn.Pump(() => tcp.Count(" closed") > closed, 10));
+                StandIn.Pump(() => false, 1);
+                Assert.NotEqual("Firmware updated", row_("SN00041").Cells["tCOMENTARIO"].Value);
             }
         }
 

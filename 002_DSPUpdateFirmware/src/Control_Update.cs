@@ -137,12 +137,13 @@ namespace DSP_Update_Firmware
         }
 
         /// <summary>
-        /// Clearing run ends the loop before the Close phase runs, so FUX is not sent from here.
+        /// While the thread runs, the Close and Stop phases run before run is cleared, so FUX is sent.
         /// Abort is repeated until the thread is no longer alive.
         /// </summary>
         public void Stop()
         {
             Fase = FASES.Close;
+            while (run && ThreadServer != null && ThreadServer.IsAlive && Fase != FASES.Idle) Thread.Sleep(1);
             run = false;        // demanant parar el thread
             if (ThreadServer != null)
             {
@@ -297,11 +298,9 @@ namespace DSP_Update_Firmware
                                                 _port = -1;
                                                 if (_ack.Length >= 2) deviceSN = _ack[1];
                                                 _port = 0;
-                                                // These ACKs compare the MAC with case, unlike the
-                                                // DEV check, so a device that reports its MAC in a
-                                                // different case passes identification but is
-                                                // rejected here.
-                                                if (deviceMAC == MAC)
+                                                // These ACKs compare the MAC ignoring case, like the
+                                                // DEV check.
+                                                if (string.Equals(deviceMAC, MAC, StringComparison.OrdinalIgnoreCase))
                                                     _port = 1;
                                                 _FUO_ACK = _port;
                                                 break;
@@ -309,7 +308,7 @@ namespace DSP_Update_Firmware
                                                 _port = -1;
                                                 if (_ack.Length >= 2) deviceSN = _ack[1];
                                                 _port = 0;
-                                                if (deviceMAC == MAC)
+                                                if (string.Equals(deviceMAC, MAC, StringComparison.OrdinalIgnoreCase))
                                                     _port = 1;
                                                 _FUB_ACK = _port;
                                                 break;
@@ -321,38 +320,38 @@ namespace DSP_Update_Firmware
                                                 _port = -1;
                                                 if (_ack.Length >= 2) deviceSN = _ack[1];
                                                 _port = 0;
-                                                if (deviceMAC == MAC)
+                                                if (string.Equals(deviceMAC, MAC, StringComparison.OrdinalIgnoreCase))
                                                     _port = 1;
                                                 _FUS_ACK = _port;
                                                 break;
                                             case CMD_FU_Check_Block:
                                                 _port = -1;
                                                 if (_ack.Length >= 2) deviceSN = _ack[1];
-                                                // Int32.Parse throws on a non-numeric status field,
-                                                // and nothing here catches it.
-                                                if (_ack.Length >= 3) _port = Int32.Parse(_ack[2]);
-                                                if (deviceMAC != MAC) _port=0;
+                                                // A non-numeric status field is treated as no
+                                                // reply (-1).
+                                                if (_ack.Length >= 3 && !Int32.TryParse(_ack[2], out _port)) _port = -1;
+                                                if (!string.Equals(deviceMAC, MAC, StringComparison.OrdinalIgnoreCase)) _port=0;
                                                 _FUC_ACK = _port;
                                                 break;
                                             case CMD_FU_Verify:
                                                 _port = -1;
                                                 if (_ack.Length >= 2) deviceSN = _ack[1];
-                                                if (_ack.Length >= 3) _port = Int32.Parse(_ack[2]);
-                                                if (deviceMAC != MAC) _port = 0;
+                                                if (_ack.Length >= 3 && !Int32.TryParse(_ack[2], out _port)) _port = -1;
+                                                if (!string.Equals(deviceMAC, MAC, StringComparison.OrdinalIgnoreCase)) _port = 0;
                                                 _FUV_ACK = _port;
                                                 break;
                                             case CMD_FU_Apply:
                                                 _port = -1;
                                                 if (_ack.Length >= 2) deviceSN = _ack[1];
-                                                if (_ack.Length >= 3) _port = Int32.Parse(_ack[2]);
-                                                if (deviceMAC != MAC) _port = 0;
+                                                if (_ack.Length >= 3 && !Int32.TryParse(_ack[2], out _port)) _port = -1;
+                                                if (!string.Equals(deviceMAC, MAC, StringComparison.OrdinalIgnoreCase)) _port = 0;
                                                 _FUA_ACK = _port;
                                                 break;
                                             case CMD_FU_Cancel:
                                                 _port = -1;
                                                 if (_ack.Length >= 2) deviceSN = _ack[1];
                                                 _port = 0;
-                                                if (deviceMAC == MAC)
+                                                if (string.Equals(deviceMAC, MAC, StringComparison.OrdinalIgnoreCase))
                                                     _port = 1;
                                                 _FUX_ACK = _port;
                                                 break;
@@ -605,7 +604,6 @@ namespace DSP_Update_Firmware
                     case FASES.Close:   // Tanquem     
                         if (socket != null)
                         {
-                            Info = "Firmware updated";
                             socket.Write("FUX="+MAC);
                         }
                         Fase = FASES.Stop;
