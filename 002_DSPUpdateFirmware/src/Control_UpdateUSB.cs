@@ -135,12 +135,13 @@ namespace DSP_Update_Firmware
         }
 
         /// <summary>
-        /// Sets Close and clears run together, so the loop exits before the Close and Stop phases
-        /// can send FUX or close the port. Abort is repeated until the thread is no longer alive.
+        /// Sets Close and waits for the thread to pass the Close and Stop phases, which send FUX
+        /// and close the port, before clearing run. Abort is repeated until the thread is no longer alive.
         /// </summary>
         public void Stop()
         {
             Fase = FASES.Close;
+            while (ThreadServer != null && ThreadServer.IsAlive && Fase != FASES.Idle) Thread.Sleep(10);  // esperem Close i Stop
             run = false;        // demanant parar el thread
             if (ThreadServer != null)
             {
@@ -311,19 +312,18 @@ namespace DSP_Update_Firmware
                                         case CMD_FU_Check_Block:
                                             _port = -1;
                                             // FUC, FUV and FUA carry a status number in field 2. A
-                                            // non-numeric field makes Int32.Parse throw, and
-                                            // nothing here catches it.
-                                            if (_ack.Length >= 3) _port = Int32.Parse(_ack[2]);
+                                            // non-numeric field is treated as no reply (-1).
+                                            if (_ack.Length >= 3 && !Int32.TryParse(_ack[2], out _port)) _port = -1;
                                             _FUC_ACK = _port;
                                             break;
                                         case CMD_FU_Verify:
                                             _port = -1;
-                                            if (_ack.Length >= 3) _port = Int32.Parse(_ack[2]);
+                                            if (_ack.Length >= 3 && !Int32.TryParse(_ack[2], out _port)) _port = -1;
                                             _FUV_ACK = _port;
                                             break;
                                         case CMD_FU_Apply:
                                             _port = -1;
-                                            if (_ack.Length >= 3) _port = Int32.Parse(_ack[2]);
+                                            if (_ack.Length >= 3 && !Int32.TryParse(_ack[2], out _port)) _port = -1;
                                             _FUA_ACK = _port;
                                             break;
                                         case CMD_FU_Cancel:
@@ -584,11 +584,9 @@ namespace DSP_Update_Firmware
                         break;
                     case FASES.Close:   // Tanquem     
                         // FUX is sent only while a port is still open, meaning an update that has
-                        // neither finished nor failed. Info is still set to "Firmware updated"
-                        // here.
+                        // neither finished nor failed. Info keeps the progress it had.
                         if (comm != null)
                         {
-                            Info = "Firmware updated";
                             comm.Write("FUX=0");
                             Console.WriteLine("\r\nFUX=0");
                         }
