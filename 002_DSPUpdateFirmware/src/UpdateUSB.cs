@@ -260,6 +260,8 @@ namespace DSP_Update_Firmware
             bExit.Enabled = false;
             bSTOP.Enabled = true;
             timerUpdate.Enabled = true;
+            Port = null;
+            taskUpdate.WorkerSupportsCancellation = true;
             taskUpdate.RunWorkerAsync();
         }
 
@@ -280,7 +282,7 @@ namespace DSP_Update_Firmware
         private void bSTOP_Click(object sender, EventArgs e)
         {
             bUpdate.Enabled = true;
-            bFind.Enabled = true;
+            bFind.Enabled = !taskUpdate.IsBusy;
             bExit.Enabled = true;
             bSTOP.Enabled = false;
             try
