@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    // S9: the EDITAR panel (DSP_Menu_Info) and the full EQ windows, on stand-in units brought online
+    // The EDITAR panel (DSP_Menu_Info) and the full EQ windows, on stand-in units brought online
     // by MainForm's poll; the panel's controls are worked with the mouse events they handle.
     public class EditTests
     {

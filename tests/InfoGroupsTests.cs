@@ -32,7 +32,7 @@ namespace Tests
             t.Start();
         }
 
-        // S8: the group "..." of DSP_Caja_Info opens DSP_Grupos; its choice goes into the unit.
+        // The group "..." of DSP_Caja_Info opens DSP_Grupos; its choice goes into the unit.
         [Fact]
         public void DSP_Grupos_assigns_a_group_to_a_unit()
         {
@@ -81,7 +81,7 @@ namespace Tests
             c.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
         }
 
-        // S12: a click on the group in GRUPOS selects its units and sends its gain (-4 dB added to each
+        // A click on the group in GRUPOS selects its units and sends its gain (-4 dB added to each
         // unit's gain), MUTE ON mutes them; their next status shows it. A unit taken out of the group
         // gets its own gain back and leaves the others' group gain alone.
         [Fact]
@@ -116,7 +116,7 @@ namespace Tests
             }
         }
 
-        // S8: the V2 info dialog's ECO, and on an X102FD its Dante source and ALC, go to the unit, and
+        // The V2 info dialog's ECO, and on an X102FD its Dante source and ALC, go to the unit, and
         // its next status shows them.
         [Fact]
         public void The_V2_info_dialogs_ECO_source_and_ALC_reach_the_unit()

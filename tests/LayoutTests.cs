@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    // S6: the DISEÑO panel (DSP_Menu_Layout) and the workplace clicks it arms.
+    // The DISEÑO panel (DSP_Menu_Layout) and the workplace clicks it arms.
     public class LayoutTests
     {
         // MainForm as Program.Main makes it, with a blank project in the layout view.

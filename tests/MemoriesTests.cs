@@ -10,7 +10,7 @@ using Timer = System.Windows.Forms.Timer;
 
 namespace Tests
 {
-    // Issue MEMORIES: the memory manager on a stand-in unit, as the edit panel opens it, and the library.
+    // The memory manager on a stand-in unit, as the edit panel opens it, and the library.
     public class MemoriesTests
     {
         Configuracion config = new Configuracion();

@@ -9,7 +9,7 @@ namespace Tests
 {
     public class OptionsTests
     {
-        // S3: the options set in DSP_Configuracion go through OK into Configuracion and hold on the next start.
+        // The options set in DSP_Configuracion go through OK into Configuracion and hold on the next start.
         [Fact]
         public void Options_OK_saves_them_and_they_hold_after_a_restart()
         {
@@ -67,7 +67,7 @@ namespace Tests
             });
         }
 
-        // S13: winMenu's help button opens winAjuda on the help page of the current language.
+        // The help button of winMenu opens winAjuda on the help page of the current language.
         [Fact]
         public void Help_opens_the_page_of_the_current_language()
         {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Issue PROJECTS: project files, tabs and the exit prompt, on Cajas and MainForm as the program builds them.
+    // Project files, tabs and the exit prompt, on Cajas and MainForm as the program builds them.
     public class ProjectsTests : IDisposable
     {
         readonly string home = Path.Combine(Path.GetTempPath(), "dspstudio-projects-" + Guid.NewGuid().ToString("N"));

@@ -78,7 +78,7 @@ namespace Tests
             Assert.Equal(1618, e.eq[0].c_QR, 0);
         }
 
-        // S1: with the unique setting, a copy started while another runs quits before any window.
+        // With the unique setting, a copy started while another runs quits before any window.
         [Fact]
         public void With_unique_on_a_second_copy_quits()
         {
@@ -105,7 +105,7 @@ namespace Tests
             }
         }
 
-        // S1: MainForm as Program.Main makes it, from the loaded settings, with a blank project.
+        // MainForm as Program.Main makes it, from the loaded settings, with a blank project.
         [Fact]
         public void MainForm_builds_its_tabs_side_panel_and_workplace()
         {
