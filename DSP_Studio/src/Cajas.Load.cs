@@ -46,14 +46,14 @@ namespace DSP_Studio
                         if (cajas[num].Drv_NET != null)
                         {
                             cajas[num].Drv_NET.Close();
-                            cajas[num].Drv_NET = (Driver_NET)null;
+                            cajas[num].Drv_NET = null;
                         }
                         // Closing a second-generation driver also restarts the search for that
                         // kind of device, so the detached unit can be found again.
                         if (cajas[num].Drv_NETV2 != null)
                         {
                             cajas[num].Drv_NETV2.Close();
-                            cajas[num].Drv_NETV2 = (Driver_NET2)null;
+                            cajas[num].Drv_NETV2 = null;
                             V2_Control.Reset_Buscar();
                         }
                     }
@@ -159,29 +159,29 @@ namespace DSP_Studio
                     if (cajas[index].Drv_NET != null)
                     {
                         cajas[index].Drv_NET.Close();
-                        cajas[index].Drv_NET = (Driver_NET)null;
+                        cajas[index].Drv_NET = null;
                     }
                     if (cajas[index].Drv_NETV2 != null)
                     {
                         cajas[index].Drv_NETV2.Close();
-                        cajas[index].Drv_NETV2 = (Driver_NET2)null;
+                        cajas[index].Drv_NETV2 = null;
                     }
                 }
-                cajas[index] = (Cajas.Caja)null;
+                cajas[index] = null;
                 cajas[index] = new Cajas.Caja();
                 // Detected cabinets hold only first-generation drivers here; only those are
                 // closed.
                 if (cajasDetect[index] != null && cajasDetect[index].Hardware_ID != "0" && cajasDetect[index].Drv_NET != null)
                 {
                     cajasDetect[index].Drv_NET.Close();
-                    cajasDetect[index].Drv_NET = (Driver_NET)null;
+                    cajasDetect[index].Drv_NET = null;
                 }
-                cajasDetect[index] = (Cajas.Caja)null;
+                cajasDetect[index] = null;
                 cajasDetect[index] = new Cajas.Caja();
             }
             for (int index = 0; index < MAX_GROUPS; ++index)
             {
-                groups[index] = (Cajas.GGroups)null;
+                groups[index] = null;
                 groups[index] = new Cajas.GGroups();
             }
             // This runs over the fresh objects created above, so it only acts if a new Caja is
@@ -420,7 +420,7 @@ namespace DSP_Studio
             // written to or compared with the ".ver" companion file, so the stored value is never
             // the plain digest and both branches must apply the same mask.
             System.Security.Cryptography.HashAlgorithm hashAlgorithm = (System.Security.Cryptography.HashAlgorithm)new System.Security.Cryptography.SHA1CryptoServiceProvider();
-            byte[] buffer1 = (byte[])null;
+            byte[] buffer1 = null;
             using (FileStream fileStream = File.Open(_file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 buffer1 = hashAlgorithm.ComputeHash((Stream)fileStream);
             for (int index = 0; index < buffer1.Length; ++index)
@@ -1073,25 +1073,25 @@ namespace DSP_Studio
                     xmlTextWriter.WriteStartElement("memory");
                     xmlTextWriter.WriteAttributeString("Name", Convert.ToString(this.MemoriasLib[index1].Name));
                     xmlTextWriter.WriteAttributeString("Pos", index1.ToString());
-                    xmlTextWriter.WriteAttributeString("Preset", Convert.ToString((object)this.MemoriasLib[index1].Preset));
+                    xmlTextWriter.WriteAttributeString("Preset", Convert.ToString(this.MemoriasLib[index1].Preset));
                     xmlTextWriter.WriteAttributeString("Polarity", Convert.ToString(this.MemoriasLib[index1].Polarity));
-                    xmlTextWriter.WriteAttributeString("Delay", Convert.ToString((object)this.MemoriasLib[index1].Delay_mts));
-                    xmlTextWriter.WriteAttributeString("GainLow", Convert.ToString((object)this.MemoriasLib[index1].GainLow));
-                    xmlTextWriter.WriteAttributeString("GainHigh", Convert.ToString((object)this.MemoriasLib[index1].GainHigh));
+                    xmlTextWriter.WriteAttributeString("Delay", Convert.ToString(this.MemoriasLib[index1].Delay_mts));
+                    xmlTextWriter.WriteAttributeString("GainLow", Convert.ToString(this.MemoriasLib[index1].GainLow));
+                    xmlTextWriter.WriteAttributeString("GainHigh", Convert.ToString(this.MemoriasLib[index1].GainHigh));
                     xmlTextWriter.WriteAttributeString("GainMuteLow", Convert.ToString(this.MemoriasLib[index1].GainMuteLow));
                     xmlTextWriter.WriteAttributeString("GainMuteHigh", Convert.ToString(this.MemoriasLib[index1].GainMuteHigh));
-                    xmlTextWriter.WriteAttributeString("LimiterLow", Convert.ToString((object)this.MemoriasLib[index1].LimiterLow));
-                    xmlTextWriter.WriteAttributeString("LimiterHigh", Convert.ToString((object)this.MemoriasLib[index1].LimiterHigh));
+                    xmlTextWriter.WriteAttributeString("LimiterLow", Convert.ToString(this.MemoriasLib[index1].LimiterLow));
+                    xmlTextWriter.WriteAttributeString("LimiterHigh", Convert.ToString(this.MemoriasLib[index1].LimiterHigh));
                     for (int index2 = 0; index2 < 6; ++index2)
                     {
                         xmlTextWriter.WriteStartElement("EQ");
                         xmlTextWriter.WriteAttributeString("Channel", (index2 + 1).ToString());
                         xmlTextWriter.WriteAttributeString("Filter", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Filter));
                         xmlTextWriter.WriteAttributeString("Fq", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Fq));
-                        xmlTextWriter.WriteAttributeString("Gain", Convert.ToString((object)this.MemoriasLib[index1].SetsV2[index2].Gain));
-                        xmlTextWriter.WriteAttributeString("Q", Convert.ToString((object)this.MemoriasLib[index1].SetsV2[index2].Q));
+                        xmlTextWriter.WriteAttributeString("Gain", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Gain));
+                        xmlTextWriter.WriteAttributeString("Q", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Q));
                         xmlTextWriter.WriteAttributeString("Order", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Order));
-                        xmlTextWriter.WriteAttributeString("Bypass", Convert.ToString((object)this.MemoriasLib[index1].SetsV2[index2].Bypass));
+                        xmlTextWriter.WriteAttributeString("Bypass", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Bypass));
                         xmlTextWriter.WriteEndElement();
                     }
                     xmlTextWriter.WriteEndElement();
