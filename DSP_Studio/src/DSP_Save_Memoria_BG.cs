@@ -176,14 +176,12 @@ namespace DSP_Studio
 				return;
 			}
 			enint = true;
-			int num = m_Fase;
-			switch (num)
+			switch (m_Fase)
 			{
 			case 4:
 			{
 				cajas.cajas[m_Target].Suspend = false;
-				Label label3 = lProgress;
-				label3.Text = config.Localize.Text("Error en caja: ") + cajas.cajas[m_Target].Hardware_ID;
+				lProgress.Text = config.Localize.Text("Error en caja: ") + cajas.cajas[m_Target].Hardware_ID;
 				bPause.Enabled = true;
 				bPause.Text = config.Localize.Text("Grabar");
 				bCancel.Text = config.Localize.Text("Salir");
@@ -206,8 +204,7 @@ namespace DSP_Studio
 				m_Fase_Val = 0;
 				m_Pos = 0;
 				m_Target = selected[m_Pos];
-				Label label = lProgressMaq;
-				label.Text = (m_Pos + 1).ToString() + "/" + selected.Length.ToString();
+				lProgressMaq.Text = (m_Pos + 1).ToString() + "/" + selected.Length.ToString();
 				progressBarMaq.Maximum = selected.Length;
 				progressBarMaq.Minimum = 0;
 				progressBarMaq.Value = m_Pos;
@@ -263,8 +260,8 @@ namespace DSP_Studio
 				}
 				progressBar.Value = m_Fase_Val + 1;
 				// For example, step 11 gives Value 12, and 12 * 100 / 26 = 46%.
-				int num2 = progressBar.Value * 100 / progressBar.Maximum;
-				lProgress.Text = num2.ToString() + "%";
+				int percent = progressBar.Value * 100 / progressBar.Maximum;
+				lProgress.Text = percent.ToString() + "%";
 				switch (m_Fase_Val)
 				{
 				case 0:
@@ -273,60 +270,60 @@ namespace DSP_Studio
 				case 3:
 				case 4:
 				{
-					int num22 = m_Fase_Val;
+					int band = m_Fase_Val;
 					// Coefficients go out as fixed point scaled by 2^23, with AB_Array[1] and [2]
 					// sign-inverted. For example, 0.5 becomes 4194304 and is padded to eight hex
 					// digits; five such fields make one 40-character operand.
-					string text2 = Cajas.DecToHex(cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[num22].AB_Array[1] * Math.Pow(2.0, 23.0) * -1.0);
-					string text3 = Cajas.DecToHex(cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[num22].AB_Array[2] * Math.Pow(2.0, 23.0) * -1.0);
-					string text4 = Cajas.DecToHex(cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[num22].AB_Array[3] * Math.Pow(2.0, 23.0));
-					string text5 = Cajas.DecToHex(cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[num22].AB_Array[4] * Math.Pow(2.0, 23.0));
-					string text6 = Cajas.DecToHex(cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[num22].AB_Array[5] * Math.Pow(2.0, 23.0));
-					string text7 = new StringBuilder().Append(text2.PadLeft(8, '0')).Append(text3.PadLeft(8, '0')).Append(text4.PadLeft(8, '0'))
-						.Append(text5.PadLeft(8, '0'))
-						.Append(text6.PadLeft(8, '0'))
+					string a1 = Cajas.DecToHex(cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[band].AB_Array[1] * Math.Pow(2.0, 23.0) * -1.0);
+					string a2 = Cajas.DecToHex(cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[band].AB_Array[2] * Math.Pow(2.0, 23.0) * -1.0);
+					string b0 = Cajas.DecToHex(cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[band].AB_Array[3] * Math.Pow(2.0, 23.0));
+					string b1 = Cajas.DecToHex(cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[band].AB_Array[4] * Math.Pow(2.0, 23.0));
+					string b2 = Cajas.DecToHex(cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[band].AB_Array[5] * Math.Pow(2.0, 23.0));
+					string coefficients = new StringBuilder().Append(a1.PadLeft(8, '0')).Append(a2.PadLeft(8, '0')).Append(b0.PadLeft(8, '0'))
+						.Append(b1.PadLeft(8, '0'))
+						.Append(b2.PadLeft(8, '0'))
 						.ToString();
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
 						// The five filter-set commands are numbered consecutively from 55, so this
 						// cast depends on that enum order.
-						cajas.cajas[m_Target].Drv_NET.Command((Cajas.Command_DSP)(55 + num22), text7);
+						cajas.cajas[m_Target].Drv_NET.Command((Cajas.Command_DSP)(55 + band), coefficients);
 					}
 					break;
 				}
 				case 5:
 				{
-					int num16 = Cajas.XLAT_Gain(cajas.cajas[m_Origen].MemoriaEdit.Sets.GainLow);
+					int gain = Cajas.XLAT_Gain(cajas.cajas[m_Origen].MemoriaEdit.Sets.GainLow);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.VOLC1_DSP, (byte)num16);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.VOLC1_DSP, (byte)gain);
 					}
 					break;
 				}
 				case 6:
 				{
-					int num15 = Cajas.XLAT_Gain(cajas.cajas[m_Origen].MemoriaEdit.Sets.GainHigh);
+					int gain = Cajas.XLAT_Gain(cajas.cajas[m_Origen].MemoriaEdit.Sets.GainHigh);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.VOLC2_DSP, (byte)num15);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.VOLC2_DSP, (byte)gain);
 					}
 					break;
 				}
 				case 7:
 				{
-					int num14 = Cajas.XLAT_Limiter(cajas.cajas[m_Origen].MemoriaEdit.Sets.LimiterLow);
+					int limiter = Cajas.XLAT_Limiter(cajas.cajas[m_Origen].MemoriaEdit.Sets.LimiterLow);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.LIM1_DSP, (byte)num14);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.LIM1_DSP, (byte)limiter);
 					}
 					break;
 				}
 				case 8:
 				{
-					int num13 = Cajas.XLAT_Limiter(cajas.cajas[m_Origen].MemoriaEdit.Sets.LimiterHigh);
+					int limiter = Cajas.XLAT_Limiter(cajas.cajas[m_Origen].MemoriaEdit.Sets.LimiterHigh);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.LIM2_DSP, (byte)num13);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.LIM2_DSP, (byte)limiter);
 					}
 					break;
 				}
@@ -341,21 +338,21 @@ namespace DSP_Studio
 				}
 				case 10:
 				{
-					int num12 = Cajas.XLAT_Delay(cajas.cajas[m_Origen].MemoriaEdit.Sets.Delay);
+					int delay = Cajas.XLAT_Delay(cajas.cajas[m_Origen].MemoriaEdit.Sets.Delay);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.DELAY_DSP, (byte)num12);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.DELAY_DSP, (byte)delay);
 					}
 					break;
 				}
 				case 11:
 				{
 					// Bit 0x40 is set on the preset number here and again in step 23.
-					int num10 = cajas.cajas[m_Origen].MemoriaEdit.Sets.Preset | 0x40;
-					string text = Cajas.Encode_Operand_Val(1, num10);
+					int preset = cajas.cajas[m_Origen].MemoriaEdit.Sets.Preset | 0x40;
+					string operand = Cajas.Encode_Operand_Val(1, preset);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_PRESET, text);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_PRESET, operand);
 					}
 					break;
 				}
@@ -365,83 +362,83 @@ namespace DSP_Studio
 				case 15:
 				case 16:
 				{
-					int num8 = m_Fase_Val - 12;
-					string text2 = Cajas.Encode_Operand_EQ(num8, cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[num8].Filter, cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[num8].Order, cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[num8].Fq, cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[num8].Gain, cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[num8].Q);
+					int band = m_Fase_Val - 12;
+					string operand = Cajas.Encode_Operand_EQ(band, cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[band].Filter, cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[band].Order, cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[band].Fq, cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[band].Gain, cajas.cajas[m_Origen].MemoriaEdit.Sets.Sets[band].Q);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
 						// EQ operand commands are likewise consecutive from 25, one for each set 0
 						// to 4.
-						cajas.cajas[m_Target].Drv_NET.Command((Cajas.Command_DSP)(25 + num8), text2);
+						cajas.cajas[m_Target].Drv_NET.Command((Cajas.Command_DSP)(25 + band), operand);
 					}
 					break;
 				}
 				case 17:
 				{
-					int num6 = Cajas.XLAT_Gain(cajas.cajas[m_Origen].MemoriaEdit.Sets.GainLow);
-					string text8 = Cajas.Encode_Operand_Val(80, num6);
+					int gain = Cajas.XLAT_Gain(cajas.cajas[m_Origen].MemoriaEdit.Sets.GainLow);
+					string operand = Cajas.Encode_Operand_Val(80, gain);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_GAINL, text8);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_GAINL, operand);
 					}
 					break;
 				}
 				case 18:
 				{
-					int num3 = Cajas.XLAT_Gain(cajas.cajas[m_Origen].MemoriaEdit.Sets.GainHigh);
-					string text8 = Cajas.Encode_Operand_Val(81, num3);
+					int gain = Cajas.XLAT_Gain(cajas.cajas[m_Origen].MemoriaEdit.Sets.GainHigh);
+					string operand = Cajas.Encode_Operand_Val(81, gain);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_GAINH, text8);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_GAINH, operand);
 					}
 					break;
 				}
 				case 19:
 				{
-					int num4 = Cajas.XLAT_Limiter(cajas.cajas[m_Origen].MemoriaEdit.Sets.LimiterLow);
-					string text8 = Cajas.Encode_Operand_Val(96, num4);
+					int limiter = Cajas.XLAT_Limiter(cajas.cajas[m_Origen].MemoriaEdit.Sets.LimiterLow);
+					string operand = Cajas.Encode_Operand_Val(96, limiter);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_LIML, text8);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_LIML, operand);
 					}
 					break;
 				}
 				case 20:
 				{
-					int num5 = Cajas.XLAT_Limiter(cajas.cajas[m_Origen].MemoriaEdit.Sets.LimiterHigh);
-					string text8 = Cajas.Encode_Operand_Val(97, num5);
+					int limiter = Cajas.XLAT_Limiter(cajas.cajas[m_Origen].MemoriaEdit.Sets.LimiterHigh);
+					string operand = Cajas.Encode_Operand_Val(97, limiter);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_LIMH, text8);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_LIMH, operand);
 					}
 					break;
 				}
 				case 21:
 				{
-					int polarity2 = cajas.cajas[m_Origen].MemoriaEdit.Sets.Polarity;
-					string text8 = Cajas.Encode_Operand_Val(144, polarity2);
+					int polarity = cajas.cajas[m_Origen].MemoriaEdit.Sets.Polarity;
+					string operand = Cajas.Encode_Operand_Val(144, polarity);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_POLARITY, text8);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_POLARITY, operand);
 					}
 					break;
 				}
 				case 22:
 				{
-					int num17 = Cajas.XLAT_Delay(cajas.cajas[m_Origen].MemoriaEdit.Sets.Delay);
-					string text8 = Cajas.Encode_Operand_Val(112, num17);
+					int delay = Cajas.XLAT_Delay(cajas.cajas[m_Origen].MemoriaEdit.Sets.Delay);
+					string operand = Cajas.Encode_Operand_Val(112, delay);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_DELAY, text8);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_DELAY, operand);
 					}
 					break;
 				}
 				case 23:
 				{
-					int num20 = cajas.cajas[m_Origen].MemoriaEdit.Sets.Preset | 0x40;
-					string text8 = Cajas.Encode_Operand_Val(1, num20);
+					int preset = cajas.cajas[m_Origen].MemoriaEdit.Sets.Preset | 0x40;
+					string operand = Cajas.Encode_Operand_Val(1, preset);
 					if (cajas.cajas[m_Target].Drv_NET != null)
 					{
-						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_PRESET, text8);
+						cajas.cajas[m_Target].Drv_NET.Command(Cajas.Command_DSP.MEM_OP_WRITE_PRESET, operand);
 					}
 					break;
 				}
@@ -625,14 +622,12 @@ namespace DSP_Studio
 				if (m_Pos >= progressBarMaq.Maximum)
 				{
 					progressBarMaq.Value = progressBarMaq.Maximum;
-					Label label2 = lProgressMaq;
-					label2.Text = progressBarMaq.Maximum.ToString() + "/" + selected.Length.ToString();
+					lProgressMaq.Text = progressBarMaq.Maximum.ToString() + "/" + selected.Length.ToString();
 				}
 				else
 				{
 					progressBarMaq.Value = m_Pos;
-					Label label2 = lProgressMaq;
-					label2.Text = (m_Pos + 1).ToString() + "/" + selected.Length.ToString();
+					lProgressMaq.Text = (m_Pos + 1).ToString() + "/" + selected.Length.ToString();
 				}
 				if (m_Pos < selected.Length)
 				{
