@@ -898,9 +898,9 @@ namespace DSP_Studio
                 catch { }
                 return false;
             }
-            int num1 = 0;
-            int num2 = 0;
-            int num3 = 0;
+            int inMemories = 0;
+            int inMemory = 0;
+            int band = 0;
             Cajas.SetsEQ sets = new Cajas.SetsEQ();
             try
             {
@@ -911,10 +911,10 @@ namespace DSP_Studio
                     if (xmlTextReader.NodeType == XmlNodeType.Element)
                     {
                         if (xmlTextReader.Name.ToLower() == "memories")
-                            num1 = 1;
-                        if (xmlTextReader.Name.ToLower() == "memory" && num1 == 1)
+                            inMemories = 1;
+                        if (xmlTextReader.Name.ToLower() == "memory" && inMemories == 1)
                         {
-                            num2 = 1;
+                            inMemory = 1;
                             if (xmlTextReader.HasAttributes)
                             {
                                 xmlTextReader.MoveToFirstAttribute();
@@ -927,13 +927,13 @@ namespace DSP_Studio
                                     {
                                         if (xmlTextReader.Value != "")
                                         {
-                                            int num4 = 0;
+                                            int preset = 0;
                                             try
                                             {
-                                                num4 = Convert.ToInt32(xmlTextReader.Value);
+                                                preset = Convert.ToInt32(xmlTextReader.Value);
                                             }
                                             catch { }
-                                            sets.Preset = num4;
+                                            sets.Preset = preset;
                                         }
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "delay")
@@ -979,9 +979,9 @@ namespace DSP_Studio
                                 xmlTextReader.MoveToElement();
                             }
                         }
-                        if (xmlTextReader.Name.ToLower() == "eq" && num2 == 1)
+                        if (xmlTextReader.Name.ToLower() == "eq" && inMemory == 1)
                         {
-                            num3 = 0;
+                            band = 0;
                             if (xmlTextReader.HasAttributes)
                             {
                                 xmlTextReader.MoveToFirstAttribute();
@@ -991,42 +991,42 @@ namespace DSP_Studio
                                     if (xmlTextReader.Name.ToLower() == "channel")
                                     {
                                         if (xmlTextReader.Value != "")
-                                            num3 = Convert.ToInt32(xmlTextReader.Value);
-                                        --num3;
-                                        if (num3 < 0)
-                                            num3 = 0;
+                                            band = Convert.ToInt32(xmlTextReader.Value);
+                                        --band;
+                                        if (band < 0)
+                                            band = 0;
                                         // Channels are clamped to 0..6, while Save_Lib writes only
                                         // channels 1 to 6.
-                                        if (num3 > 6)
-                                            num3 = 6;
+                                        if (band > 6)
+                                            band = 6;
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "fq")
                                     {
                                         if (xmlTextReader.Value != "")
-                                            sets.SetsV2[num3].Fq = Convert.ToDouble(xmlTextReader.Value);
+                                            sets.SetsV2[band].Fq = Convert.ToDouble(xmlTextReader.Value);
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "gain")
                                     {
                                         if (xmlTextReader.Value != "")
-                                            sets.SetsV2[num3].Gain = Convert.ToDouble(xmlTextReader.Value);
+                                            sets.SetsV2[band].Gain = Convert.ToDouble(xmlTextReader.Value);
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "q")
                                     {
                                         if (xmlTextReader.Value != "")
-                                            sets.SetsV2[num3].Q = Convert.ToDouble(xmlTextReader.Value);
+                                            sets.SetsV2[band].Q = Convert.ToDouble(xmlTextReader.Value);
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "filter")
                                     {
                                         if (xmlTextReader.Value != "")
-                                            sets.SetsV2[num3].Filter = Convert.ToInt32(xmlTextReader.Value);
+                                            sets.SetsV2[band].Filter = Convert.ToInt32(xmlTextReader.Value);
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "order")
                                     {
                                         if (xmlTextReader.Value != "")
-                                            sets.SetsV2[num3].Order = Convert.ToInt32(xmlTextReader.Value);
+                                            sets.SetsV2[band].Order = Convert.ToInt32(xmlTextReader.Value);
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "bypass" && xmlTextReader.Value != "")
-                                        sets.SetsV2[num3].Bypass = Convert.ToBoolean(xmlTextReader.Value);
+                                        sets.SetsV2[band].Bypass = Convert.ToBoolean(xmlTextReader.Value);
                                 }
                                 xmlTextReader.MoveToElement();
                             }
@@ -1036,12 +1036,12 @@ namespace DSP_Studio
                     {
                         if (xmlTextReader.Name.ToLower() == "memory")
                         {
-                            if (num1 == 1)
+                            if (inMemories == 1)
                                 this.Inserta_Memoria_Lib(sets);
-                            num2 = 0;
+                            inMemory = 0;
                         }
                         if (xmlTextReader.Name.ToLower() == "memories")
-                            num1 = 0;
+                            inMemories = 0;
                     }
                 }
                 xmlTextReader.Close();
@@ -1068,30 +1068,30 @@ namespace DSP_Studio
             try
             {
                 xmlTextWriter.WriteStartElement("memories");
-                for (int index1 = 0; index1 < this.MemoriasLib.Length; ++index1)
+                for (int memory = 0; memory < this.MemoriasLib.Length; ++memory)
                 {
                     xmlTextWriter.WriteStartElement("memory");
-                    xmlTextWriter.WriteAttributeString("Name", Convert.ToString(this.MemoriasLib[index1].Name));
-                    xmlTextWriter.WriteAttributeString("Pos", index1.ToString());
-                    xmlTextWriter.WriteAttributeString("Preset", Convert.ToString(this.MemoriasLib[index1].Preset));
-                    xmlTextWriter.WriteAttributeString("Polarity", Convert.ToString(this.MemoriasLib[index1].Polarity));
-                    xmlTextWriter.WriteAttributeString("Delay", Convert.ToString(this.MemoriasLib[index1].Delay_mts));
-                    xmlTextWriter.WriteAttributeString("GainLow", Convert.ToString(this.MemoriasLib[index1].GainLow));
-                    xmlTextWriter.WriteAttributeString("GainHigh", Convert.ToString(this.MemoriasLib[index1].GainHigh));
-                    xmlTextWriter.WriteAttributeString("GainMuteLow", Convert.ToString(this.MemoriasLib[index1].GainMuteLow));
-                    xmlTextWriter.WriteAttributeString("GainMuteHigh", Convert.ToString(this.MemoriasLib[index1].GainMuteHigh));
-                    xmlTextWriter.WriteAttributeString("LimiterLow", Convert.ToString(this.MemoriasLib[index1].LimiterLow));
-                    xmlTextWriter.WriteAttributeString("LimiterHigh", Convert.ToString(this.MemoriasLib[index1].LimiterHigh));
-                    for (int index2 = 0; index2 < 6; ++index2)
+                    xmlTextWriter.WriteAttributeString("Name", Convert.ToString(this.MemoriasLib[memory].Name));
+                    xmlTextWriter.WriteAttributeString("Pos", memory.ToString());
+                    xmlTextWriter.WriteAttributeString("Preset", Convert.ToString(this.MemoriasLib[memory].Preset));
+                    xmlTextWriter.WriteAttributeString("Polarity", Convert.ToString(this.MemoriasLib[memory].Polarity));
+                    xmlTextWriter.WriteAttributeString("Delay", Convert.ToString(this.MemoriasLib[memory].Delay_mts));
+                    xmlTextWriter.WriteAttributeString("GainLow", Convert.ToString(this.MemoriasLib[memory].GainLow));
+                    xmlTextWriter.WriteAttributeString("GainHigh", Convert.ToString(this.MemoriasLib[memory].GainHigh));
+                    xmlTextWriter.WriteAttributeString("GainMuteLow", Convert.ToString(this.MemoriasLib[memory].GainMuteLow));
+                    xmlTextWriter.WriteAttributeString("GainMuteHigh", Convert.ToString(this.MemoriasLib[memory].GainMuteHigh));
+                    xmlTextWriter.WriteAttributeString("LimiterLow", Convert.ToString(this.MemoriasLib[memory].LimiterLow));
+                    xmlTextWriter.WriteAttributeString("LimiterHigh", Convert.ToString(this.MemoriasLib[memory].LimiterHigh));
+                    for (int band = 0; band < 6; ++band)
                     {
                         xmlTextWriter.WriteStartElement("EQ");
-                        xmlTextWriter.WriteAttributeString("Channel", (index2 + 1).ToString());
-                        xmlTextWriter.WriteAttributeString("Filter", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Filter));
-                        xmlTextWriter.WriteAttributeString("Fq", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Fq));
-                        xmlTextWriter.WriteAttributeString("Gain", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Gain));
-                        xmlTextWriter.WriteAttributeString("Q", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Q));
-                        xmlTextWriter.WriteAttributeString("Order", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Order));
-                        xmlTextWriter.WriteAttributeString("Bypass", Convert.ToString(this.MemoriasLib[index1].SetsV2[index2].Bypass));
+                        xmlTextWriter.WriteAttributeString("Channel", (band + 1).ToString());
+                        xmlTextWriter.WriteAttributeString("Filter", Convert.ToString(this.MemoriasLib[memory].SetsV2[band].Filter));
+                        xmlTextWriter.WriteAttributeString("Fq", Convert.ToString(this.MemoriasLib[memory].SetsV2[band].Fq));
+                        xmlTextWriter.WriteAttributeString("Gain", Convert.ToString(this.MemoriasLib[memory].SetsV2[band].Gain));
+                        xmlTextWriter.WriteAttributeString("Q", Convert.ToString(this.MemoriasLib[memory].SetsV2[band].Q));
+                        xmlTextWriter.WriteAttributeString("Order", Convert.ToString(this.MemoriasLib[memory].SetsV2[band].Order));
+                        xmlTextWriter.WriteAttributeString("Bypass", Convert.ToString(this.MemoriasLib[memory].SetsV2[band].Bypass));
                         xmlTextWriter.WriteEndElement();
                     }
                     xmlTextWriter.WriteEndElement();
