@@ -23,37 +23,37 @@ namespace DSP_Studio
                 {
                     for (int index = 0; index < selected.Length; ++index)
                     {
-                        int num = selected[index];
-                        cajas[num].Update = true;
+                        int id = selected[index];
+                        cajas[id].Update = true;
                         // Pos -1 marks a slot as free; Locate, HiHaIP and Reset all skip slots
                         // with this value.
-                        cajas[num].Pos = -1;
-                        cajas[num].Hardware_ID = "0";
-                        cajas[num].Model = "?";
-                        cajas[num].HardwareModelo = "?";
-                        cajas[num].Connect = 0;
-                        cajas[num].Name = "";
-                        cajas[num].Sync = 0;
-                        cajas[num].Driver = "NET";
-                        cajas[num].FirmwareVersion = "?";
-                        cajas[num].IDSocket = -1;
-                        cajas[num].Group = "";
-                        cajas[num].Tab = "";
-                        cajas[num].Alias = "";
-                        cajas[num].Link = -1;
-                        cajas[num].DiskGroup = "";
-                        cajas[num].DiskLink = -1;
-                        if (cajas[num].Drv_NET != null)
+                        cajas[id].Pos = -1;
+                        cajas[id].Hardware_ID = "0";
+                        cajas[id].Model = "?";
+                        cajas[id].HardwareModelo = "?";
+                        cajas[id].Connect = 0;
+                        cajas[id].Name = "";
+                        cajas[id].Sync = 0;
+                        cajas[id].Driver = "NET";
+                        cajas[id].FirmwareVersion = "?";
+                        cajas[id].IDSocket = -1;
+                        cajas[id].Group = "";
+                        cajas[id].Tab = "";
+                        cajas[id].Alias = "";
+                        cajas[id].Link = -1;
+                        cajas[id].DiskGroup = "";
+                        cajas[id].DiskLink = -1;
+                        if (cajas[id].Drv_NET != null)
                         {
-                            cajas[num].Drv_NET.Close();
-                            cajas[num].Drv_NET = null;
+                            cajas[id].Drv_NET.Close();
+                            cajas[id].Drv_NET = null;
                         }
                         // Closing a second-generation driver also restarts the search for that
                         // kind of device, so the detached unit can be found again.
-                        if (cajas[num].Drv_NETV2 != null)
+                        if (cajas[id].Drv_NETV2 != null)
                         {
-                            cajas[num].Drv_NETV2.Close();
-                            cajas[num].Drv_NETV2 = null;
+                            cajas[id].Drv_NETV2.Close();
+                            cajas[id].Drv_NETV2 = null;
                             V2_Control.Reset_Buscar();
                         }
                     }
@@ -71,51 +71,51 @@ namespace DSP_Studio
         {
             if (cajas[pos].X != -100000 && cajas[pos].Y != -100000)
                 return false;
-            int num1 = -1;
-            // grid and num2 start at config.Grid and only shrink, so the left margin used when
+            int last = -1;
+            // grid and top start at config.Grid and only shrink, so the left margin used when
             // wrapping to a new row is never greater than one grid step.
             int grid = config.Grid;
-            int num2 = config.Grid;
+            int top = config.Grid;
             cajas[pos].Update = true;
             for (int index = 0; index < MAX_CAJAS; ++index)
             {
-                // num1 ends as the highest-indexed placed cabinet on this tab, not the right-most
+                // last ends as the highest-indexed placed cabinet on this tab, not the right-most
                 // or bottom-most one on screen.
                 if (cajas[index].Pos != -1 && index != pos && cajas[index].Tab == _tab && cajas[index].X != -100000)
                 {
                     if (cajas[index].X < grid)
                         grid = cajas[index].X;
-                    if (cajas[index].Y < num2)
-                        num2 = cajas[index].Y;
-                    num1 = index;
+                    if (cajas[index].Y < top)
+                        top = cajas[index].Y;
+                    last = index;
                 }
             }
             // The first cabinet on an empty tab goes to one grid step from the top-left corner.
-            if (num1 == -1)
+            if (last == -1)
             {
                 cajas[pos].X = config.Grid;
                 cajas[pos].Y = config.Grid;
                 return true;
             }
-            if (num1 >= 0)
+            if (last >= 0)
             {
                 // Snaps to the next grid line past the reference cabinet's right edge (X + MX).
                 // Example: grid 10, X 100, MX 122 gives (222/10+1)*10 = 230.
-                int num3 = ((cajas[num1].X + cajas[num1].MX) / config.Grid + 1) * config.Grid;
-                int num4 = ((cajas[num1].Y + cajas[num1].MY) / config.Grid + 1) * config.Grid;
+                int right = ((cajas[last].X + cajas[last].MX) / config.Grid + 1) * config.Grid;
+                int below = ((cajas[last].Y + cajas[last].MY) / config.Grid + 1) * config.Grid;
                 // Stays on the same row while there is at least twice _off of width left;
                 // otherwise wraps to a new row under the reference cabinet, and when the height
                 // below 160 is used up it falls back to the top-left grid position, possibly on
                 // top of another cabinet.
-                if (num3 < maxx - _off * 2)
+                if (right < maxx - _off * 2)
                 {
-                    cajas[pos].X = num3;
-                    cajas[pos].Y = cajas[num1].Y;
+                    cajas[pos].X = right;
+                    cajas[pos].Y = cajas[last].Y;
                 }
-                else if (num4 < maxy - 160)
+                else if (below < maxy - 160)
                 {
                     cajas[pos].X = grid;
-                    cajas[pos].Y = num4;
+                    cajas[pos].Y = below;
                 }
                 else
                 {
@@ -237,17 +237,17 @@ namespace DSP_Studio
         /// </summary>
         public int Set_Group_Gain(string _id, int _gain)
         {
-            int num = 0;
+            int found = 0;
             for (int index = 0; index < MAX_GROUPS; ++index)
             {
                 if (groups[index].Name == _id)
                 {
                     groups[index].Gain = _gain;
-                    num = 1;
+                    found = 1;
                     break;
                 }
             }
-            return num;
+            return found;
         }
         /// <summary>
         /// Upserts a group gain: overwrites an existing group, or else claims the first slot with
@@ -255,28 +255,28 @@ namespace DSP_Studio
         /// </summary>
         public int Add_Group_Gain(string _id, int _gain)
         {
-            int num1 = -1;
-            int num2 = 0;
+            int free = -1;
+            int found = 0;
             for (int index = 0; index < MAX_GROUPS; ++index)
             {
                 // The first free slot is noted during the same pass, so a name found later in the
                 // table still wins over the free slot.
-                if (groups[index].Name == "" && num1 == -1)
-                    num1 = index;
+                if (groups[index].Name == "" && free == -1)
+                    free = index;
                 if (groups[index].Name == _id)
                 {
                     groups[index].Gain = _gain;
-                    num2 = 1;
+                    found = 1;
                     break;
                 }
             }
-            if (num2 == 0 && num1 != -1)
+            if (found == 0 && free != -1)
             {
-                groups[num1].Name = _id;
-                groups[num1].Gain = _gain;
-                num2 = 1;
+                groups[free].Name = _id;
+                groups[free].Gain = _gain;
+                found = 1;
             }
-            return num2;
+            return found;
         }
         /// <summary>
         /// Like Add_Group_Gain, but an existing group keeps its current gain; the gain is used only
@@ -284,25 +284,25 @@ namespace DSP_Studio
         /// </summary>
         public int Add_Group_Gain_New(string _id, int _gain)
         {
-            int num1 = -1;
-            int num2 = 0;
+            int free = -1;
+            int found = 0;
             for (int index = 0; index < MAX_GROUPS; ++index)
             {
-                if (groups[index].Name == "" && num1 == -1)
-                    num1 = index;
+                if (groups[index].Name == "" && free == -1)
+                    free = index;
                 if (groups[index].Name == _id)
                 {
-                    num2 = 1;
+                    found = 1;
                     break;
                 }
             }
-            if (num2 == 0 && num1 != -1)
+            if (found == 0 && free != -1)
             {
-                groups[num1].Name = _id;
-                groups[num1].Gain = _gain;
-                num2 = 1;
+                groups[free].Name = _id;
+                groups[free].Gain = _gain;
+                found = 1;
             }
-            return num2;
+            return found;
         }
         /// <summary>
         /// Creates a cabinet in the slot given by New() and returns that slot index. Slot access
