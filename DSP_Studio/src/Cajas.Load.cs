@@ -458,12 +458,12 @@ namespace DSP_Studio
         {
             this.Reset();
             this.VeureCheck = true;
-            // num1 tracks nesting: 0 outside cabinets, 1 inside cabinets, 2 inside a cabinet. num2
-            // is 1 inside memories and num3 is 1 inside a memory or edit element.
-            int num1 = 0;
-            int num2 = 0;
-            int num3 = 0;
-            int num4 = 0;
+            // level tracks nesting: 0 outside cabinets, 1 inside cabinets, 2 inside a cabinet.
+            // inMemories is 1 inside memories and inMemory is 1 inside a memory or edit element.
+            int level = 0;
+            int inMemories = 0;
+            int inMemory = 0;
+            int tipo = 0;
             string _id = "?";
             string _mod = "?";
             string _hid = "0";
@@ -475,9 +475,9 @@ namespace DSP_Studio
             int _select = 65;
             string _grp = "*";
             string _drv = "NET";
-            bool flag = false;
+            bool added = false;
             int _pos = 0;
-            int num5 = 0;
+            int band = 0;
             int _gain = 0;
             int _id1 = 0;
             int _dante = 0;
@@ -494,24 +494,24 @@ namespace DSP_Studio
                     if (xmlTextReader.NodeType == XmlNodeType.Element)
                     {
                         if (xmlTextReader.Name.ToLower() == "cabinets")
-                            num1 = 1;
-                        if (xmlTextReader.Name.ToLower() == "memories" && num1 == 2)
+                            level = 1;
+                        if (xmlTextReader.Name.ToLower() == "memories" && level == 2)
                         {
-                            num2 = 1;
+                            inMemories = 1;
                             // The cabinet must exist before its memories are stored, because the
-                            // memories go into slot _id1; flag stops it from being added again at
+                            // memories go into slot _id1; added stops it from being added again at
                             // the cabinet end tag.
-                            if (!flag && num1 == 2)
+                            if (!added && level == 2)
                             {
-                                _id1 = this.Add(_id, _x, _y, _mod, _grp, num4, _drv, _hid, _idlink, _alias, _tab, _select, _dante);
-                                flag = true;
+                                _id1 = this.Add(_id, _x, _y, _mod, _grp, tipo, _drv, _hid, _idlink, _alias, _tab, _select, _dante);
+                                added = true;
                             }
                         }
                         if (xmlTextReader.Name.ToLower() == "memory" || xmlTextReader.Name.ToLower() == "edit")
                         {
-                            if (num2 == 1)
+                            if (inMemories == 1)
                             {
-                                num3 = 1;
+                                inMemory = 1;
                                 sets = new Cajas.SetsEQ();
                                 // A memory with no Pos attribute goes to slot 1.
                                 _pos = 1;
@@ -535,13 +535,13 @@ namespace DSP_Studio
                                         {
                                             if (xmlTextReader.Value != "")
                                             {
-                                                int num6 = 0;
+                                                int preset = 0;
                                                 try
                                                 {
-                                                    num6 = Convert.ToInt32(xmlTextReader.Value);
+                                                    preset = Convert.ToInt32(xmlTextReader.Value);
                                                 }
                                                 catch { }
-                                                sets.Preset = num6;
+                                                sets.Preset = preset;
                                             }
                                         }
                                         else if (xmlTextReader.Name.ToLower() == "delay")
@@ -596,9 +596,9 @@ namespace DSP_Studio
                                 }
                             }
                         }
-                        if (xmlTextReader.Name.ToLower() == "eq" && num3 == 1)
+                        if (xmlTextReader.Name.ToLower() == "eq" && inMemory == 1)
                         {
-                            num5 = 0;
+                            band = 0;
                             if (xmlTextReader.HasAttributes)
                             {
                                 xmlTextReader.MoveToFirstAttribute();
@@ -608,27 +608,27 @@ namespace DSP_Studio
                                     if (xmlTextReader.Name.ToLower() == "channel")
                                     {
                                         if (xmlTextReader.Value != "")
-                                            num5 = Convert.ToInt32(xmlTextReader.Value);
+                                            band = Convert.ToInt32(xmlTextReader.Value);
                                         // Channels are 1-based in the file and clamped to the band
                                         // count: 0..4 for "NET", 0..6 for other drivers. A missing
                                         // channel becomes -1 and is clamped to 0.
-                                        --num5;
+                                        --band;
                                         // The driver here is the current cabinet's driver, so a
                                         // cabinet's Driver attribute must come before its memories
                                         // in the file.
                                         if (_drv == "NET")
                                         {
-                                            if (num5 < 0)
-                                                num5 = 0;
-                                            if (num5 > 4)
-                                                num5 = 4;
+                                            if (band < 0)
+                                                band = 0;
+                                            if (band > 4)
+                                                band = 4;
                                         }
                                         else
                                         {
-                                            if (num5 < 0)
-                                                num5 = 0;
-                                            if (num5 > 6)
-                                                num5 = 6;
+                                            if (band < 0)
+                                                band = 0;
+                                            if (band > 6)
+                                                band = 6;
                                         }
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "fq")
@@ -636,9 +636,9 @@ namespace DSP_Studio
                                         if (xmlTextReader.Value != "")
                                         {
                                             if (_drv == "NET")
-                                                sets.Sets[num5].Fq = Convert.ToDouble(xmlTextReader.Value);
+                                                sets.Sets[band].Fq = Convert.ToDouble(xmlTextReader.Value);
                                             else
-                                                sets.SetsV2[num5].Fq = Convert.ToDouble(xmlTextReader.Value);
+                                                sets.SetsV2[band].Fq = Convert.ToDouble(xmlTextReader.Value);
                                         }
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "gain")
@@ -646,9 +646,9 @@ namespace DSP_Studio
                                         if (xmlTextReader.Value != "")
                                         {
                                             if (_drv == "NET")
-                                                sets.Sets[num5].Gain = Convert.ToDouble(xmlTextReader.Value);
+                                                sets.Sets[band].Gain = Convert.ToDouble(xmlTextReader.Value);
                                             else
-                                                sets.SetsV2[num5].Gain = Convert.ToDouble(xmlTextReader.Value);
+                                                sets.SetsV2[band].Gain = Convert.ToDouble(xmlTextReader.Value);
                                         }
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "q")
@@ -656,9 +656,9 @@ namespace DSP_Studio
                                         if (xmlTextReader.Value != "")
                                         {
                                             if (_drv == "NET")
-                                                sets.Sets[num5].Q = Convert.ToDouble(xmlTextReader.Value);
+                                                sets.Sets[band].Q = Convert.ToDouble(xmlTextReader.Value);
                                             else
-                                                sets.SetsV2[num5].Q = Convert.ToDouble(xmlTextReader.Value);
+                                                sets.SetsV2[band].Q = Convert.ToDouble(xmlTextReader.Value);
                                         }
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "filter")
@@ -666,9 +666,9 @@ namespace DSP_Studio
                                         if (xmlTextReader.Value != "")
                                         {
                                             if (_drv == "NET")
-                                                sets.Sets[num5].Filter = Convert.ToInt32(xmlTextReader.Value);
+                                                sets.Sets[band].Filter = Convert.ToInt32(xmlTextReader.Value);
                                             else
-                                                sets.SetsV2[num5].Filter = Convert.ToInt32(xmlTextReader.Value);
+                                                sets.SetsV2[band].Filter = Convert.ToInt32(xmlTextReader.Value);
                                         }
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "order")
@@ -676,17 +676,17 @@ namespace DSP_Studio
                                         if (xmlTextReader.Value != "")
                                         {
                                             if (_drv == "NET")
-                                                sets.Sets[num5].Order = Convert.ToInt32(xmlTextReader.Value);
+                                                sets.Sets[band].Order = Convert.ToInt32(xmlTextReader.Value);
                                             else
-                                                sets.SetsV2[num5].Order = Convert.ToInt32(xmlTextReader.Value);
+                                                sets.SetsV2[band].Order = Convert.ToInt32(xmlTextReader.Value);
                                         }
                                     }
                                     else if (xmlTextReader.Name.ToLower() == "bypass" && xmlTextReader.Value != "")
                                     {
                                         if (_drv == "NET")
-                                            sets.Sets[num5].Bypass = Convert.ToBoolean(xmlTextReader.Value);
+                                            sets.Sets[band].Bypass = Convert.ToBoolean(xmlTextReader.Value);
                                         else
-                                            sets.SetsV2[num5].Bypass = Convert.ToBoolean(xmlTextReader.Value);
+                                            sets.SetsV2[band].Bypass = Convert.ToBoolean(xmlTextReader.Value);
                                     }
                                 }
                                 xmlTextReader.MoveToElement();
@@ -714,17 +714,17 @@ namespace DSP_Studio
                                     this.Add_Group_Gain(_grp, _gain);
                             }
                         }
-                        if (xmlTextReader.Name.ToLower() == "cabinet" && num1 == 1)
+                        if (xmlTextReader.Name.ToLower() == "cabinet" && level == 1)
                         {
                             // All cabinet fields go back to their defaults so nothing carries over
                             // from the previous cabinet.
-                            num1 = 2;
-                            flag = false;
+                            level = 2;
+                            added = false;
                             _id = "?";
                             _mod = "?";
                             _hid = "0";
                             _tab = "";
-                            num4 = 0;
+                            tipo = 0;
                             _select = 65;
                             _x = this.config.Grid;
                             _y = this.config.Grid;
@@ -772,10 +772,10 @@ namespace DSP_Studio
                                     {
                                         if (xmlTextReader.Name.ToLower() == "type")
                                         {
-                                            num4 = 0;
+                                            tipo = 0;
                                             try
                                             {
-                                                num4 = Convert.ToInt32(xmlTextReader.Value);
+                                                tipo = Convert.ToInt32(xmlTextReader.Value);
                                                 // A numeric type skips the rest of this attribute's
                                                 // checks; a non-numeric one leaves the type at 0.
                                                 continue;
@@ -809,16 +809,16 @@ namespace DSP_Studio
                     {
                         if (xmlTextReader.Name.ToLower() == "cabinet")
                         {
-                            if (num1 == 2 && !flag)
+                            if (level == 2 && !added)
                             {
-                                _id1 = this.Add(_id, _x, _y, _mod, _grp, num4, _drv, _hid, _idlink, _alias, _tab, _select, _dante);
-                                flag = true;
+                                _id1 = this.Add(_id, _x, _y, _mod, _grp, tipo, _drv, _hid, _idlink, _alias, _tab, _select, _dante);
+                                added = true;
                             }
-                            num1 = 1;
+                            level = 1;
                         }
                         if (xmlTextReader.Name.ToLower() == "edit")
                         {
-                            if (num2 == 1)
+                            if (inMemories == 1)
                             {
                                 // Memories are stored only for the "NET" and "NET2" drivers; other
                                 // drivers drop them but still set the edit position.
@@ -833,11 +833,11 @@ namespace DSP_Studio
                                 }
                                 this.cajas[_id1].MemoriaEditDisk.Pos = _pos;
                             }
-                            num3 = 0;
+                            inMemory = 0;
                         }
                         if (xmlTextReader.Name.ToLower() == "memory")
                         {
-                            if (num2 == 1)
+                            if (inMemories == 1)
                             {
                                 switch (_drv)
                                 {
@@ -849,12 +849,12 @@ namespace DSP_Studio
                                         break;
                                 }
                             }
-                            num3 = 0;
+                            inMemory = 0;
                         }
                         if (xmlTextReader.Name.ToLower() == "memories")
-                            num2 = 0;
+                            inMemories = 0;
                         if (xmlTextReader.Name.ToLower() == "cabinets")
-                            num1 = 0;
+                            level = 0;
                     }
                 }
                 xmlTextReader.Close();

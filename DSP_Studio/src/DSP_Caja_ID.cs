@@ -120,11 +120,11 @@ namespace DSP_Studio
 		/// </summary>
 		private void bRename_Click(object sender, EventArgs e)
 		{
-			bool flag = false;
+			bool valid = false;
 			if (this.Modo == 1)
 			{
-				flag = Cajas.IP_Valid(this.eNombre.Text);
-				if (flag)
+				valid = Cajas.IP_Valid(this.eNombre.Text);
+				if (valid)
 				{
 					this.eNombre.Text = Cajas.IP_Format(this.eNombre.Text);
                 }
@@ -133,18 +133,18 @@ namespace DSP_Studio
 			{
 				try
 				{
-					int num = Convert.ToInt32(this.eNombre.Text);
-					if (num >= 1 && num < 128)
+					int id = Convert.ToInt32(this.eNombre.Text);
+					if (id >= 1 && id < 128)
 					{
-						flag = true;
+						valid = true;
 					}
 				}
                 catch (Exception)
                 {
-                    flag = false;
+                    valid = false;
 				}
 			}
-			if (flag)
+			if (valid)
 			{
 				this.m_Cancel = false;
 				this.m_Nombre = this.eNombre.Text;
@@ -164,7 +164,7 @@ namespace DSP_Studio
 		/// </summary>
 		private void eNombre_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			bool flag = false;
+			bool valid = false;
 			if (e.KeyChar == '\u001b')
 			{
 				base.Close();
@@ -172,11 +172,11 @@ namespace DSP_Studio
 			}
 			if (e.KeyChar == '\r')
 			{
-				flag = false;
+				valid = false;
 				if (this.Modo == 1)
 				{
-					flag = Cajas.IP_Valid(this.eNombre.Text);
-					if (flag)
+					valid = Cajas.IP_Valid(this.eNombre.Text);
+					if (valid)
 					{
 						this.eNombre.Text = Cajas.IP_Format(this.eNombre.Text);
                     }
@@ -185,18 +185,18 @@ namespace DSP_Studio
 				{
 					try
 					{
-						int num = Convert.ToInt32(this.eNombre.Text);
-						if (num >= 1 && num < 128)
+						int id = Convert.ToInt32(this.eNombre.Text);
+						if (id >= 1 && id < 128)
 						{
-							flag = true;
+							valid = true;
 						}
 					}
                     catch (Exception)
                     {
-                        flag = false;
+                        valid = false;
                     }
 				}
-				if (flag)
+				if (valid)
 				{
 					this.m_Cancel = false;
 					this.m_Nombre = this.eNombre.Text;
@@ -204,60 +204,60 @@ namespace DSP_Studio
                 base.Close();
                 return;
 			}
-			flag = false;
+			valid = false;
 			if (e.KeyChar >= '0' && e.KeyChar <= '9')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (e.KeyChar == '.')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (e.KeyChar == '-')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (e.KeyChar == '(')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (e.KeyChar == ')')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (e.KeyChar == '=')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (e.KeyChar == ':')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (e.KeyChar == ',')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (e.KeyChar == ';')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (e.KeyChar == '\b')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (e.KeyChar == '\u0013')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (e.KeyChar == '\'')
 			{
-				flag = true;
+				valid = true;
 			}
 			if (this.Modo == 1 && e.KeyChar == '.')
 			{
-				flag = true;
+				valid = true;
 			}
-			if (!flag)
+			if (!valid)
 			{
 				e.KeyChar = '\0';
 			}

@@ -257,24 +257,24 @@ namespace DSP_Studio
 			Rectangle cellBounds = e.CellBounds;
 			SolidBrush solidBrush = ((e.State & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected) ? this.sbCell_S : this.sbCell_N;
 			e.Graphics.DrawImage(this.img_ms, cellBounds.Left, cellBounds.Top, cellBounds.Width, cellBounds.Height);
-			string text1, text2;
+			string name, detail;
 			if (sender == this.lDetect)
 			{
 				Cajas.Caja c = this.cajas.cajasDetect[this.ldetect[e.RowIndex]];
-				text1 = this.cajas.Modelo_Nombre(c.HardwareModelo);
-				if (text1 == "?")
+				name = this.cajas.Modelo_Nombre(c.HardwareModelo);
+				if (name == "?")
 				{
-					text1 = c.HardwareModelo;
+					name = c.HardwareModelo;
 				}
-				text2 = c.Hardware_ID + "   SN " + c.SN;
+				detail = c.Hardware_ID + "   SN " + c.SN;
 			}
 			else
 			{
-				text1 = this.cajas.Modelo_Nombre(this.lmodelos[e.RowIndex]);
-				text2 = this.lmodelos[e.RowIndex] + "   " + this.cajas.Modelo_Driver(this.lmodelos[e.RowIndex]);
+				name = this.cajas.Modelo_Nombre(this.lmodelos[e.RowIndex]);
+				detail = this.lmodelos[e.RowIndex] + "   " + this.cajas.Modelo_Driver(this.lmodelos[e.RowIndex]);
 			}
-			e.Graphics.DrawString(text1, this.fcell, solidBrush, (float)(cellBounds.Left + 8), (float)(cellBounds.Top + 4), StringFormat.GenericDefault);
-			e.Graphics.DrawString(text2, this.fcell, solidBrush, (float)(cellBounds.Left + 8), (float)(cellBounds.Top + 20), StringFormat.GenericDefault);
+			e.Graphics.DrawString(name, this.fcell, solidBrush, (float)(cellBounds.Left + 8), (float)(cellBounds.Top + 4), StringFormat.GenericDefault);
+			e.Graphics.DrawString(detail, this.fcell, solidBrush, (float)(cellBounds.Left + 8), (float)(cellBounds.Top + 20), StringFormat.GenericDefault);
 		}
 
 		private void bDetect_Click(object sender, EventArgs e)
