@@ -305,19 +305,19 @@ namespace DSP_Studio
 				if (this.upos != this.cajas.Focus)
 				{
 					int[] array = this.cajas.Selected_Workspace(false);
-					int num = 0;
+					int inSelection = 0;
 					for (int i = 0; i < array.Length; i++)
 					{
 						if (array[i] == this.upos)
 						{
-							num++;
+							inSelection++;
 						}
 						if (array[i] == this.cajas.Focus)
 						{
-							num++;
+							inSelection++;
 						}
 					}
-					if (num < 2 && (int)array.Length > 1)
+					if (inSelection < 2 && array.Length > 1)
 					{
 						this.m_Pos = this.vmig;
 					}
@@ -353,12 +353,12 @@ namespace DSP_Studio
 		/// </summary>
 		private void Detectar_Slider(int _x, int _y)
 		{
-			int num = 0;
+			int hit = 0;
 			if ((_x > 11 && _x < 280) && (_y > 55 && _y < 91))
 			{
-				num = 1;
+				hit = 1;
 			}
-			this.son = num;
+			this.son = hit;
 		}
 
 		/// <summary>
@@ -382,8 +382,8 @@ namespace DSP_Studio
 				}
 				else
 				{
-					double num = (double)(_x - 26) / this.vpas;
-					this.m_Pos = (int)num;
+					double step = (double)(_x - 26) / this.vpas;
+					this.m_Pos = (int)step;
 				}
 				if (pos != this.m_Pos)
 				{
@@ -402,19 +402,19 @@ namespace DSP_Studio
 		{
             if (this.nopaint == 1)
                 return;
-            int num2;
+            int pixels;
             if (this.m_Pos <= vmig)
             {
-                num2 = (int)(((double)(vmig - this.m_Pos)) * this.vpas);
-                e.Graphics.DrawImageUnscaledAndClipped(this.Img.Images[0], new Rectangle(148 - num2, 64, num2, 19));
+                pixels = (int)(((double)(vmig - this.m_Pos)) * this.vpas);
+                e.Graphics.DrawImageUnscaledAndClipped(this.Img.Images[0], new Rectangle(148 - pixels, 64, pixels, 19));
             }
             else
             {
-                num2 = (int)(((double)(this.m_Pos - vmig)) * this.vpas);
-                e.Graphics.DrawImageUnscaledAndClipped(this.Img.Images[0], new Rectangle(148, 64, num2, 19));
+                pixels = (int)(((double)(this.m_Pos - vmig)) * this.vpas);
+                e.Graphics.DrawImageUnscaledAndClipped(this.Img.Images[0], new Rectangle(148, 64, pixels, 19));
             }
-            num2 = (int)(((double)this.m_Pos) * this.vpas);
-			e.Graphics.DrawImageUnscaled((Image)this._img_slider, 4 + num2, 48, 39, 41);
+            pixels = (int)(((double)this.m_Pos) * this.vpas);
+			e.Graphics.DrawImageUnscaled((Image)this._img_slider, 4 + pixels, 48, 39, 41);
 			string s = string.Format("{0:0.0} dB", (double)(this.m_Pos - this.vmig)*0.5);
 			e.Graphics.DrawString(s, this.ftitle, this.sbInfo, 24f, 10f, StringFormat.GenericDefault);
 		}
@@ -543,7 +543,7 @@ namespace DSP_Studio
 					this.cajas.Add_GrupList_En_Llista(this.cajas.cajas[i].Group);
 				}
 			}
-			int num = -1;
+			int row = -1;
 			for (int j = 0; j < this.cajas.lgrupos.Length; j++)
 			{
 				if (!(this.cajas.lgrupos[j] == ""))
@@ -552,7 +552,7 @@ namespace DSP_Studio
 					dataRow["nombre"] = this.cajas.lgrupos[j];
 					if (this.cajas.lgrupos[j] == this.m_Grupo)
 					{
-						num = (this.tablaGrupos as DataTable).Rows.Count;
+						row = (this.tablaGrupos as DataTable).Rows.Count;
 					}
 					(this.tablaGrupos as DataTable).Rows.Add(dataRow);
 				}
@@ -569,9 +569,9 @@ namespace DSP_Studio
 					this.grupos.Rows[k].Selected = false;
 				}
 			}
-			else if (num != -1)
+			else if (row != -1)
 			{
-				this.grupos.Rows[num].Selected = true;
+				this.grupos.Rows[row].Selected = true;
 			}
 		}
 
@@ -581,8 +581,8 @@ namespace DSP_Studio
 		/// </summary>
 		private void Insertar_Grupos(string _new)
 		{
-			Array.Resize<string>(ref this.cajas.lgrupos, (int)(this.cajas.lgrupos.Length + 1));
-			this.cajas.lgrupos[(int)(this.cajas.lgrupos.Length - 1)] = this.m_Grupo;
+			Array.Resize<string>(ref this.cajas.lgrupos, this.cajas.lgrupos.Length + 1);
+			this.cajas.lgrupos[this.cajas.lgrupos.Length - 1] = this.m_Grupo;
 			this.cajas.Add_Group_Gain(_new, vmig);
 			this.Iniciar_Datos();
 		}
@@ -648,8 +648,8 @@ namespace DSP_Studio
 			Font font = new Font("Arial", 8f);
 			int rowIndex = e.RowIndex;
 			Rectangle cellBounds = e.CellBounds;
-			int num = cellBounds.Top / 39 * 39;
-			int num2 = cellBounds.Left;
+			int top = cellBounds.Top / 39 * 39;
+			int left = cellBounds.Left;
 			cellBounds.Height = 39;
 			SolidBrush solidBrush;
 			if ((e.State & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected)
@@ -660,11 +660,11 @@ namespace DSP_Studio
 			{
 				solidBrush = this.sbCell_N;
 			}
-			e.Graphics.DrawImage(this.img_ms, num2, num, cellBounds.Width, cellBounds.Height);
+			e.Graphics.DrawImage(this.img_ms, left, top, cellBounds.Width, cellBounds.Height);
 			string text = (string)(this.tablaGrupos as DataTable).Rows[rowIndex]["nombre"];
-			e.Graphics.DrawString(text, font, solidBrush, (float)(num2 + 8), (float)(num + 4), StringFormat.GenericDefault);
+			e.Graphics.DrawString(text, font, solidBrush, (float)(left + 8), (float)(top + 4), StringFormat.GenericDefault);
 			text = this.cajas.Group_Format(text);
-			e.Graphics.DrawString(text, font, solidBrush, (float)(num2 + 8), (float)(num + 20), StringFormat.GenericDefault);
+			e.Graphics.DrawString(text, font, solidBrush, (float)(left + 8), (float)(top + 20), StringFormat.GenericDefault);
 			e.Handled = true;
 		}
 
@@ -698,16 +698,16 @@ namespace DSP_Studio
 			int[] array = this.cajas.Preview_Select_Group(this.m_Grupo);
 			// Only the first unit of the group is checked for read memories. The warning is not
 			// shown while Grafset is set.
-			if ((int)array.Length >= 1 && !this.cajas.cajas[array[0]].MemoriasLeidas && !this.cajas.Grafset)
+			if (array.Length >= 1 && !this.cajas.cajas[array[0]].MemoriasLeidas && !this.cajas.Grafset)
 			{
 				MessageBox.Show(this.config.Localize.Text("Aún no se puede utilizar correctamente el grupo selecionado, posiblemente algún elemento no está conectado"), this.config.Localize.Text("¡Atención!"));
 			}
-			int num = this.cajas.Gestio_Missatges_Select(-1, (int)array.Length <= 1, array, true);
-			if (num != 0)
+			int answer = this.cajas.Gestio_Missatges_Select(-1, array.Length <= 1, array, true);
+			if (answer != 0)
 			{
 				this.cajas.ModoLinkGrup = -1;
 				this.cajas.ModoEditReduit = false;
-				if (num == 3)
+				if (answer == 3)
 				{
 					this.cajas.ModoEditReduit = true;
 				}
@@ -763,9 +763,9 @@ namespace DSP_Studio
 		private void bMute_Off_Click(object sender, EventArgs e)
 		{
 			int[] array = this.cajas.Selected(true, false);
-			if ((int)array.Length != 0)
+			if (array.Length != 0)
 			{
-				for (int i = 0; i < (int)array.Length; i++)
+				for (int i = 0; i < array.Length; i++)
 				{
 					this.cajas.cajas[array[i]].Mute = 0;
 					string driver = this.cajas.cajas[array[i]].Driver;
@@ -795,9 +795,9 @@ namespace DSP_Studio
 		private void bMute_On_Click(object sender, EventArgs e)
 		{
 			int[] array = this.cajas.Selected(true, false);
-			if ((int)array.Length != 0)
+			if (array.Length != 0)
 			{
-				for (int i = 0; i < (int)array.Length; i++)
+				for (int i = 0; i < array.Length; i++)
 				{
 					this.cajas.cajas[array[i]].Mute = 1;
 					string driver = this.cajas.cajas[array[i]].Driver;
@@ -831,9 +831,9 @@ namespace DSP_Studio
 		private void bSB_Off_Click(object sender, EventArgs e)
 		{
 			int[] array = this.cajas.Selected(true, false);
-			if ((int)array.Length != 0)
+			if (array.Length != 0)
 			{
-				for (int i = 0; i < (int)array.Length; i++)
+				for (int i = 0; i < array.Length; i++)
 				{
 					if (this.cajas.cajas[array[i]].Driver == "NET")
 					{
@@ -869,9 +869,9 @@ namespace DSP_Studio
 		private void bSB_On_Click(object sender, EventArgs e)
 		{
 			int[] array = this.cajas.Selected(true, false);
-			if ((int)array.Length != 0)
+			if (array.Length != 0)
 			{
-				for (int i = 0; i < (int)array.Length; i++)
+				for (int i = 0; i < array.Length; i++)
 				{
 					if (this.cajas.cajas[array[i]].Driver == "NET")
 					{
@@ -1017,9 +1017,9 @@ namespace DSP_Studio
 		private void bSB_Auto_Click(object sender, EventArgs e)
 		{
 			int[] array = this.cajas.Selected(true, false);
-			if ((int)array.Length != 0)
+			if (array.Length != 0)
 			{
-				for (int i = 0; i < (int)array.Length; i++)
+				for (int i = 0; i < array.Length; i++)
 				{
 					if (this.cajas.cajas[array[i]].Driver == "NET")
 					{

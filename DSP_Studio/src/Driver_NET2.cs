@@ -2255,7 +2255,7 @@ namespace DSP_Studio
             string pckSN = String.Format("SN={0:X2}#{1}", pck_SN, _pck);
             if (align)
             {
-                int bl = (int)(pckSN.Length / 32);
+                int bl = pckSN.Length / 32;
                 bl++;
                 PCK = new byte[bl * 32];
                 for (int i = 0; i < PCK.Length; i++)
@@ -2290,7 +2290,7 @@ namespace DSP_Studio
             string pckSN = String.Format("SN={0:X2}#ORG=0", pck_SN);
             if (align)
             {
-                int bl = (int)(pckSN.Length / 32);
+                int bl = pckSN.Length / 32;
                 bl++;
                 PCK = new byte[bl * 32];
                 for (int i = 0; i < PCK.Length; i++)

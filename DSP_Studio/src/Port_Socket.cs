@@ -324,8 +324,8 @@ namespace DSP_Studio
 			byte[] array = new byte[len];
 			for (int i = 0; i < len; i++)
 			{
-				int num = this.buffer_inici + i & Port_Socket.buffer_size - 1;
-				array[i] = this.buffer[num];
+				int index = this.buffer_inici + i & Port_Socket.buffer_size - 1;
+				array[i] = this.buffer[index];
 			}
 			return array;
 		}
@@ -386,7 +386,7 @@ namespace DSP_Studio
 			}
 			this.error = "";
 			this.lCmd = "READSOCKET";
-			int num = 0;
+			int read = 0;
 			if (this.Fase_Connect == 4)
 			{
 				try
@@ -395,7 +395,7 @@ namespace DSP_Studio
 					while (this.stream.DataAvailable)
 					{
 						this.stream.Read(array, 0, 1);
-						num++;
+						read++;
 						this.buffer[this.buffer_final] = array[0];
 						this.buffer_final++;
 						this.buffer_final &= Port_Socket.buffer_size - 1;
@@ -422,7 +422,7 @@ namespace DSP_Studio
 				this.error = "[ReadSocket]: ERR CLOSED";
 				this.error_msg = "El socket esta cerrado";
 			}
-			return num;
+			return read;
 		}
 	}
 }
