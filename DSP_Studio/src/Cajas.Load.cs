@@ -1082,7 +1082,7 @@ namespace DSP_Studio
                     xmlTextWriter.WriteAttributeString("GainMuteHigh", Convert.ToString(this.MemoriasLib[memory].GainMuteHigh));
                     xmlTextWriter.WriteAttributeString("LimiterLow", Convert.ToString(this.MemoriasLib[memory].LimiterLow));
                     xmlTextWriter.WriteAttributeString("LimiterHigh", Convert.ToString(this.MemoriasLib[memory].LimiterHigh));
-                    for (int band = 0; band < 6; ++band)
+                    for (int band = 0; band < SetsEQ.MAX_SETS_EQV2; ++band)
                     {
                         xmlTextWriter.WriteStartElement("EQ");
                         xmlTextWriter.WriteAttributeString("Channel", (band + 1).ToString());

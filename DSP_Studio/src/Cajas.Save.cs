@@ -56,7 +56,7 @@ namespace DSP_Studio
 
                 // Only the six SetsV2 bands are exported. The five-band Sets array is not written
                 // to the library file.
-                for (int y = 0; y < 6; y++)
+                for (int y = 0; y < SetsEQ.MAX_SETS_EQV2; y++)
                 {
                     xml.WriteStartElement("EQ");
                     xml.WriteAttributeString("Channel", (y + 1).ToString());
@@ -811,7 +811,7 @@ namespace DSP_Studio
                         // the array by driver in the same way.
                         if (cajas[x].Driver == "NET")
                         {
-                            for (int z = 0; z < 5; z++)
+                            for (int z = 0; z < SetsEQ.MAX_SETS_EQ; z++)
                             {
                                 xml.WriteStartElement("EQ");
                                 xml.WriteAttributeString("Channel", (z + 1).ToString());
@@ -826,7 +826,7 @@ namespace DSP_Studio
                         }
                         else
                         {
-                            for (int z = 0; z < 6; z++)
+                            for (int z = 0; z < SetsEQ.MAX_SETS_EQV2; z++)
                             {
                                 xml.WriteStartElement("EQ");
                                 xml.WriteAttributeString("Channel", (z + 1).ToString());
@@ -869,7 +869,7 @@ namespace DSP_Studio
                             
                             if (cajas[x].Driver=="NET")
                             {
-                                for (int z = 0; z < 5; z++)
+                                for (int z = 0; z < SetsEQ.MAX_SETS_EQ; z++)
                                 {
                                     xml.WriteStartElement("EQ");
                                     xml.WriteAttributeString("Channel", (z + 1).ToString());
@@ -884,7 +884,7 @@ namespace DSP_Studio
                             }
                             else
                             {
-                                for (int z = 0; z < 6; z++)
+                                for (int z = 0; z < SetsEQ.MAX_SETS_EQV2; z++)
                                 {
                                     xml.WriteStartElement("EQ");
                                     xml.WriteAttributeString("Channel", (z+1).ToString());
