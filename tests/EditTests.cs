@@ -93,6 +93,8 @@ namespace Tests
                 Assert.True(StandIn.Pump(() => c.BasePreset == 2, 10));                // as the unit's next status gives it
                 EqualizerV2 eq = UpdaterTests.Field<EqualizerV2>(p, "eEQV2");
                 Drag(eq, (int)eq.eq[1].c_G, 36, 32);                                  // band 2 to +2 dB (2 px per dB)
+                c.SetLeds = 0;                                                        // asked for while the band waits to go
+                Assert.NotNull(unit.WaitFor("11030001=0#", 10));
                 Assert.NotNull(unit.WaitFor("11040100=41#", 10));
                 Assert.NotNull(unit.WaitFor("11060101=5000#", 10));
                 Assert.NotNull(unit.WaitFor("live settings written", 10));

@@ -166,8 +166,12 @@ namespace Tests
 
             // Update of the loaded memory over UDP: its picture goes in every block, then the memory.
             // The loaded memory is not offered for deletion.
-            cajas.Control_Vars_EditorV2(Cajas.idVars.PresetMemoria, 2, 0);
+            manager = new DSP_Gestion_Memorias(ref config, ref cajas, cajas.Focus, false, false, false, false);
+            manager.Show();
+            Row(manager, 4);
+            Click(manager, "bOk");
             Assert.True(StandIn.Pump(() => c.MemoriaSeleccionada == 2, 10));
+            Assert.Equal("STAGE", c.CurrentName);
             manager = new DSP_Gestion_Memorias(ref config, ref cajas, cajas.Focus, false, false, false, false);
             manager.Show();
             Row(manager, 4);
@@ -176,6 +180,13 @@ namespace Tests
             int pictures = unit.Count("ACK=WGRAFD,OK ALL");
             UpdaterTests.Field<ContextMenuStrip>(panel, "mMemorias").Items[2].PerformClick();
             Assert.True(StandIn.Pump(() => unit.Count("ACK=WGRAFD,OK ALL") > pictures, 10));
+            // An update cancelled half-way gives the unit back to polling.
+            var update = new DSP_Update_MemoriaV2_BG(ref config, ref cajas, 0, 1, UpdaterTests.Field<EqualizerV2>(panel, "eEQV2"), "STAGE");
+            update.Show();
+            Assert.True(StandIn.Pump(() => c.Suspend, 10));
+            update.bCancel.PerformClick();
+            Assert.True(StandIn.Pump(() => !c.Suspend && c.ReadyUpdate == 1, 10));
+            update.Close();
         });
 
         [Fact]

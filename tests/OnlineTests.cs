@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using DSP_Studio;
 using Xunit;
 
@@ -79,6 +80,12 @@ namespace Tests
                 Assert.Equal(1, b.Mute);
                 // Sent once: the unit's ACK echoes the sequence number as sent (hex), which must not trigger a resend.
                 Assert.Equal(1, u2.Count("11010000=1#"));
+
+                // A click on the NET2 tile takes its address away, and its link to the unit is closed.
+                cajas.ModoLinkIP = 2;
+                typeof(Workplace).GetMethod("Workplace_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wp, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, a.X + 30, a.Y + 50, 0) });
+                Assert.Equal("0", a.Hardware_ID);
+                Assert.True(Poll(cajas, () => u2.Count("closed") > 0, 5));
             }
             finally
             {

@@ -43,6 +43,15 @@ namespace Tests
                 cj.Control();
                 Assert.Equal(500, cj.cajas[0].Drv_NET.jtimeout);
                 cj.Cerrar();
+                // A socket that is not a number keeps the one set, and OK still saves and closes.
+                dlg = new DSP_Configuracion(ref c, ref cj);
+                dlg.Show();
+                Ctl<TextBox>(dlg, "eSocket").Text = "";
+                Ctl<CheckBox>(dlg, "cGrid").Checked = false;
+                Ctl<Button>(dlg, "opcOK").PerformClick();
+                Assert.True(dlg.IsDisposed);
+                c.Load();
+                Assert.Equal(new object[] { 2000, false }, new object[] { c.net_socket, c.ModoGrid });
             });
         }
 

@@ -163,9 +163,12 @@ namespace DSP_Studio
             catch { }
             config.allPass = cAllPass.Checked;
 
-            // Unlike the grid and timeout, there is no fallback here: text that is not an integer
-            // throws before Save runs.
-            config.net_socket = Convert.ToInt32(eSocket.Text);
+            // Text that is not an integer keeps the previous socket.
+            try
+            {
+                config.net_socket = Convert.ToInt32(eSocket.Text);
+            }
+            catch { }
             config.net_auto = cAutoNet.Checked;
             // An invalid address leaves the stored range end unchanged.
             if (Cajas.IP_Valid(eIPStart.Text)) config.net_ip_start = Cajas.IP_Format(eIPStart.Text);

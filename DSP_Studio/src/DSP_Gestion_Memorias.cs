@@ -607,6 +607,14 @@ namespace DSP_Studio
                                     cajas.Control_Vars_EditorV2(Cajas.idVars.Preset, m_Focus, 0);
                                 }
                             }
+                            if (m_Val == "M")
+                            {
+                                if (cajas.cajas[IdCaja].Drv_NETV2 != null)
+                                {
+                                    cajas.Control_Vars_EditorV2(Cajas.idVars.PresetMemoria, m_Focus + 1, 0);
+                                }
+                                cajas.cajas[IdCaja].CurrentName = cajas.cajas[IdCaja].MemoriaEdit.Sets.Name = cajas.cajas[IdCaja].Memorias[m_Focus].Sets.Name;
+                            }
                         }
                         cajas.cajas[IdCaja].Modificado = false;
                     }

@@ -227,8 +227,14 @@ namespace DSP_Studio
                     progressBar.Minimum = 1;
                     progressBar.Value = 1;
 
+                    if (cajas.cajas[m_Target].Drv_NETV2 == null || cajas.cajas[m_Target].Connect == 0)
+                    {
+                        m_Fase = 128;
+                        break;
+                    }
+
                     // ReadyUpdate stays 0 while the target is being written and is set to 1 in
-                    // phase 48.
+                    // phase 48, or in 128 or 143 when the run ends early.
                     cajas.cajas[m_Target].ReadyUpdate = 0;
 
                     cajas.cajas[m_Target].PollTimer = DateTime.Now.AddMilliseconds(5000);
@@ -299,9 +305,6 @@ namespace DSP_Studio
                     cajas.cajas[m_Target].Drv_NETV2.cSocket.Flush();
                     cajas.cajas[m_Target].Drv_NETV2.Exclusive = true;
 
-                    if (cajas.cajas[m_Target].Drv_NETV2 == null || cajas.cajas[m_Target].Connect == 0) m_Fase = 128;
-
-
                     break;
                 // *********************************************** BUCLE PRINCIPAL
                 case 16:
@@ -326,7 +329,7 @@ namespace DSP_Studio
                 // *********************************************** FASE 1 -> ENVIO DE PARAMETROS.
                 case 17:
 
-                    // The box stays suspended from here until phase 48 releases it.
+                    // The box stays suspended from here until phase 48, 128 or 143 releases it.
                     cajas.cajas[m_Target].Suspend = true;
 
                     // Up to five issues (m_Try 0..4) per target, then the run goes to the final
@@ -563,6 +566,8 @@ namespace DSP_Studio
                 // *********************************************** FINAL
                 case 128:
                     lProgress.Text = config.Localize.Text("Programación finalizada");
+                    cajas.cajas[m_Target].Suspend = false;
+                    cajas.cajas[m_Target].ReadyUpdate = 1;
                     m_Try = 0;
                     TimeOutActividad_Reset();
 
@@ -575,8 +580,10 @@ namespace DSP_Studio
                     break;
                 // *********************************************** EXITOS CANCELADOS
                 case 143:
-                    // The cancel path resets the try counter, the activity timer and the memory
-                    // index before returning to phase 0.
+                    // The cancel path releases the box and resets the try counter, the activity
+                    // timer and the memory index before returning to phase 0.
+                    cajas.cajas[m_Target].Suspend = false;
+                    cajas.cajas[m_Target].ReadyUpdate = 1;
                     m_Try = 0;
                     TimeOutActividad_Reset();
 

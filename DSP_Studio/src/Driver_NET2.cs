@@ -190,6 +190,8 @@ namespace DSP_Studio
                 Enabled = false;
                 StopReadTCP();
             }
+            if (cSocket != null)
+                cSocket.Close();
             return true;
         }
 
@@ -2372,6 +2374,14 @@ namespace DSP_Studio
                 return;
             if (caja.ReadyUpdate == 0)
                 return;
+            if (ReadyNextCMD == 1)
+            {
+                if (DateTime.Now > caja.PollGetTimer)
+                {
+                    ReadyNextCMD = 0;
+                }
+                return;
+            }
 
             string _str = "";
             _str = "DES=" + caja.SN + "#";
@@ -2379,22 +2389,18 @@ namespace DSP_Studio
             if (caja.SetDanteSource != -1)
             {
                 _str = _str + "SETSOURCE=" + caja.SetDanteSource.ToString() + "#";
-                caja.SetDanteSource = -1;
             }
             if (caja.SetDanteALC != -1)
             {
                 _str = _str + "SETALC=" + caja.SetDanteALC.ToString() + "#";
-                caja.SetDanteALC = -1;
             }
             if (caja.SetLeds != -1)
             {
                 _str = _str + "11030001=" + caja.SetLeds.ToString() + "#";
-                caja.SetLeds = -1;
             }
             if (caja.SetEco != -1)
             {
                 _str = _str + "11030000=" + caja.SetEco.ToString() + "#";
-                caja.SetEco = -1;
             }
             if (caja.Polarity != -1)
             {
@@ -2423,30 +2429,20 @@ namespace DSP_Studio
                 caja.MemoriaSeleccionada_New = 0;
                 Console.WriteLine("caja.MemoriaSeleccionada_New:" + caja.MemoriaSeleccionada_New.ToString());
             }
-            if (ReadyNextCMD == 1)
+            if ((LastEQ != "") && (hi_p == 0))
             {
-                if (DateTime.Now > caja.PollGetTimer)
-                {
-                    ReadyNextCMD = 0;
-                }
+                ReadyNextCMD = 1;
+                Send_Command(("DES=" + caja.SN + "#" + LastEQ),true);
+                LastEQ = "";
+                caja.PollGetTimer = DateTime.Now.AddMilliseconds(500);
+                cSocket.Flush();
                 return;
             }
-            else
-            {
-                if ((LastEQ != "") && (hi_p == 0))
-                {
-                    ReadyNextCMD = 1;
-                    Send_Command(("DES=" + caja.SN + "#" + LastEQ),true);
-                    LastEQ = "";
-                    caja.PollGetTimer = DateTime.Now.AddMilliseconds(500);
-                    cSocket.Flush();
-                    return;
-                }
 
-                Send_Command(_str,true);
-                caja.ReadyUpdate = 0;
-                caja.PollGetTimer = DateTime.Now.AddMilliseconds(500);
-            }
+            Send_Command(_str,true);
+            caja.SetDanteSource = caja.SetDanteALC = caja.SetLeds = caja.SetEco = -1;
+            caja.ReadyUpdate = 0;
+            caja.PollGetTimer = DateTime.Now.AddMilliseconds(500);
         }
 
         public void Vars_Build_Recuperacio()
@@ -2485,12 +2481,10 @@ namespace DSP_Studio
             if (caja.SetLeds != -1)
             {
                 _str = _str + "11030001=" + caja.SetLeds.ToString() + "#";
-                caja.SetLeds = -1;
             }
             if (caja.SetEco != -1)
             {
                 _str = _str + "11030000=" + caja.SetEco.ToString() + "#";
-                caja.SetEco = -1;
             }
             if (ReadyNextCMD == 1)
             {
@@ -2503,6 +2497,7 @@ namespace DSP_Studio
             else
             {
                 Send_Command(_str,true);
+                caja.SetLeds = caja.SetEco = -1;
                 caja.ReadyUpdate = 0;
                 caja.PollGetTimer = DateTime.Now.AddMilliseconds(500);
             }

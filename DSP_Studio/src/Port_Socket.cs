@@ -110,6 +110,10 @@ namespace DSP_Studio
 							{
 								this.Fase_Connect = 2;
                                 this.stream = this.client.GetStream();
+								this.Fase_Connect = 4;
+								this.error = "[ThreadOpen]: Done";
+								this.Activa = true;
+								this.TryOpen = false;
                             }
                             catch (Exception ex3)
 							{
@@ -127,10 +131,6 @@ namespace DSP_Studio
 								this.TimeOutConnect = true;
 								this.TryOpen = false;
 							}
-							this.Fase_Connect = 4;
-							this.error = "[ThreadOpen]: Done";
-							this.Activa = true;
-							this.TryOpen = false;
 						}
 						catch (Exception ex3)
 						{

@@ -219,6 +219,13 @@ namespace DSP_Studio
                             {
                                 Fase_Connect = 2;
                                 stream = client.GetStream();
+
+                                Fase_Connect = 4;
+
+                                error = "[ThreadOpen]: Done";
+
+                                this.Activa = true;
+                                this.TryOpen = false;
                             }
                             catch (Exception _e)
                             {
@@ -238,13 +245,6 @@ namespace DSP_Studio
                                     Console.WriteLine("ThreadOpen4:" + _e.Message);
                                 }
                             }
-    
-                            Fase_Connect = 4;
-
-                            error = "[ThreadOpen]: Done";
-
-                            this.Activa = true;
-                            this.TryOpen = false;
                         }
                         catch (Exception _e)
                         {
